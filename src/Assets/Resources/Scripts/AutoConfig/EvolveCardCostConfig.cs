@@ -1,0 +1,8 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class EvolveCardCostConfig : ConfigBaseItem
+{
+    [ProtoMember(2)]
+    public int Coin;
+}

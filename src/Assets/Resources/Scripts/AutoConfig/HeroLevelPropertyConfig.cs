@@ -1,0 +1,12 @@
+using ProtoBuf;
+
+
+
+[ProtoContract]
+public class HeroUpGradeConfig : ConfigBaseItem
+{
+	[ProtoMember(2)]
+	public int HpDelt;
+	[ProtoMember(3)]
+	public int AtkDelt;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ChouKaTriggerPoint : MonoBehaviour
+{
+    void OnTriggerEnter(Collider target)
+    {
+        print("sdfsdfds");
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class EscaperManager : MonoBehaviour
+{
+    public string CheckTag;
+	// Use this for initialization
+	void Start ()
+	{
+	    
+	}
+	
+	
+    void OnTriggerEnter(Collider o)
+    {
+        if (o.gameObject.tag == CheckTag)
+        {
+         
+        }
+    }
+}

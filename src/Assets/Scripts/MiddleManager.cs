@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class MiddleManager : MonoBehaviour {
+    public bool HasMove;
+    public Transform Player;
+    public Transform Enemy;
+    public GameManager GameManager;
+    void Awake()
+    {
+        GameManager = transform.parent.GetComponent<GameManager>();
+    }
+    //移动
+    public void PlayerMove()
+    {
+        HasMove = true;
+        Player.localPosition = new Vector3(Player.localPosition.x + 5, Player.localPosition.y, Player.localPosition.z);
+    }
+    public void EnemyMove()
+    {
+        HasMove = true;
+        Enemy.localPosition = new Vector3(Enemy.localPosition.x - 5, Enemy.localPosition.y, Enemy.localPosition.z);
+    }
+   
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TeamFrame : MonoBehaviour
+{
+    public ChooseTeamManager ChooseTeamManager;
+    public void OnClick()
+    {
+        this.ChooseTeamManager.Rest();
+    }
+}

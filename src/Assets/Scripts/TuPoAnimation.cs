@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TuPoAnimation : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UiReviveManager : MonoBehaviour
+{
+	
+	// Use this for initialization
+	void Start ()
+	{
+		
+	}
+}

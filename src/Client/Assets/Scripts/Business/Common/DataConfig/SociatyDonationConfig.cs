@@ -1,0 +1,19 @@
+using System;
+using ProtoBuf;
+using DataTable;
+
+[ProtoContract]//protobuf 特性
+public class SociatyDonationConfig : ConfigBaseItem
+{
+    [ProtoMember(2)]
+    public SociatyDonationType Type;
+
+    [ProtoMember(3)]
+    public int UseCount;
+
+    [ProtoMember(4)]
+    public int GetContributionExp;
+
+    [ProtoMember(5)]
+    public int GetSociatyExp;
+}

@@ -1,0 +1,91 @@
+using UnityEngine;
+
+public class LoginAwardView : BasePanel
+{
+    public StringDelegate onClickBtn;
+    private GameObject closeBtn;
+
+    public ClipView clipView;
+    private LoginAwardDetialView tipsView;
+
+    private bool hasInit;
+    private bool isLoading;
+
+    private int btnNum = 31;
+
+    public LoginAwardView(GameObject go) : base(go)
+    {
+    }
+
+    protected override void InitStatic()
+    {
+        closeBtn = mTrans.Find("Btn_Close").gameObject;
+        tipsView = new LoginAwardDetialView(mTrans.Find("SignInTips").gameObject);
+        clipView = new ClipView(mTrans.Find("ClipView").gameObject);
+
+        clipView.createItem = CreateItem;
+        clipView.onClickItem = OnClickItem;
+        clipView.Padding = new Vector2(0, 0);
+        clipView.MaxPerLine = 8;
+    }
+
+    private void OnClickItem(BaseItem source)
+    {
+        tipsView.Show(source as LoginAwardItem);
+    }
+
+    private BaseItem CreateItem(GameObject itemGO, object itemVO)
+    {
+        LoginAwardItem temp = new LoginAwardItem(itemGO, itemVO);
+        return temp;
+    }
+
+    protected override void AddEvent()
+    {
+        MouseClickEvent.Get(closeBtn).onClick = OnBtnClicked;
+    }
+
+    private void OnBtnClicked(GameObject source)
+    {
+        if (onClickBtn != null)
+        {
+            onClickBtn(source.name);
+        }
+    }
+
+    public override void Show(bool isShow)
+    {
+        base.Show(isShow);
+        if (isShow)
+        {
+            if (UIDataManager.Instance.roleDailyLoginRewRecordConfig == null && !isLoading)
+            {
+                clipView.Show(false);
+                isLoading = true;
+                Cmds1.GetRoleDailyRewRec(
+                    // ReSharper disable once ImplicitlyCapturedClosure
+                    delegate(RoleDailyLoginRewRecordConfig data)
+                    {
+                        UIDataManager.Instance.roleDailyLoginRewRecordConfig = data;
+                        isLoading = false;
+                        clipView.ResetAllItem(DataReader.DaiyLoginRewardList);
+                        clipView.Show(true);
+                        hasInit = true;
+                    }
+                    ,
+                    // ReSharper disable once ImplicitlyCapturedClosure
+                    delegate(string error)
+                    {
+                        isLoading = false;
+                    }
+                    );
+            }
+            else if (UIDataManager.Instance.roleDailyLoginRewRecordConfig != null && !hasInit)
+            {
+                clipView.ResetAllItem(DataReader.DaiyLoginRewardList);
+                clipView.Show(true);
+                hasInit = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SelectTarget : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+}

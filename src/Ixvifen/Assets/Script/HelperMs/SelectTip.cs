@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SelectTip : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+	
+	void Update () {
+	
+	}
+}

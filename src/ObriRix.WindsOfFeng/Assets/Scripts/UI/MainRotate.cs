@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class MainRotate : MonoBehaviour
+{
+
+    void Start()
+    {
+    }
+    void Update()
+    {
+    }
+    void OnEnable()
+    {
+    }
+}
