@@ -146,7 +146,7 @@ public class HeroCardDetailView : BaseView
 		}
 	}
 
-	public override void Show(bool isShow)
+	public override void Show(bool isShow = true)
 	{
 		base.Show(isShow);
 		if(isShow) {

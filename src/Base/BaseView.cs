@@ -32,7 +32,7 @@ public abstract class BaseView {
 		}
 	}
 	
-	public virtual void Show(bool isShow){
+	public virtual void Show(bool isShow = true){
 		NGUITools.SetActive(mGO, isShow);
 	}
 

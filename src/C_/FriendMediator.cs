@@ -27,10 +27,10 @@ public class FriendMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         var list = new List<string>();
-        list.Add(NotificationName.OPEN_FRIEND);
-        list.Add(NotificationName.FRIEND_ADD_AID);
-        list.Add(NotificationName.UPDATE_FRIEND);
-        list.Add(NotificationName.UPDATE_ROLE_INFO);
+        list.Add(NotifyDef.OPEN_FRIEND);
+        list.Add(NotifyDef.FRIEND_ADD_REQUEST);
+        list.Add(NotifyDef.UPDATE_FRIEND);
+        list.Add(NotifyDef.UPDATE_ROLE_INFO);
         return list;
     }
 
@@ -38,13 +38,13 @@ public class FriendMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotificationName.OPEN_FRIEND:
+            case NotifyDef.OPEN_FRIEND:
                 {
                     currTab = (FriendView.Tab)(notification.Body == null ? 0 : (int)notification.Body);
                     OpenView();
                     break;
                 }       
-            case NotificationName.FRIEND_ADD_AID:
+            case NotifyDef.FRIEND_ADD_REQUEST:
                 {
                     if (UIDataManager.Instance.friendBag == null)
                     {
@@ -57,7 +57,7 @@ public class FriendMediator : BaseMediator
                     break;
                 }
 
-            case NotificationName.UPDATE_FRIEND:
+            case NotifyDef.UPDATE_FRIEND:
                 {
                     countMax = UIDataManager.Instance.role.RoleInfo.MaxFriend;
                     if (view != null)
@@ -69,7 +69,7 @@ public class FriendMediator : BaseMediator
                     }
                     break;
                 }
-            case NotificationName.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 {
                     countMax = UIDataManager.Instance.role.RoleInfo.MaxFriend;
                     if(view != null)
@@ -132,7 +132,7 @@ public class FriendMediator : BaseMediator
         UITool.ShowLoading(true, false);
         isLoading = true;
 
-        Cmds1.GetFriendList<FriendBag>((FriendBag data) =>
+        Cmds1.GetFriendList((FriendBag data) =>
         {
             isLoading = false;
             UITool.ShowLoading(false, true);
@@ -236,7 +236,7 @@ public class FriendMediator : BaseMediator
             case "Detail":
                 {
                     view.friendTab.scrollToTop = false;
-                    UITool.ShowCardDetail(friendInfo.HeadHero.GetHeroConfigFromSimple());
+                    UITool.ShowCardDetail(friendInfo.HeadHero.GetHeroConfigFromSimple(), CardAttributelView.Tab.Atlas);
                     break;
                 }
         } 
@@ -292,7 +292,7 @@ public class FriendMediator : BaseMediator
             case "Detail":
                 {
                     view.strangerTab.scrollToTop = false;
-                    UITool.ShowCardDetail(friendInfo.HeadHero.GetHeroConfigFromSimple());
+                    UITool.ShowCardDetail(friendInfo.HeadHero.GetHeroConfigFromSimple(), CardAttributelView.Tab.Atlas);
                     break;
                 }
         } 

@@ -358,7 +358,7 @@ public class FriendTabView : BaseView
 
     private void GetFriendList()
     {   
-        Cmds1.GetFriendList<FriendBag>((FriendBag data) =>
+        Cmds1.GetFriendList((FriendBag data) =>
         {
             UIDataManager.Instance.friendBag = data;
         });

@@ -22,12 +22,12 @@ public class FundActivitiesMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         return new List<string> {
-            NotificationName.OPEN_FUND_VIEW,
-            NotificationName.CLOSE_FUND_VIEW,
-            NotificationName.UPDATE_FUND_VIEW,
-            NotificationName.UPDATE_ROLE_INFO,
-            NotificationName.LEVEL_UP,
-            NotificationName.REFRESH_CHARGE
+            NotifyDef.OPEN_FUND_VIEW,
+            NotifyDef.CLOSE_FUND_VIEW,
+            NotifyDef.UPDATE_FUND_VIEW,
+            NotifyDef.UPDATE_ROLE_INFO,
+            NotifyDef.LEVEL_UP,
+            NotifyDef.REFRESH_CHARGE
         };
     }
 
@@ -35,22 +35,22 @@ public class FundActivitiesMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotificationName.OPEN_FUND_VIEW:
+            case NotifyDef.OPEN_FUND_VIEW:
                 {
                     OpenView();
                     UITool.ShowLoading(false, true);
                     break;
                 }
-            case NotificationName.CLOSE_FUND_VIEW:
+            case NotifyDef.CLOSE_FUND_VIEW:
                 {
                     CloseView();
                     break;
                 }
-            case NotificationName.UPDATE_FUND_VIEW:
+            case NotifyDef.UPDATE_FUND_VIEW:
                 {
                     break;
                 }
-			case NotificationName.UPDATE_ROLE_INFO:
+			case NotifyDef.UPDATE_ROLE_INFO:
 				{
                     if (view != null)
                     {
@@ -59,7 +59,7 @@ public class FundActivitiesMediator : BaseMediator
 					
 					break;
 				}
-			case NotificationName.LEVEL_UP:
+			case NotifyDef.LEVEL_UP:
 			{
 					if (view != null)
 					{
@@ -67,11 +67,11 @@ public class FundActivitiesMediator : BaseMediator
 					}
 					break;
 				}
-           case NotificationName.REFRESH_CHARGE:
+           case NotifyDef.REFRESH_CHARGE:
                 {
                     if (UIDataManager.Instance.role.RoleInfo.VIP >= 4)
                     {
-                        Cmds1.GetRoleFund<RoleFundConfig>((RoleFundConfig data) =>
+                        Cmds1.GetRoleFund((RoleFundConfig data) =>
                         {
                             //更新数据存储
                             DataReader.RoleFundConfig = data;
@@ -93,7 +93,7 @@ public class FundActivitiesMediator : BaseMediator
         base.Init();
         if (UIDataManager.Instance.role.RoleInfo.VIP >= 4)
         {
-            Cmds1.GetRoleFund<RoleFundConfig>((RoleFundConfig data) =>
+            Cmds1.GetRoleFund((RoleFundConfig data) =>
             {
                 //更新数据存储
                 DataReader.RoleFundConfig = data;
@@ -156,11 +156,11 @@ public class FundActivitiesMediator : BaseMediator
                     UITool.ShowFloatMsg(Localization.Get("购买成功"));
                     UIDataManager.Instance.role.RoleInfo.Diamond -= 1000;
                     //发送扣除钻石更新header的通知
-                    Facade.Instance.SendNotification(NotificationName.UPDATE_ROLE_INFO);
+                    Facade.Instance.SendNotification(NotifyDef.UPDATE_ROLE_INFO);
                     //修改该玩家为购买状态
                     UIDataManager.Instance.role.IsBuyFund = true;
 
-                    Cmds1.GetRoleFund<RoleFundConfig>((RoleFundConfig Funddata) =>
+                    Cmds1.GetRoleFund((RoleFundConfig Funddata) =>
                     {
                         //更新数据存储
                         DataReader.RoleFundConfig = Funddata;

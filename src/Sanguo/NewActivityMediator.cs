@@ -34,10 +34,10 @@ public class NewActivityMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> notificationList = new List<string>();
-        notificationList.Add(MsgDef.OPEN_NEWACTIVITY);
-        notificationList.Add(MsgDef.CLOSE_NEWACTIVITY);
-        notificationList.Add(MsgDef.UPDATA_NEWACTIVITY);
-        notificationList.Add(MsgDef.UPDATA_ACTIVITY);
+        notificationList.Add(NotifyDef.OPEN_NEWACTIVITY);
+        notificationList.Add(NotifyDef.CLOSE_NEWACTIVITY);
+        notificationList.Add(NotifyDef.UPDATA_NEWACTIVITY);
+        notificationList.Add(NotifyDef.UPDATA_ACTIVITY);
 
 
         return notificationList;
@@ -50,7 +50,7 @@ public class NewActivityMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case MsgDef.OPEN_NEWACTIVITY:
+            case NotifyDef.OPEN_NEWACTIVITY:
                 OpenView();
                 currTab = notification.Body == null ? NewActivityPanel.NewActivityType.ONE: (NewActivityPanel.NewActivityType)notification.Body;  
                 if (view != null && currTab == NewActivityPanel.NewActivityType.FOUR)
@@ -118,11 +118,11 @@ public class NewActivityMediator : BaseMediator
                 }
                 break;
 
-            case MsgDef.CLOSE_NEWACTIVITY:
+            case NotifyDef.CLOSE_NEWACTIVITY:
                 CloseView();
                 break;
 
-            case MsgDef.UPDATA_NEWACTIVITY:
+            case NotifyDef.UPDATA_NEWACTIVITY:
                 if (view != null)
                 {
                     currTab = notification.Body == null ? NewActivityPanel.NewActivityType.ONE : (NewActivityPanel.NewActivityType)notification.Body ;
@@ -134,7 +134,7 @@ public class NewActivityMediator : BaseMediator
                 }
                 break;
 
-            case MsgDef.UPDATA_ACTIVITY:
+            case NotifyDef.UPDATA_ACTIVITY:
                 if (view != null)
                 {
                     view.newfirstPunch.upData();

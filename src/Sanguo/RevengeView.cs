@@ -42,7 +42,7 @@ public class RevengeItem : BaseItem
                 SceneControl.Instance.battleType = SceneControl.BattleType.FIELD;
                 FengFieldData.Instance.isChangeZhen = 0;
                 FengFieldData.Instance.type = 0;
-                Facade.Instance.SendNotification(MsgDef.OPEN_EMBATTLE);
+                Facade.Instance.SendNotification(NotifyDef.OPEN_EMBATTLE);
             }, null);
     }
 

@@ -24,7 +24,7 @@ public class CardItemView : BaseItem
 
     private UISprite jobSprite;
 
-    public CardItemView(GameObject go,object itemVO) : base(go, itemVO)
+    public CardItemView(GameObject go,object itemVO = null) : base(go, itemVO)
     {
      
     }
@@ -108,7 +108,7 @@ public class CardItemView : BaseItem
 
     }
 
-    public override void Show(bool isShow)
+    public override void Show(bool isShow = true)
     {
         base.Show(isShow);
 

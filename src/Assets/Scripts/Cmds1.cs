@@ -1065,7 +1065,7 @@ public static class Cmds1
     /// <param name="limitId"></param>
     /// <param name="callback"></param>
     /// <param name="error"></param>
-    public static void SetLimitOpen(LimitIdEum limitId, Action<bool> callback, Action<string> error = null)
+    public static void SetLimitOpen(LimitIdEum limitId, Action<bool> callback = null, Action<string> error = null)
     {
         ConvertHelper1.ExchangeData<LimitIdEum, bool>(Mono, ExchangeMethod.SetLimitOpen, limitId, callback, error);
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 using SPacket;
 using System;
 
@@ -62,7 +63,7 @@ public class GuildSkillItem : BaseItem
                 UIDataManager.Instance.sociatyConfig.SociatyScience[vo._id] = data;
             }
             Update();
-            Facade.Instance.SendNotification(StrConst.UPDATA_GUILD_INFO);
+            Facade.Instance.SendNotification(NotifyDef.UPDATA_GUILD_INFO);
         }, null);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using PureMVC.Patterns;
 using System.Collections.Generic;
 using SPacket;
 using UnityEngine;
@@ -118,16 +119,16 @@ public class MyGuildView : BaseView
                 {
                     msg = UIDataManager.Instance.mSociatyMemberConfig.Job != SociatyMemberJob.Member ?
                       "确定要离开公会？" : "确定要解散公会？";
-                    MsgBox.Instance.Show(LeaveGuild, "提 示", msg);
+                    MsgBox.Instance.Show(LeaveGuild, "提 示", msg, "确 定", "取 消");
                 }
                 break;
             case "GuildList":
-                Facade.Instance.SendNotification(StrConst.OPEN_GUID, GuildView.Tab.GuildList);
+                Facade.Instance.SendNotification(NotifyDef.OPEN_GUILD, GuildView.Tab.GuildList);
                 break;
             case "Member":
                 break;
             case "Contribution":
-                Facade.Instance.SendNotification(StrConst.OPEN_GUID, GuildView.Tab.Contribution);
+                Facade.Instance.SendNotification(NotifyDef.OPEN_GUILD, GuildView.Tab.Contribution);
                 break;
             case "Tips":
                 rulePanel.SetActive(true);
@@ -154,14 +155,14 @@ public class MyGuildView : BaseView
         //param true: 设置公会描述 false:图标描述
         if (param)
         {
-            Facade.Instance.SendNotification(StrConst.OPEN_GUID, GuildView.Tab.GuildDesSetting);
+            Facade.Instance.SendNotification(NotifyDef.OPEN_GUILD, GuildView.Tab.GuildDesSetting);
         }
         else
         {
             SetGuildIconVO vo = new SetGuildIconVO();
             vo.type = GuildIconSettingView.OpenType.Setting;
             vo.iconStr = UIDataManager.Instance.sociatyConfig.IcoInfo;
-            Facade.Instance.SendNotification(StrConst.OPEN_GUILD_ICON_SETTING, vo);
+            Facade.Instance.SendNotification(NotifyDef.OPEN_GUILD_ICON_SETTING, vo);
         }
     }
 
@@ -176,7 +177,7 @@ public class MyGuildView : BaseView
     {
         isDimiss = param;
         string msg = param ? "确定要解散公会？" : "确定要离开公会？";
-        MsgBox.Instance.Show(LeaveGuild, "提 示", msg);
+        MsgBox.Instance.Show(LeaveGuild, "提 示", msg, "确 定", "取 消");
     }
 
     void LeaveGuild(bool param)
@@ -193,7 +194,7 @@ public class MyGuildView : BaseView
                     if (data)
                     {
                         UIDataManager.Instance.sociatyConfig = null;
-                        Facade.Instance.SendNotification(StrConst.OPEN_GUID, GuildView.Tab.GuildList);
+                        Facade.Instance.SendNotification(NotifyDef.OPEN_GUILD, GuildView.Tab.GuildList);
                     }
                 }, null);
             }
@@ -203,7 +204,7 @@ public class MyGuildView : BaseView
                 Cmds1.LeaveSociaty(data =>
                 {
                     UIDataManager.Instance.sociatyConfig = null;
-                    Facade.Instance.SendNotification(StrConst.OPEN_GUID, GuildView.Tab.GuildList);
+                    Facade.Instance.SendNotification(NotifyDef.OPEN_GUILD, GuildView.Tab.GuildList);
                     UITool.ShowLoading(false);
                 }, null);
             }

@@ -1,6 +1,6 @@
 using System.Collections;
 
-using DataSource;
+using static DataSource;
 using PureMVC.Patterns;
 
 using UnityEngine;

@@ -1,4 +1,4 @@
-using DataSource;
+using static DataSource;
 
 using UnityEngine;
 

@@ -41,13 +41,13 @@ public class UCSDKControl : BaseSDK
 		UCGameSdk.exitSDK();
 	}
 	
-	public override bool ShowKKKLogin()
+	public override bool ShowQUASALIALogin()
 	{
 		UCGameSdk.login( false, string.Empty);
 		return true;
 	}
 	
-	public override void KKKSendMsg(string severName,string roleId,string nike,int level,string severid)
+	public override void QUASALIASendMsg(string severName,string roleId,string nike,int level,string severid)
 	{
 		// 提交扩展数据
 		JsonData extraJson=new JsonData();
@@ -65,7 +65,7 @@ public class UCSDKControl : BaseSDK
 		UCGameSdk.notifyZone( severName,  roleId,  nike);
 	}
 	
-	public override void KkkBuyItem(int money,string id="",string productDes="",string productName="",string levonId="")
+	public override void QuasaliaBuyItem(int money,string id="",string productDes="",string productName="",string levonId="")
 	{
 		// 设置是否使用自有支付，必填字段，不能为空，设置为true则不再通过SDK进行进行支付。
 		bool isUseLocalPay = false;
@@ -110,7 +110,7 @@ public class UCSDKControl : BaseSDK
 			StatisticsManager.Instance.Plat_Id = (int)json["data"]["PlatId"];
 
 			Log.Print("获取ID成功:"+accountId);
-			DataSource.hasKKKLoginBack = true;
+			DataSource.hasQUASALIALoginBack = true;
 			string userid = accountId;
 		    StatisticsManager.Instance.UserId = accountId;
             Log.Garnevik("userid:" + userid);

@@ -22,7 +22,7 @@ public class VIVOSDKControl : BaseSDK
 	}
 	
 	//界面登陆接口
-	public override bool ShowKKKLogin()
+	public override bool ShowQUASALIALogin()
 	{
 		
 		Log.Fenritia("调用vovo登陆界面",string.Empty);
@@ -49,7 +49,7 @@ public class VIVOSDKControl : BaseSDK
 	}
 	
 	//充值调用
-	public override void KkkBuyItem (int _money ,string id="",string _productDes="",string _productName="" ,string levonId="")
+	public override void QuasaliaBuyItem(int _money ,string id="",string _productDes="",string _productName="" ,string levonId="")
 	{
 		productDes=_productDes;
 		productName=_productName;
@@ -138,7 +138,7 @@ public class VIVOSDKControl : BaseSDK
 			,"&"},StringSplitOptions.RemoveEmptyEntries);
 		    string accountId = (string)json["uid"];
 			StatisticsManager.Instance.Plat_Id = (int)json["PlatId"];
-			DataSource.hasKKKLoginBack = true;
+			DataSource.hasQUASALIALoginBack = true;
 			string userid = accountId;
 		    Log.Garnevik("userid:" + userid);
 		    StatisticsManager.Instance.AccountLogin();

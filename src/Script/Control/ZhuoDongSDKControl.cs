@@ -36,7 +36,7 @@ public class ZhuoDongSDKControl : BaseSDK
 	}
 	
 	//界面登陆接口
-	public override bool ShowKKKLogin()
+	public override bool ShowQUASALIALogin()
 	{
 		if(hasLoginSucess)
 			return false;
@@ -65,7 +65,7 @@ public class ZhuoDongSDKControl : BaseSDK
 	}
 	
 	//充值调用
-	public override void KkkBuyItem (int _money ,string id="",string _productDes="",string _productName="" ,string levonId="")
+	public override void QuasaliaBuyItem(int _money ,string id="",string _productDes="",string _productName="" ,string levonId="")
 	{	
 		productDes=_productDes;
 		productName=_productName;
@@ -152,7 +152,7 @@ public class ZhuoDongSDKControl : BaseSDK
 		if((int)json["state"]["code"] == 0)//卓动验证成功
 		{
 			StatisticsManager.Instance.Plat_Id = (int)json["PlatId"];
-			DataSource.hasKKKLoginBack = true;
+			DataSource.hasQUASALIALoginBack = true;
 			 StatisticsManager.Instance.AccountLogin();
 			Facade.Instance.SendNotification("INITSEVERLIST");
 			StatisticsManager.Instance.UserId = accountId;

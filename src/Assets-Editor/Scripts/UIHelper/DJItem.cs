@@ -48,7 +48,7 @@ public class DJItem : BaseItem
                 Cmds1.GetStartSevenReward(str, (list) =>
                 {
                     UITool.ShowLoading(false, true);
-                    UIDataManager.Instance.AddRewardData(list, isShow: false, isSendMsg: true);
+                    UIDataManager.Instance.AddRewardData(list, false, true);
                     if (vo.Id == 1)
                     {
                         DataReader.RoleStartSevenConfig.GetStartReward[UIDataManager.Instance.DJDay].RewardOne = 1;

@@ -236,7 +236,7 @@ public class DupPrizeView : BaseView
     public static void showDupPrize()
     {
         curCofing = DataSource.PaTaZhenConfigs[DataSource.PaTaZhenConfigs.Count - 1];
-        Facade.Instance.SendNotification(NotificationNames.OPEN_DUP, DupView.Tab.DupPrize);
+        Facade.Instance.SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.DupPrize);
     }
 
     public static void showDupPrize(bool isWin, int wave)

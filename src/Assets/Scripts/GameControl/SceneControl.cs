@@ -19,6 +19,7 @@ public class SceneControl : MonoBehaviour
 		Experience=7,//历练洞
 		FIELD = 8,//国战
 		INTRUSION = 9,//入侵
+		PVP = 10,
 	}
 	public delegate void LoadLevelCallBack();
 
@@ -163,7 +164,7 @@ public class SceneControl : MonoBehaviour
 		firstEnterMain = false;
 		if(DataSource.LoginOut && GameStart.Instance.sdkControl != null)
 		{
-			GameStart.Instance.sdkControl.kkkLogoutCallback(null);
+			GameStart.Instance.sdkControl.quasaliaLogoutCallback(null);
 			return;
 		}
 		ProgressBar.Instance.Update(0.91f);
@@ -373,7 +374,7 @@ public class SceneControl : MonoBehaviour
 	{
 		if(DataSource.LoginOut && GameStart.Instance.sdkControl != null)
 		{
-			GameStart.Instance.sdkControl.kkkLogoutCallback(null);
+			GameStart.Instance.sdkControl.quasaliaLogoutCallback(null);
 			return;
 		}
 		if(DataSource.RefreshRoleInfo)

@@ -24,8 +24,8 @@ public class GuildDetailMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> notifications = new List<string>();
-        notifications.Add(StrConst.OPEN_GUILD_DETAIL);
-        notifications.Add(StrConst.CLOSE_GUILD_DETAIL);
+        notifications.Add(NotifyDef.OPEN_GUILD_DETAIL);
+        notifications.Add(NotifyDef.CLOSE_GUILD_DETAIL);
         return notifications;
     }
 
@@ -33,7 +33,7 @@ public class GuildDetailMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case StrConst.OPEN_GUILD_DETAIL:
+            case NotifyDef.OPEN_GUILD_DETAIL:
                 currTab = notification.Body == null ? GuildDetailView.Tab.GuildList : (GuildDetailView.Tab)notification.Body;
                 if (view != null)
                 {
@@ -41,7 +41,7 @@ public class GuildDetailMediator : BaseMediator
                 }
                 OpenView();
                 break;
-            case StrConst.CLOSE_GUILD_DETAIL:
+            case NotifyDef.CLOSE_GUILD_DETAIL:
                 Close();
                 break;
         }

@@ -59,10 +59,10 @@ public class MainUIMediator : BaseMediator
 	public override IList<string> ListNotificationInterests()
 	{
 		List<string> list = new List<string>();
-		list.Add(Notify.OPEN_MAIN_UI);
-		list.Add(Notify.UPDATE_ROLE_INFO);
-		list.Add(Notify.UPDATE_ROLE_ICON);
-		list.Add(Notify.SHOW_SINGLE);
+		list.Add(NotifyDef.OPEN_MAIN_UI);
+		list.Add(NotifyDef.UPDATE_ROLE_INFO);
+		list.Add(NotifyDef.UPDATE_ROLE_ICON);
+		list.Add(NotifyDef.SHOW_SINGLE);
 
 		return list;
 	}
@@ -71,20 +71,20 @@ public class MainUIMediator : BaseMediator
 	{
 		switch (notification.Name) 
 		{
-			case Notify.OPEN_MAIN_UI:
+			case NotifyDef.OPEN_MAIN_UI:
 				OpenView ();
 				break;
-			case Notify.UPDATE_ROLE_INFO:
+			case NotifyDef.UPDATE_ROLE_INFO:
 				UpdateData ();
 				PreLoadData.Instance.CheckSystemOpen();
 				break;
-			case Notify.UPDATE_ROLE_ICON:
+			case NotifyDef.UPDATE_ROLE_ICON:
 				if(view !=null){
 					NGUITools.SetActive(view.firstRecharge, false);
 					view.updatySingle();
 				}
 				break;
-			case Notify.SHOW_SINGLE:
+			case NotifyDef.SHOW_SINGLE:
 				if(view !=null){
 					view.updatySingle();
 				}
@@ -100,7 +100,7 @@ public class MainUIMediator : BaseMediator
 		UpdateData ();
 		base.Init ();
 		if (UIDataManager.Instance.localGuideStep >= 7) {
-			SendNotification (Notify.OPEN_NOTICE);
+			SendNotification (NotifyDef.OPEN_NOTICE);
 		}
 	}
 	
@@ -141,7 +141,7 @@ public class MainUIMediator : BaseMediator
 		switch (btnName) 
 		{
 			case "ActivityNotice":
-				SendNotification(Notify.OPEN_ACTIVITYNOTICE); 
+				SendNotification(NotifyDef.OPEN_ACTIVITYNOTICE); 
 				MainSceneManager.Instance.CloseAllTips();
 			break;
 			case "Intrusion":
@@ -155,7 +155,7 @@ public class MainUIMediator : BaseMediator
 				{
 					if(MainSceneManager.HasNews[30])
 					{
-						SendNotification(Notify.OPEN_INTRUSION);
+						SendNotification(NotifyDef.OPEN_INTRUSION);
 						MainSceneManager.Instance.CloseAllTips();
 					}
 					else
@@ -167,23 +167,23 @@ public class MainUIMediator : BaseMediator
 				}
 			break;
 			case "SignIn": 
-				SendNotification(Notify.OPEN_LOGINAWARD);
+				SendNotification(NotifyDef.OPEN_LOGINAWARD);
 				MainSceneManager.Instance.CloseAllTips();
 			break;
 			case "Coin": 
-				SendNotification(Notify.OPEN_BUYGOLD_VIEW);
+				SendNotification(NotifyDef.OPEN_BUYGOLD_VIEW);
 				MainSceneManager.Instance.CloseAllTips();
 			break;
 			case "Gold": 
-				Facade.Instance.SendNotification(Notify.OPEN_VIP_VIEW);
+				Facade.Instance.SendNotification(NotifyDef.OPEN_VIP_VIEW);
 				MainSceneManager.Instance.CloseAllTips();
 			break;
 			case "Strength":
-				Facade.Instance.SendNotification(Notify.OPEN_BUYTILI_VIEW);
+				Facade.Instance.SendNotification(NotifyDef.OPEN_BUYTILI_VIEW);
 
 			break;
 			case "Recharge": 
-				SendNotification(Notify.OPEN_VIP_VIEW);
+				SendNotification(NotifyDef.OPEN_VIP_VIEW);
 				MainSceneManager.Instance.CloseAllTips();
 			break;
 			case "Boss":
@@ -192,11 +192,11 @@ public class MainUIMediator : BaseMediator
 					if(UIDataManager.Instance.role.LimitDic[LimitIdEum.StrongeEnemy] == 1)
 					{
 						MainSceneManager.Instance.CloseAllTips();
-						SendNotification(Notify.Open_Boss);
+						SendNotification(NotifyDef.Open_Boss);
 					}
 					else
 					{
-						SendNotification(Notify.Open_Boss);
+						SendNotification(NotifyDef.Open_Boss);
 						MainSceneManager.Instance.CloseAllTips();
 					}
 				}
@@ -206,34 +206,34 @@ public class MainUIMediator : BaseMediator
 				}
 			break;
 			case "FirstRecharge":
-				SendNotification(Notify.OPEN_NEWACTIVITY, null);
+				SendNotification(NotifyDef.OPEN_NEWACTIVITY, null);
 			break;
 			case "Rank":
-				SendNotification(Notify.OPEN_Rank);
+				SendNotification(NotifyDef.OPEN_Rank);
 			break;
 			case "Notice":
-				SendNotification(Notify.OPEN_NOTICE_VIEW);
+				SendNotification(NotifyDef.OPEN_NOTICE_VIEW);
 			break;
 			case "BigWheel":
-				SendNotification(Notify.OPEN_BIGWHEEL_VIEW);
+				SendNotification(NotifyDef.OPEN_BIGWHEEL_VIEW);
 			break;
 			case "single":
-				SendNotification(Notify.OPEN_SINGLE);
+				SendNotification(NotifyDef.OPEN_SINGLE);
 			break;
 			case "Qiri":
-				SendNotification(Notify.OPEN_NEWACTIVITY, NewActivityPanel.NewActivityType.FOUR);
+				SendNotification(NotifyDef.OPEN_NEWACTIVITY, NewActivityPanel.NewActivityType.FOUR);
 			break;
 			case "Level":
-				SendNotification(Notify.OPEN_LEVELACTIVITY);
+				SendNotification(NotifyDef.OPEN_LEVELACTIVITY);
 			break;
 			case "flashSale":
-				SendNotification(Notify.OPEN_FLASHSALE);
+				SendNotification(NotifyDef.OPEN_FLASHSALE);
 			break;
 			case "fund":
-				SendNotification(Notify.OPEN_FUND_VIEW);
+				SendNotification(NotifyDef.OPEN_FUND_VIEW);
 			break;
 			case "doubleJoe":
-				SendNotification(Notify.OPEN_DJACTIVITY);
+				SendNotification(NotifyDef.OPEN_DJACTIVITY);
 			break;
 		}
 	}
@@ -241,7 +241,7 @@ public class MainUIMediator : BaseMediator
 	private void GoToVip(bool is_Click)
 	{
 		if(is_Click)
-			Facade.Instance.SendNotification(Notify.OPEN_VIP_VIEW,VipView.VipType.TWO);
+			Facade.Instance.SendNotification(NotifyDef.OPEN_VIP_VIEW,VipView.VipType.TWO);
 	}
 
 	private void VipShowTips(int Vip_Level,int MaxTime)
@@ -255,7 +255,7 @@ public class MainUIMediator : BaseMediator
 
 		if(MainSceneManager.HasNews[30])
 		{
-			SendNotification(Notify.OPEN_INTRUSION);
+			SendNotification(NotifyDef.OPEN_INTRUSION);
 			MainSceneManager.Instance.CloseAllTips();
 		}
 		else{

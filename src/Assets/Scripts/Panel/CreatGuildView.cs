@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 using DataTable;
 
 public class CreatGuildView : BaseView
@@ -77,7 +78,7 @@ public class CreatGuildView : BaseView
                 vo.iconStr = "0,0,0";
 
                 Show(false);
-                Facade.Instance.SendNotification(StrConst.OPEN_GUILD_ICON_SETTING, vo);
+                Facade.Instance.SendNotification(NotifyDef.OPEN_GUILD_ICON_SETTING, vo);
                 break;
         }
     }

@@ -204,7 +204,7 @@ public class SDKControl : MonoBehaviour
             {
                 Log.Garnevik("-------------------------登陆成功--------------------------------");
                 string[] ppt = data.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
-                DataSource.hasKKKLoginBack = true;
+                DataSource.hasQUASALIALoginBack = true;
                 string userid = ppt[1];
                 Log.Garnevik("userid:" + userid);
                 StatisticsManager.Instance.AccountLogin();
@@ -219,7 +219,7 @@ public class SDKControl : MonoBehaviour
 
     public void AnyLogin()
     {
-        DataSource.hasKKKLoginBack = true;
+        DataSource.hasQUASALIALoginBack = true;
         string userid = AnySDKUser.getInstance().getUserID();
         Log.Garnevik("userid:" + userid);
         StatisticsManager.Instance.AccountLogin();
@@ -251,7 +251,7 @@ public class SDKControl : MonoBehaviour
 
             Log.Print("获取ID成功:" + accountId);
 
-            DataSource.hasKKKLoginBack = true;
+            DataSource.hasQUASALIALoginBack = true;
             string userid = accountId;
             Log.Garnevik("userid:" + userid);
             StatisticsManager.Instance.AccountLogin();
@@ -296,7 +296,7 @@ public class SDKControl : MonoBehaviour
         UITool.ShowLoading(false);
         DataSource.LoginOut = true;
         Facade.Instance.SendNotification("OPEN_LOGIN",LoginView.Tab.LoginStart);
-        DataSource.hasSelectServer = DataSource.hasKKKLoginBack = false;
+        DataSource.hasSelectServer = DataSource.hasQUASALIALoginBack = false;
         LoginMediator.Instance.isLogining = false;
         ProgressBar.Instance.Close();
     }

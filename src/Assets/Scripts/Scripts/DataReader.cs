@@ -154,7 +154,7 @@ public class DataReader
     }
 
     #region Public Method
-    public static IEnumerator ReadDataByVersion(System.Action callback)
+    public static IEnumerator ReadDataByVersion(System.Action callback = null)
     {
         dataReadCallback = callback;
         if (isReading)

@@ -9,7 +9,7 @@ using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using VersionControl;
 using torredex;
-using LandeliaBuildSetting;
+using static LandeliaBuildSetting;
 
 public class GameStart : MonoBehaviour
 {

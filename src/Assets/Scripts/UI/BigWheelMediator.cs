@@ -21,9 +21,9 @@ public class BigWheelMediator : BaseMediator
     {
         List<string> result = new List<string>();
 
-        result.Add(NotificationName.OPEN_BIGWHEEL_VIEW);
-        result.Add(NotificationName.CLOSE_BIGWHEEL_VIEW);
-        result.Add(NotificationName.UPDATA_BIGWHEEL_VIEW);
+        result.Add(NotifyDef.OPEN_BIGWHEEL_VIEW);
+        result.Add(NotifyDef.CLOSE_BIGWHEEL_VIEW);
+        result.Add(NotifyDef.UPDATA_BIGWHEEL_VIEW);
         return result;
     }
 
@@ -32,16 +32,16 @@ public class BigWheelMediator : BaseMediator
 
         switch (notification.Name)
         {
-            case NotificationName.OPEN_BIGWHEEL_VIEW:
+            case NotifyDef.OPEN_BIGWHEEL_VIEW:
                 OpenView();
                 UITool.ShowLoading(false, true, string.Empty);
                 break;
 
-            case NotificationName.CLOSE_BIGWHEEL_VIEW :
+            case NotifyDef.CLOSE_BIGWHEEL_VIEW :
                 CloseView();
                 break;
 
-            case NotificationName.UPDATA_BIGWHEEL_VIEW:
+            case NotifyDef.UPDATA_BIGWHEEL_VIEW:
                 if (view != null)
                 {
                 }

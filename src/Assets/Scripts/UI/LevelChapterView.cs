@@ -157,7 +157,7 @@ public class LevelChapterView : BaseView
 
                 Log.Wsy("进入的章和关是" + UIDataManager.Instance.chapterSelected + " ------" + UIDataManager.Instance.sectionSelected);
 
-                Facade.Instance.SendNotification(NotificationName.OPEN_MAP_MESSAGE);
+                Facade.Instance.SendNotification(NotifyDef.OPEN_MAP_MESSAGE);
 
                 NewGuildManager.Instance.removeGuild(BattleLevelView.instace.cachedGO,true);
             }

@@ -17,14 +17,14 @@ public class LoginAwardMediator : BaseMediator
 	
 	public override IList<string> ListNotificationInterests(){
 		List<string> list = new List<string> ();
-		list.Add (NotifyConst.OpenLoginAward);
+		list.Add (NotifyDef.OPEN_LOGINAWARD);
 		return list;
 	}
 
 	public override void HandleNotification(INotification notification){
 		string name = notification.Name;
 		switch(name){
-		case NotifyConst.OpenLoginAward:
+		case NotifyDef.OPEN_LOGINAWARD:
 			OpenView();
 			break;
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 using System;
 /// <summary>
 /// 领地面板

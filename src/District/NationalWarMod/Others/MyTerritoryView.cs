@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 using System;
 using System.Collections.Generic;
 

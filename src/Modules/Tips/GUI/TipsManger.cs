@@ -33,7 +33,7 @@ public class TipsManger
 	}
 
 
-	public void RegisterTips(GameObject go,object vo,Vector3 postion ,Layer layer=Layer.NORMAL)
+	public void RegisterTips(GameObject go,object vo,Vector3 postion = default(Vector3),Layer layer=Layer.NORMAL)
 	{
 		if (!tipsPool.ContainsKey (go)&&!tipsPositionPool.ContainsKey(go)) 
 		{

@@ -1,4 +1,5 @@
 using System;
+using PureMVC.Patterns;
 using UnityEngine;
 
 #region Item
@@ -49,7 +50,7 @@ public class BossItem : BaseItem
         switch (source.name)
         {
             case "Detail":
-                Facade.Instance.SendNotification(NotiConst.OPEN_BossDetail, vo);
+                Facade.Instance.SendNotification(NotifyDef.OPEN_BossDetail, vo);
                 break;
             case "Fight":
                 Global.enimyCreateConfig = vo;
@@ -66,7 +67,7 @@ public class BossItem : BaseItem
                 }
                 if (attackNum < 3 && BossMediator.Instance.tspan.Ticks < 0)
                 {
-                    Facade.Instance.SendNotification(NotiConst.OPEN_EMBATTLE);
+                    Facade.Instance.SendNotification(NotifyDef.OPEN_EMBATTLE);
                     BossMediator.Instance.GetLastTime();
                 }
                 else if (attackNum >= 3)

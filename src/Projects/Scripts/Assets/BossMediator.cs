@@ -38,9 +38,9 @@ public class BossMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> list = new List<string>();
-        list.Add(NotiConst.Open_Boss);
-        list.Add(NotiConst.OPEN_BossDetail);
-        list.Add(NotiConst.Close_Boss);
+        list.Add(NotifyDef.Open_Boss);
+        list.Add(NotifyDef.OPEN_BossDetail);
+        list.Add(NotifyDef.Close_Boss);
         return list;
     }
 
@@ -48,7 +48,7 @@ public class BossMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotiConst.Open_Boss:
+            case NotifyDef.Open_Boss:
                 int limiLv = UIDataManager.Instance.role.LimitDic.ContainsKey(LimitIdEum.GoToEnemy)
                     ? UIDataManager.Instance.role.LimitDic[LimitIdEum.GoToEnemy]
                     : -1;
@@ -72,7 +72,7 @@ public class BossMediator : BaseMediator
                     });
                 }
                 break;
-            case NotiConst.OPEN_BossDetail:
+            case NotifyDef.OPEN_BossDetail:
                 currTab = BossView.Tab.BossDetail;
                 if (view != null)
                 {
@@ -80,7 +80,7 @@ public class BossMediator : BaseMediator
                     view.bossDetail.SetVO(notification.Body as StrongEnimyCreateConfig);
                 }
                 break;
-            case NotiConst.Close_Boss:
+            case NotifyDef.Close_Boss:
                 CloseView();
                 break;
         }

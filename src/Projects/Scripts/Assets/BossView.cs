@@ -1,4 +1,5 @@
 using UnityEngine;
+using PureMVC.Patterns;
 
 #region View
 
@@ -189,7 +190,7 @@ public class BossDetailView : BaseView
         }
         if (attackNum < 3 && BossMediator.Instance.tspan.Ticks < 0)
         {
-            Facade.Instance.SendNotification(NotiConst.OPEN_EMBATTLE);
+            Facade.Instance.SendNotification(NotifyDef.OPEN_EMBATTLE);
             BossMediator.Instance.GetLastTime();
         }
         else if (attackNum >= 3)

@@ -24,10 +24,10 @@ public class BuyGoldMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> list = new List<string>();
-        list.Add(NotiConst.OPEN_BUYGOLD_VIEW);
-        list.Add(NotiConst.CLOSE_BUYGOLD_VIEW);
-        list.Add(NotiConst.UPDATE_BUYGOLD_VIEW);
-        list.Add(NotiConst.REFRESH_CHARGE);
+        list.Add(NotifyDef.OPEN_BUYGOLD_VIEW);
+        list.Add(NotifyDef.CLOSE_BUYGOLD_VIEW);
+        list.Add(NotifyDef.UPDATE_BUYGOLD_VIEW);
+        list.Add(NotifyDef.REFRESH_CHARGE);
         return list;
     }
 
@@ -35,18 +35,18 @@ public class BuyGoldMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotiConst.OPEN_BUYGOLD_VIEW:
+            case NotifyDef.OPEN_BUYGOLD_VIEW:
                 OpenView();
                 UITool.ShowLoading(false);
                 break;
-            case NotiConst.CLOSE_BUYGOLD_VIEW:
+            case NotifyDef.CLOSE_BUYGOLD_VIEW:
                 view.critSprite.alpha = 0;
                 CloseView();
                 break;
-            case NotiConst.UPDATE_BUYGOLD_VIEW:
+            case NotifyDef.UPDATE_BUYGOLD_VIEW:
                 view.setinfo();
                 break;
-            case NotiConst.REFRESH_CHARGE:
+            case NotifyDef.REFRESH_CHARGE:
                 if (view != null)
                 {
                     view.setinfo();
@@ -82,7 +82,7 @@ public class BuyGoldMediator : BaseMediator
                 view.critSprite.alpha = 0;
                 if (CardEvolveView.CardEvolveCount == 1)
                 {
-                    Facade.Instance.SendNotification(NotiConst.OPEN_EVOLVE,CardAttributeMediator.cardEvolve);
+                    Facade.Instance.SendNotification(NotifyDef.OPEN_EVOLVE,CardAttributeMediator.cardEvolve);
                     CardEvolveView.CardEvolveCount = 0;
                 }
                 Close();

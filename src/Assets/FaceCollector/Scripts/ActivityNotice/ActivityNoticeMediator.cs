@@ -18,7 +18,7 @@ public class ActivityNoticeMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> list = new List<string>();
-        list.Add(NotifyEvent.OPEN_ACTIVITYNOTICE);
+        list.Add(NotifyDef.OPEN_ACTIVITYNOTICE);
         return list;
     }
 
@@ -26,7 +26,7 @@ public class ActivityNoticeMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotifyEvent.OPEN_ACTIVITYNOTICE:
+            case NotifyDef.OPEN_ACTIVITYNOTICE:
                 OpenView();
                 break;
         }

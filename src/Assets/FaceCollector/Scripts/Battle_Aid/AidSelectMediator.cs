@@ -22,8 +22,8 @@ public class AidSelectMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> list = new List<string>();
-        list.Add(NotifyEvent.OPEN_AID_SELECT);
-        list.Add(NotifyEvent.ADD_BATTILE_GUILD);
+        list.Add(NotifyDef.OPEN_AID_SELECT);
+        list.Add(NotifyDef.ADD_BATTILE_GUILD);
         return list;
     }
 
@@ -31,13 +31,13 @@ public class AidSelectMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotifyEvent.OPEN_AID_SELECT:
+            case NotifyDef.OPEN_AID_SELECT:
                 currTab = (AidSelectView.Tab)(notification.Body == null ? 0 : (int)notification.Body);
                 if (view != null)
                     view.curTab = currTab;
                 OpenView();
                 break;
-            case NotifyEvent.ADD_BATTILE_GUILD:
+            case NotifyDef.ADD_BATTILE_GUILD:
                 if (view != null)
                     addNewGuild();
                 break;
@@ -69,34 +69,34 @@ public class AidSelectMediator : BaseMediator
                     SceneControl.BattleType type = SceneControl.Instance.battleType;
                     switch (type)
                     {
-                        case SceneControl.BattleType.NONE:
-                            SendNotification(NotifyEvent.OPEN_BATTLE);
+                        case SceneControl.BattleType.Start:
+                            SendNotification(NotifyDef.OPEN_BATTLE);
                             break;
-                        case SceneControl.BattleType.PATA:
-                            SendNotification(NotifyEvent.OPEN_CHALLENGE);
+                        case SceneControl.BattleType.Challenge:
+                            SendNotification(NotifyDef.OPEN_CHALLENGE);
                             break;
-                        case SceneControl.BattleType.PATADUP:
-                            SendNotification(NotifyEvent.OPEN_DUP, DupView.Tab.PataDup);
+                        case SceneControl.BattleType.PaTaDup:
+                            SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.PataDup);
                             break;
-                        case SceneControl.BattleType.TIMELIMITEDOUP:
-                            SendNotification(NotifyEvent.OPEN_DUP, DupView.Tab.TimeLimitDup);
+                        case SceneControl.BattleType.TimeLimitDup:
+                            SendNotification(NotifyDef.OPEN_DUP, DupView.Tab.TimeLimitDup);
                             break;
                         case SceneControl.BattleType.PVP:
                             break;
-                        case SceneControl.BattleType.SINGLEBOSS:
-                            SendNotification(NotifyEvent.Open_Boss);
+                        case SceneControl.BattleType.Boss:
+                            SendNotification(NotifyDef.Open_Boss);
                             break;
-                        case SceneControl.BattleType.EXPERICENCE:
-                            SendNotification(NotifyEvent.OPEN_EXPERICENCE_VIEW);
+                        case SceneControl.BattleType.Experience:
+                            SendNotification(NotifyDef.OPEN_EXPERICENCE_VIEW);
                             break;
-                        case SceneControl.BattleType.NATIONALMAP:
-                            SendNotification(NotifyEvent.OPEN_NATIONAL_VIEW);
+                        case SceneControl.BattleType.FIELD:
+                            SendNotification(NotifyDef.OPEN_NATIONAL_VIEW);
                             break;
                     }
                 }
                 else
                 {
-                    SendNotification(NotifyEvent.OPEN_EMBATTLE);
+                    SendNotification(NotifyDef.OPEN_EMBATTLE);
                     currTab = view.curTab = AidSelectView.Tab.AISSELECT;
                 }
                 break;
@@ -128,13 +128,13 @@ public class AidSelectMediator : BaseMediator
                     PlayerPrefs.SetString("TeamLeader" + key, hc.CardId);
                 }
                
-                SendNotification(NotifyEvent.OPEN_EMBATTLE);
+                SendNotification(NotifyDef.OPEN_EMBATTLE);
                 NewGuildManager.Instance.removeGuild(view.cachedGO);
                 break;
             case "Btn_Cancel":
                 if (currTab == AidSelectView.Tab.AISSELECT)
                     UIDataManager.Instance.AidRole = null;
-                SendNotification(NotifyEvent.OPEN_EMBATTLE);
+                SendNotification(NotifyDef.OPEN_EMBATTLE);
                 break;
         }
     }

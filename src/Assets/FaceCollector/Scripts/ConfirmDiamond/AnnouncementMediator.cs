@@ -21,8 +21,8 @@ public class AnnouncementMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> list = new List<string>();
-        list.Add(NotifyEvent.OPEN_ANOTICE_VIEW);
-        list.Add(NotifyEvent.CLOSE_ANOTICE_VIEW);
+        list.Add(NotifyDef.OPEN_ANOTICE_VIEW);
+        list.Add(NotifyDef.CLOSE_ANOTICE_VIEW);
         return list;
     }
 
@@ -30,10 +30,10 @@ public class AnnouncementMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotifyEvent.OPEN_ANOTICE_VIEW:
+            case NotifyDef.OPEN_ANOTICE_VIEW:
                 OpenView();
                 break;
-            case NotifyEvent.CLOSE_ANOTICE_VIEW:
+            case NotifyDef.CLOSE_ANOTICE_VIEW:
                 view.Show(false);
                 break;
         }

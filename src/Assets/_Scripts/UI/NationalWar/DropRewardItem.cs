@@ -91,7 +91,7 @@ public class DropRewardItem: BaseItem {
     DropAwardGrid[] awardGridList;
     RewardForShow vo;
     int Myindex = 0;
-    public DropRewardItem(GameObject go, object itemVO) : base(go, itemVO) {
+    public DropRewardItem(GameObject go, object itemVO = null) : base(go, itemVO) {
 
     }
 

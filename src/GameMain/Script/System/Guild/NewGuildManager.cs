@@ -4,7 +4,7 @@ using System.Linq;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using System.Collections.Generic;
-using NewGuildConfig;
+using static NewGuildConfig;
 
 public class NewGuildManager : Mediator
 {

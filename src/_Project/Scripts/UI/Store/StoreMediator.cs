@@ -21,9 +21,9 @@ public class StoreMediator : BaseMediator
     {
         List<string> interests = new List<string>
         {
-            UIDataManager.OPEN_STORE,
-            UIDataManager.UPDATE_ROLE_INFO,
-			UIDataManager.ADD_ZHAOMU_GUILD
+            NotifyDef.OPEN_STORE,
+            NotifyDef.UPDATE_ROLE_INFO,
+			NotifyDef.ADD_ZHAOMU_GUILD
         };
 
         return interests;
@@ -34,7 +34,7 @@ public class StoreMediator : BaseMediator
         string name = notification.Name;
         switch (name)
         {
-            case UIDataManager.OPEN_STORE:
+            case NotifyDef.OPEN_STORE:
 			
 
                 if (UIDataManager.Instance.roleGetCardRecordConfig == null)
@@ -58,11 +58,11 @@ public class StoreMediator : BaseMediator
 
                 break;
 
-            case UIDataManager.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 UpdateData();
                 break;
                  
-			case UIDataManager.ADD_ZHAOMU_GUILD:
+			case NotifyDef.ADD_ZHAOMU_GUILD:
 				needAddnewGuild = true;
 				if (view != null)
 				{

@@ -26,7 +26,7 @@ public class SystemMediator : BaseMediator
     {
         List<string> interests = new List<string>
         {
-            UIDataManager.OPEN_SYSTEM,
+            NotifyDef.OPEN_SYSTEM,
         };
 
         return interests;
@@ -37,7 +37,7 @@ public class SystemMediator : BaseMediator
         string name = notification.Name;
         switch (name)
         {
-            case UIDataManager.OPEN_SYSTEM:
+            case NotifyDef.OPEN_SYSTEM:
                 OpenView();
                 break;
         }

@@ -25,9 +25,9 @@ public class RankMediator : BaseMediator
 	public override IList<string> ListNotificationInterests()
 	{
 		var list = new List<string>();
-		list.Add(NotifyConst.OPEN_Rank);
-		list.Add(NotifyConst.OPEN_ArenaRank);
-		list.Add(NotifyConst.UPDATE_Rank);
+		list.Add(NotifyDef.OPEN_Rank);
+		list.Add(NotifyDef.OPEN_ArenaRank);
+		list.Add(NotifyDef.UPDATE_Rank);
 		
 		return list;
 	}
@@ -36,7 +36,7 @@ public class RankMediator : BaseMediator
 	{
 		switch (notification.Name)
 		{
-		case NotifyConst.OPEN_Rank:
+		case NotifyDef.OPEN_Rank:
 			limitConfig = UIDataManager.Instance.role.LimitDic.ContainsKey (LimitIdEum.FightRanking) == false ? -1 : UIDataManager.Instance.role.LimitDic[LimitIdEum.FightRanking];
 			if (limitConfig > 0) {
 				if (limitConfig == 1) {
@@ -47,10 +47,10 @@ public class RankMediator : BaseMediator
 				UITool.ShowFloatMsg(UIDataManager.Instance.GetRolLimitConfig(LimitIdEum.FightRanking).Discribe,2);
 			}
 			break;
-		case NotifyConst.OPEN_ArenaRank:
+		case NotifyDef.OPEN_ArenaRank:
 			OpenView();
 			break;
-		case NotifyConst.UPDATE_Rank:
+		case NotifyDef.UPDATE_Rank:
 			break;
 		}
 	}

@@ -45,7 +45,7 @@ public class ShopBuyView : BaseView {
                 BuyShopGood();
                 break;
             case "Grid":
-                if (goodItem.goodGrid.rewardType == RewardGrid.Type.Card&& goodItem.heroConfig.LvData.Leadership < 900)
+                if (goodItem.goodGrid.rewardType == RewardGrid.Type.Hero&& goodItem.heroConfig.LvData.Leadership < 900)
                 {
                     UITool.ShowCardDetail(goodItem.heroConfig, CardAttributelView.Tab.Atlas);
                 }

@@ -21,8 +21,8 @@ public class DJActivityMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> lst = new List<string>();
-        lst.Add(NotificationNames.OPEN_DJACTIVITY);
-        lst.Add(NotificationNames.CLOSE_DJACTIVITY);
+        lst.Add(NotifyDef.OPEN_DJACTIVITY);
+        lst.Add(NotifyDef.CLOSE_DJACTIVITY);
         return lst;
     }
 
@@ -31,14 +31,14 @@ public class DJActivityMediator : BaseMediator
         string name = notification.Name;
         switch (name)
         {
-            case NotificationNames.OPEN_DJACTIVITY:
+            case NotifyDef.OPEN_DJACTIVITY:
                 OpenView();
                 if (view != null && DataReader.RoleStartSevenConfig != null)
                 {
                     view.showDJ(1);
                 }
                 break;
-            case NotificationNames.CLOSE_DJACTIVITY:
+            case NotifyDef.CLOSE_DJACTIVITY:
                 CloseView();
                 break;
         }

@@ -20,9 +20,9 @@ public class DupMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> lst = new List<string>();
-        lst.Add(NotificationNames.OPEN_DUP);
-        lst.Add(NotificationNames.CLOSE_DUP);
-        lst.Add(NotificationNames.UPDATE_ROLE_INFO);
+        lst.Add(NotifyDef.OPEN_DUP);
+        lst.Add(NotifyDef.CLOSE_DUP);
+        lst.Add(NotifyDef.UPDATE_ROLE_INFO);
         return lst;
     }
 
@@ -31,14 +31,14 @@ public class DupMediator : BaseMediator
         string name = notification.Name;
         switch (name)
         {
-            case NotificationNames.OPEN_DUP:
+            case NotifyDef.OPEN_DUP:
                 currTab = notification.Body == null ? DupView.Tab.PataDup : (DupView.Tab)notification.Body;
                 HandleOpen();
                 break;
-            case NotificationNames.CLOSE_DUP:
+            case NotifyDef.CLOSE_DUP:
                 CloseView();
                 break;
-            case NotificationNames.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 if (view != null)
                 {
                     view.newPataDupView.UpdateLeftLab();

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
-using Test;
+using static Test;
 
 public class UITool {
 
@@ -449,7 +449,7 @@ public class UITool {
         Facade.Instance.SendNotification("OPEN_DEBRIS_DETAIL", vo);
     }
 
-    public static void ShowLoading(bool isShow,bool showMask = true,string showTips = "")
+    public static void ShowLoading(bool isShow = true,bool showMask = true,string showTips = "")
     {
         if (isShow != loading.activeSelf)
         {
@@ -818,7 +818,7 @@ public class UITool {
         }
     }
 
-    public static GameObject FindUIGameObject(string name, PanelType type)
+    public static GameObject FindUIGameObject(string name, PanelType type = PanelType.Center)
     {
         if (type == PanelType.Max)
         {

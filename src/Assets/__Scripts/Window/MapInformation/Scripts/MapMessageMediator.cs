@@ -22,12 +22,12 @@ public class MapMessageMediator : BaseMediator {
 	public override IList<string> ListNotificationInterests()
 	{
 		List<string> list = new List<string>();
-		list.Add(Notify.OPEN_MAP_MESSAGE);
-		list.Add(Notify.ADD_BATTILE_GUILD);
-		list.Add(Notify.ADD_FIGHT_GUILD);
-		list.Add(Notify.ADD_EQUIMENT_GUILD);
+		list.Add(NotifyDef.OPEN_MAP_MESSAGE);
+		list.Add(NotifyDef.ADD_BATTILE_GUILD);
+		list.Add(NotifyDef.ADD_FIGHT_GUILD);
+		list.Add(NotifyDef.ADD_EQUIMENT_GUILD);
 
-		list.Add(Notify.UPDATA_STAGERECORD_INFO);
+		list.Add(NotifyDef.UPDATA_STAGERECORD_INFO);
 
 		return list;
 	}
@@ -36,7 +36,7 @@ public class MapMessageMediator : BaseMediator {
 	{
 		switch (notification.Name) 
 		{
-			case Notify.OPEN_MAP_MESSAGE:
+			case NotifyDef.OPEN_MAP_MESSAGE:
 			{
 				if(UIDataManager.Instance.stageClearRecord == null)
 				{
@@ -54,25 +54,25 @@ public class MapMessageMediator : BaseMediator {
 				}
 			}
 			break;
-			case Notify.ADD_BATTILE_GUILD:
+			case NotifyDef.ADD_BATTILE_GUILD:
 				NeedAddguild = true;
 				if(view != null){
 					addNewGuild();
 				}
 				break;
-			case Notify.ADD_FIGHT_GUILD:
+			case NotifyDef.ADD_FIGHT_GUILD:
 				NeedAddguild = true;
 				if(view != null){
 					addNewGuild();
 				}
 				break;
-			case Notify.ADD_EQUIMENT_GUILD:
+			case NotifyDef.ADD_EQUIMENT_GUILD:
 				NeedAddguild = true;
 				if(view != null){
 					addNewGuild();
 				}
 				break;
-			case Notify.UPDATA_STAGERECORD_INFO:
+			case NotifyDef.UPDATA_STAGERECORD_INFO:
 				NeedAddguild = true;
 				if(view != null){
 					view.UpdataStageRecod();

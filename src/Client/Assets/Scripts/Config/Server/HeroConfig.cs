@@ -165,7 +165,7 @@ public class HeroConfig
     /// <summary>
     /// 通过获得的武将重新设置
     /// </summary>
-    public void ReFreshHeroConfig(bool isMine,int TatentsLevel = 0)
+    public void ReFreshHeroConfig(bool isMine = true,int TatentsLevel = 0)
     {
         ReFreshHeroConfig(HeroToSimlep(),isMine, TatentsLevel);
     }
@@ -175,7 +175,7 @@ public class HeroConfig
     /// <summary>
     /// 通过获得的武将重新设置
     /// </summary>
-    public void ReFreshHeroConfig(HeroSimpleConfig item, bool isMine, int TatentsLevel = 0)
+    public void ReFreshHeroConfig(HeroSimpleConfig item, bool isMine = true, int TatentsLevel = 0)
     {
         CardsConfig cardsConfig = item.GetCards();
         CardsQualityDataConfig cardsQualityData = item.GetCardsQualityData(cardsConfig);

@@ -3,6 +3,7 @@ using PF;
 using ProtoBuf;
 using UnityEngine;
 
+[ProtoContract]
 public class AssistSkillConfig : ConfigBaseItem {
 
     [ProtoMember(2)]

@@ -64,7 +64,7 @@ public class CardGridItem : BaseItem
     public GameObject SelectObj;
 
     public UISprite zhulingspriteName;
-	public CardGridItem(GameObject go, object itemVO) : base(go, itemVO)
+	public CardGridItem(GameObject go, object itemVO = null) : base(go, itemVO)
     {
         toggleEnabled = false;
     }

@@ -69,11 +69,11 @@ public class LoginMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> pNotes = new List<string>();
-        pNotes.Add(NotificationName.OPEN_LOGIN);
-        pNotes.Add(NotificationName.SHOWSELECT);
-        pNotes.Add(NotificationName.CLOSE_LOGIN);
-        pNotes.Add(NotificationName.UPDATE_ROLE_INFO);
-        pNotes.Add(NotificationName.INITSEVERLIST);
+        pNotes.Add(NotifyDef.OPEN_LOGIN);
+        pNotes.Add(NotifyDef.SHOWSELECT);
+        pNotes.Add(NotifyDef.CLOSE_LOGIN);
+        pNotes.Add(NotifyDef.UPDATE_ROLE_INFO);
+        pNotes.Add(NotifyDef.INITSEVERLIST);
         return pNotes;
     }
     public void LoadSeverListXml()
@@ -93,7 +93,7 @@ public class LoginMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case NotificationName.OPEN_LOGIN:
+            case NotifyDef.OPEN_LOGIN:
                 if (view != null) view.xuanzheBG.alpha = 0;
                 AudioTool.MainScene = true;
                 currTab = notification.Body == null ? LoginView.Tab.LoginStart : (LoginView.Tab)notification.Body;
@@ -106,7 +106,7 @@ public class LoginMediator : BaseMediator
                 OpenView();
 
                 break;
-            case NotificationName.SHOWSELECT:
+            case NotifyDef.SHOWSELECT:
                 currTab = LoginView.Tab.Select;
                 view.currTab = currTab;
                 view.xuanzheBG.alpha = 1;
@@ -115,10 +115,10 @@ public class LoginMediator : BaseMediator
                 view.loginselectView.showByIndex((List<FirstGetNewCardConfig>)notification.Body);
 
                 break;
-            case NotificationName.CLOSE_LOGIN:
+            case NotifyDef.CLOSE_LOGIN:
                 CloseView();
                 break;
-            case NotificationName.UPDATE_ROLE_INFO:
+            case NotifyDef.UPDATE_ROLE_INFO:
                 if (Lv == 0)
                 {
                     Lv = UIDataManager.Instance.role.RoleInfo.Level;
@@ -133,7 +133,7 @@ public class LoginMediator : BaseMediator
                     }
                 }
                 break;
-            case NotificationName.INITSEVERLIST:
+            case NotifyDef.INITSEVERLIST:
                 if (HasGetServeList) return;
                 Log.Print("Plat_Id:" + StatisticsManager.Instance.Plat_Id);
                 break;
@@ -523,7 +523,7 @@ public class LoginMediator : BaseMediator
             //进入宠物pk页之前 特殊处理
             Cmds1.GetFirstGetNewCardList((list) =>
             {
-                Facade.Instance.SendNotification(NotificationName.SHOWSELECT, list);
+                Facade.Instance.SendNotification(NotifyDef.SHOWSELECT, list);
             }, null);
         }
         else

@@ -59,7 +59,7 @@ public class NewSelectCharacter : MonoBehaviour {
 					{
 					case 0:
 						int index = int.Parse(hitInfo.collider.name.Substring(4));
-						Facade.Instance.SendNotification(NotificationName.SHOWSELECT,index);
+						Facade.Instance.SendNotification(NotifyDef.SHOWSELECT,index);
 						this.Close();
 						break;
 					case 1:

@@ -160,7 +160,7 @@ public class LoginAwardDetialView : BaseView
 
     private void OnBtnLookVipClicked(GameObject source)
     {
-        MyFacade.Instance.SendNotification(UINotes.OPEN_VIP_VIEW);
+        MyFacade.Instance.SendNotification(NotifyDef.OPEN_VIP_VIEW);
     }
 
 

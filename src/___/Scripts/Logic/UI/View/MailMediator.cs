@@ -24,8 +24,8 @@ public class MailMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> IL = new List<string>();
-        IL.Add(UINotes.OPEN_MAIL);
-        IL.Add(UINotes.OPEN_NOTICE);
+        IL.Add(NotifyDef.OPEN_MAIL);
+        IL.Add(NotifyDef.OPEN_NOTICE);
         return IL;
     }
 
@@ -33,11 +33,11 @@ public class MailMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case UINotes.OPEN_MAIL:
+            case NotifyDef.OPEN_MAIL:
                 currTab = MailView.Tab.Mail;
                 OpenView();
                 break;
-            case UINotes.OPEN_NOTICE:
+            case NotifyDef.OPEN_NOTICE:
                 if (UIDataManager.Instance.NoticeList.Count <= 0) return;
                 currTab = MailView.Tab.Notice;
                 OpenView();

@@ -116,7 +116,7 @@ public class NewExperienceMediator : BaseMediator
                 break;
 
             case "Button_Change":
-                SendNotification(NotificationName.OPEN_NEWSHOP, NewShopView.Tab.LilianShop);
+                SendNotification(NotifyDef.OPEN_NEWSHOP, NewShopView.Tab.LilianShop);
                 break;
 
         }

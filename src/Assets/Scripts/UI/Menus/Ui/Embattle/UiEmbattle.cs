@@ -1637,7 +1637,7 @@ public class UiEmbattle : MonoBehaviour
         }
         int chapter = UIDataManager.Instance.chapterSelected;
         int section = UIDataManager.Instance.sectionSelected;
-        if (UIDataManager.Instance.Battle_Type == BattleTypeEnum.Level)
+        if (UIDataManager.Instance.Battle_Type == UIDataManager.BattleType.Normal)
             SceneControl.Instance.LoadFightLevel(chapter, section, null);
         else
             SceneControl.Instance.LoadFightLevel(chapter - 50, section, null);//活动关卡

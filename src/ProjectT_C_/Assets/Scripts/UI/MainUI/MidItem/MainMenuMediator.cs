@@ -32,13 +32,13 @@ public class MainMenuMediator : BaseMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> list = new List<string>();
-        list.Add(MsgDef.OPEN_MAIN_MENU);
-        list.Add(MsgDef.CLOSE_MAIN_MENU);
-        list.Add(MsgDef.ADD_STRENGTH_GUILD);
-        list.Add(MsgDef.ADD_EVOlE_GUILD);
-        list.Add(MsgDef.ADD_MAINREWARD_GUILD);
-        list.Add(MsgDef.ADD_EQUIMENT_GUILD);
-        list.Add(MsgDef.UPDATE_BAG);
+        list.Add(NotifyDef.OPEN_MAIN_MENU);
+        list.Add(NotifyDef.CLOSE_MAIN_MENU);
+        list.Add(NotifyDef.ADD_STRENGTH_GUILD);
+        list.Add(NotifyDef.ADD_EVOlE_GUILD);
+        list.Add(NotifyDef.ADD_MAINREWARD_GUILD);
+        list.Add(NotifyDef.ADD_EQUIMENT_GUILD);
+        list.Add(NotifyDef.UPDATE_BAG);
         return list;
     }
 
@@ -46,7 +46,7 @@ public class MainMenuMediator : BaseMediator
     {
         switch (notification.Name)
         {
-            case MsgDef.OPEN_MAIN_MENU:
+            case NotifyDef.OPEN_MAIN_MENU:
                 OpenView();
 
 
@@ -56,44 +56,44 @@ public class MainMenuMediator : BaseMediator
                 }
 
 				break;
-            case MsgDef.CLOSE_MAIN_MENU:
+            case NotifyDef.CLOSE_MAIN_MENU:
                 CloseView();
                 break;
-            case MsgDef.ADD_STRENGTH_GUILD:
+            case NotifyDef.ADD_STRENGTH_GUILD:
                 needGuild = true;
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case MsgDef.ADD_EVOlE_GUILD:
+            case NotifyDef.ADD_EVOlE_GUILD:
                 needGuild = true;
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case MsgDef.ADD_MAINREWARD_GUILD:
+            case NotifyDef.ADD_MAINREWARD_GUILD:
                 needGuild = true;
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case MsgDef.ADD_EQUIMENT_GUILD:
+            case NotifyDef.ADD_EQUIMENT_GUILD:
                 needGuild = true;
                 if (view != null)
                 {
                     addNewGuild();
                 }
                 break;
-            case MsgDef.UPDATE_BAG:
+            case NotifyDef.UPDATE_BAG:
                 if (view!=null)
                 {
                     view.ChangeTips();
                 }
                 break;
-            case MsgDef.UPDATE_DEBRIS_BAG:
+            case NotifyDef.UPDATE_DEBRIS_BAG:
                 if (view != null)
                 {
                     view.ChangeDebrisTips();
@@ -138,7 +138,7 @@ public class MainMenuMediator : BaseMediator
             {
                 UIDataManager.Instance.role.RoleInfo = roleInfo;
                 UIDataManager.Instance.HeadCard = vo;
-                SendNotification(MsgDef.UPDATE_BAG);
+                SendNotification(NotifyDef.UPDATE_BAG);
                 UITool.ShowFloatMsg(vo.EnglishName + Localization.Get("已设置为援助武将"));
             });
         }
@@ -149,7 +149,7 @@ public class MainMenuMediator : BaseMediator
         {
             return;
         }
-        SendNotification(MsgDef.OPEN_BAG_MENU, source);
+        SendNotification(NotifyDef.OPEN_HERO_MENU, source);
     }
     void OnBtnClicked(string btnName)
     {
@@ -163,14 +163,14 @@ public class MainMenuMediator : BaseMediator
                         || NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.EQUIMENT_STEP1)
                     {
                         needGuild = false;
-                        SendNotification(MsgDef.OPEN_CHARACTAR);
+                        SendNotification(NotifyDef.OPEN_CHARACTAR);
                         NewGuildManager.Instance.removeGuild(view.cachedGO, true);
                         MainSceneManager.Instance.CloseAllTips();
                     }
                 }
                 else
                 {
-                    SendNotification(MsgDef.OPEN_CHARACTAR);
+                    SendNotification(NotifyDef.OPEN_CHARACTAR);
                     MainSceneManager.Instance.CloseAllTips();
                 }
                 break;
@@ -180,21 +180,21 @@ public class MainMenuMediator : BaseMediator
                     if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.MAIN_Awards2)
                     {
                         needGuild = false;
-                        SendNotification(MsgDef.OPEN_TASK);
+                        SendNotification(NotifyDef.OPEN_TASK);
                         NewGuildManager.Instance.removeGuild(view.cachedGO, true);
                         MainSceneManager.Instance.CloseAllTips();
                     }
                 }
                 else
                 {
-                    SendNotification(MsgDef.OPEN_TASK);
+                    SendNotification(NotifyDef.OPEN_TASK);
                     MainSceneManager.Instance.CloseAllTips();
                 }
                 break;
             case "Item2"://福利
                 if (!DataSource.newguide)
                 {
-                    SendNotification(MsgDef.OPEN_NEWACTIVITY);
+                    SendNotification(NotifyDef.OPEN_NEWACTIVITY);
                     MainSceneManager.Instance.CloseAllTips();
                 }
                 break;
@@ -207,7 +207,7 @@ public class MainMenuMediator : BaseMediator
                         int v = UIDataManager.Instance.role.LimitDic[LimitIdEum.Friend];
                         if (v > 0)
                         {
-                            SendNotification(MsgDef.OPEN_FRIEND);
+                            SendNotification(NotifyDef.OPEN_FRIEND);
                             MainSceneManager.Instance.CloseAllTips();
                         }
                         else
@@ -217,7 +217,7 @@ public class MainMenuMediator : BaseMediator
                     }
                     else
                     {
-                        SendNotification(MsgDef.OPEN_FRIEND);
+                        SendNotification(NotifyDef.OPEN_FRIEND);
                         MainSceneManager.Instance.CloseAllTips();
                     }
                 } 
@@ -225,14 +225,14 @@ public class MainMenuMediator : BaseMediator
             case "Item4"://装备 
                 if (!DataSource.newguide)
                 {
-                    SendNotification(MsgDef.OPEN_EquipBag);
+                    SendNotification(NotifyDef.OPEN_EquipBag);
                     MainSceneManager.Instance.CloseAllTips();
                 }
                 break;
             case "Item5"://打造
                 if (!DataSource.newguide)
                 {
-                    SendNotification(MsgDef.OPEN_Compound);
+                    SendNotification(NotifyDef.OPEN_Compound);
                     MainSceneManager.Instance.CloseAllTips();
                 }
                 break;

@@ -1,4 +1,5 @@
 using System;
+using PureMVC.Patterns;
 using System.Collections.Generic;
 using UnityEngine;
 

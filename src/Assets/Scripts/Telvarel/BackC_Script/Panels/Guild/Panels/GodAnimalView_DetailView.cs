@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PureMVC.Patterns;
 using UnityEngine;
 //神兽详情
 public class GodAnimalDetailview : BaseView {

@@ -1,0 +1,398 @@
+// Stand-in for Unity's engine (UnityEngine): an object in the scene with its components, active state, tag, layer, messages and searches.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> m_Components = new List<Component>();
+        internal bool m_ActiveSelf = true;
+        // A prefab loaded as an asset: neither it nor its children are in the scene.
+        internal bool m_IsAsset;
+        // Blank stand-in for art that is not shipped: Transform.Find makes missing children, GetComponent adds missing components.
+        internal bool m_Placeholder;
+        internal bool m_KeepOnLoad;
+        internal string m_Tag = "Untagged";
+        Transform m_Transform;
+
+        public GameObject()
+            : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+            : this(name, true)
+        {
+        }
+
+        public GameObject(string name, params Type[] components)
+            : this(name, true)
+        {
+            foreach (Type t in components)
+                AddComponent(t);
+        }
+
+        internal GameObject(string name, bool register)
+        {
+            this.name = name;
+            m_Transform = (Transform)AddComponentSilently(typeof(Transform));
+            if (register)
+                EngineHost.Register(this);
+        }
+
+        public int layer { get; set; }
+
+        public string tag
+        {
+            get { return m_Tag; }
+            set { m_Tag = value; }
+        }
+
+        public Transform transform
+        {
+            get { return m_Transform; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public bool activeSelf
+        {
+            get { return m_ActiveSelf; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                Transform t = m_Transform;
+                while (true)
+                {
+                    if (!t.gameObject.m_ActiveSelf || t.gameObject.m_Destroyed)
+                        return false;
+                    if ((object)t.m_Parent == null)
+                        return !t.gameObject.m_IsAsset;
+                    t = t.m_Parent;
+                }
+            }
+        }
+
+        public bool active
+        {
+            get { return activeInHierarchy; }
+            set { SetActive(value); }
+        }
+
+        internal bool InScene
+        {
+            get { return !m_Transform.root.gameObject.m_IsAsset; }
+        }
+
+        public ParticleSystem particleSystem
+        {
+            get { return GetComponent<ParticleSystem>(); }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (m_ActiveSelf == value)
+                return;
+            m_ActiveSelf = value;
+            EngineHost.RefreshActivation(this);
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return m_Tag == tag;
+        }
+
+        // Adds without calling Awake or OnEnable (the caller does, or the object is being cloned).
+        internal Component AddComponentSilently(Type type)
+        {
+            Component.s_Owner = this;
+            Component c;
+            try
+            {
+                c = (Component)Activator.CreateInstance(type, true);
+            }
+            finally
+            {
+                Component.s_Owner = null;
+            }
+            c.m_GameObject = this;
+            m_Components.Add(c);
+            if (c is MonoBehaviour mb)
+                EngineHost.AddBehaviour(mb);
+            return c;
+        }
+
+        public Component AddComponent(Type type)
+        {
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                {
+                    if (t != null && GetComponent(t) == null && !t.IsAbstract)
+                        AddComponent(t);
+                }
+            }
+            Component c = AddComponentSilently(type);
+            EngineHost.RefreshComponent(c);
+            return c;
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        internal Component FindComponent(Type type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (type.IsInstanceOfType(c) && !c.m_Destroyed)
+                    return c;
+            }
+            return null;
+        }
+
+        // On a placeholder, a missing concrete component is added.
+        public Component GetComponent(Type type)
+        {
+            Component c = FindComponent(type);
+            if ((object)c == null && m_Placeholder && !m_Destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
+                c = AddComponent(type);
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            return (T)(object)GetComponent(typeof(T));
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in m_Components)
+            {
+                for (Type t = c.GetType(); t != null; t = t.BaseType)
+                {
+                    if (t.Name == type && !c.m_Destroyed)
+                        return c;
+                }
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in m_Components)
+            {
+                if (c is T t && !c.m_Destroyed)
+                    list.Add(t);
+            }
+            return list.ToArray();
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            Component c = FindInChildren(m_Transform, type);
+            if ((object)c == null && m_Placeholder)
+                c = GetComponent(type);
+            return c;
+        }
+
+        static Component FindInChildren(Transform t, Type type)
+        {
+            if (!t.gameObject.activeInHierarchy)
+                return null;
+            Component c = t.gameObject.FindComponent(type);
+            if ((object)c != null)
+                return c;
+            foreach (Transform child in t.m_Children)
+            {
+                c = FindInChildren(child, type);
+                if ((object)c != null)
+                    return c;
+            }
+            return null;
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return (T)(object)GetComponentInChildren(typeof(T));
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> list = new List<T>();
+            CollectInChildren(m_Transform, includeInactive, list);
+            return list.ToArray();
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        static void CollectInChildren<T>(Transform t, bool includeInactive, List<T> list)
+        {
+            if (!includeInactive && !t.gameObject.activeInHierarchy)
+                return;
+            foreach (Component c in t.gameObject.m_Components)
+            {
+                if (c is T v && !c.m_Destroyed)
+                    list.Add(v);
+            }
+            foreach (Transform child in t.m_Children)
+                CollectInChildren(child, includeInactive, list);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
+            {
+                if (!t.gameObject.activeInHierarchy)
+                    continue;
+                Component c = t.gameObject.FindComponent(typeof(T));
+                if ((object)c != null)
+                    return (T)(object)c;
+            }
+            return default(T);
+        }
+
+        // Calls the method of that name on every script of this object (not when the object is inactive).
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            if (activeInHierarchy)
+            {
+                foreach (Component c in m_Components.ToArray())
+                {
+                    if (c is MonoBehaviour mb && !mb.m_Destroyed && Messages.Send(mb, methodName, value))
+                        received = true;
+                }
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void SendMessage(string methodName)
+        {
+            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            SendMessage(methodName, null, options);
+        }
+
+        // Sends to this object and to every active object below it.
+        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+        {
+            List<GameObject> all = new List<GameObject>();
+            CollectActive(m_Transform, all);
+            bool received = false;
+            foreach (GameObject go in all)
+            {
+                foreach (Component c in go.m_Components.ToArray())
+                {
+                    if (c is MonoBehaviour mb && !mb.m_Destroyed && Messages.Send(mb, methodName, value))
+                        received = true;
+                }
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName)
+        {
+            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, object value)
+        {
+            BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, SendMessageOptions options)
+        {
+            BroadcastMessage(methodName, null, options);
+        }
+
+        static void CollectActive(Transform t, List<GameObject> all)
+        {
+            if (!t.gameObject.activeInHierarchy)
+                return;
+            all.Add(t.gameObject);
+            foreach (Transform child in t.m_Children)
+                CollectActive(child, all);
+        }
+
+        // By name, or by path "a/b/c" from an object named "a" ("/a/b" from a root); only active objects in the scene.
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return null;
+            if (name.IndexOf('/') < 0)
+            {
+                foreach (GameObject go in EngineHost.LiveObjects())
+                {
+                    if (go.name == name && go.activeInHierarchy)
+                        return go;
+                }
+                return null;
+            }
+            bool rootOnly = name[0] == '/';
+            string path = name.TrimStart('/');
+            int slash = path.IndexOf('/');
+            string first = slash < 0 ? path : path.Substring(0, slash);
+            string rest = slash < 0 ? string.Empty : path.Substring(slash + 1);
+            foreach (GameObject go in EngineHost.LiveObjects())
+            {
+                if (go.name != first || !go.activeInHierarchy)
+                    continue;
+                if (rootOnly && (object)go.transform.m_Parent != null)
+                    continue;
+                Transform t = rest.Length == 0 ? go.transform : go.transform.Find(rest);
+                if ((object)t != null && t.gameObject.activeInHierarchy)
+                    return t.gameObject;
+            }
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            return FindGameObjectWithTag(tag);
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (GameObject go in EngineHost.LiveObjects())
+            {
+                if (go.m_Tag == tag && go.activeInHierarchy)
+                    return go;
+            }
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> list = new List<GameObject>();
+            foreach (GameObject go in EngineHost.LiveObjects())
+            {
+                if (go.m_Tag == tag && go.activeInHierarchy)
+                    list.Add(go);
+            }
+            return list.ToArray();
+        }
+    }
+}
