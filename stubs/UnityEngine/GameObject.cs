@@ -197,35 +197,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            Component c = FindInChildren(m_Transform, type);
-            if ((object)c == null && m_Placeholder)
-                c = GetComponent(type);
-            return c;
-        }
-
-        static Component FindInChildren(Transform t, Type type)
-        {
-            if (!t.gameObject.activeInHierarchy)
-                return null;
-            Component c = t.gameObject.FindComponent(type);
-            if ((object)c != null)
-                return c;
-            foreach (Transform child in t.m_Children)
-            {
-                c = FindInChildren(child, type);
-                if ((object)c != null)
-                    return c;
-            }
-            return null;
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return (T)(object)GetComponentInChildren(typeof(T));
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
@@ -318,16 +289,6 @@ namespace UnityEngine
             BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
-        public void BroadcastMessage(string methodName, object value)
-        {
-            BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
         static void CollectActive(Transform t, List<GameObject> all)
         {
             if (!t.gameObject.activeInHierarchy)
@@ -382,17 +343,6 @@ namespace UnityEngine
                     return go;
             }
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in EngineHost.LiveObjects())
-            {
-                if (go.m_Tag == tag && go.activeInHierarchy)
-                    list.Add(go);
-            }
-            return list.ToArray();
         }
     }
 }

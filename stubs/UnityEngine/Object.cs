@@ -25,11 +25,6 @@ namespace UnityEngine
             return s_NextId++;
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -86,11 +81,6 @@ namespace UnityEngine
                 EngineHost.DestroyNow(obj);
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            DestroyImmediate(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
@@ -132,19 +122,6 @@ namespace UnityEngine
         {
             return (T)FindObjectOfType(typeof(T));
         }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(EngineHost.SceneObjectsOfType(type)).ToArray();
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in EngineHost.SceneObjectsOfType(typeof(T)))
-                list.Add((T)o);
-            return list.ToArray();
-        }
     }
 
     // Copies an object; for a GameObject the whole hierarchy with its components, as Instantiate does.
@@ -181,7 +158,6 @@ namespace UnityEngine
                 if (pair.Key is Component from && !(from is Transform))
                     CopyFields(from, (Component)pair.Value, map);
             }
-            EngineHost.Register(clone);
             EngineHost.RefreshActivation(clone);
             return (object)comp != null ? map[comp] : clone;
         }
@@ -196,7 +172,7 @@ namespace UnityEngine
 
         static GameObject CloneObjects(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
-            GameObject dst = new GameObject(src.name, false);
+            GameObject dst = new GameObject(src.name, true);
             dst.m_ActiveSelf = src.m_ActiveSelf;
             dst.m_Placeholder = src.m_Placeholder;
             dst.m_Tag = src.m_Tag;
@@ -231,7 +207,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(FieldFlags))
                 {
-                    if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    if (f.IsInitOnly || f.IsLiteral || Attribute.IsDefined(f, typeof(NonSerializedAttribute)) || typeof(Delegate).IsAssignableFrom(f.FieldType))
                         continue;
                     Type ft = f.FieldType;
                     // Like the engine's serializer: other collections keep what the constructor made.

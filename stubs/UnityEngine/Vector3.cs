@@ -55,11 +55,6 @@ namespace UnityEngine
             }
         }
 
-        public void Normalize()
-        {
-            this = normalized;
-        }
-
         public void Set(float newX, float newY, float newZ)
         {
             x = newX;
@@ -77,11 +72,6 @@ namespace UnityEngine
             return v.sqrMagnitude;
         }
 
-        public static float Magnitude(Vector3 v)
-        {
-            return v.magnitude;
-        }
-
         public static float Dot(Vector3 a, Vector3 b)
         {
             return a.x * b.x + a.y * b.y + a.z * b.z;
@@ -95,11 +85,6 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        }
-
-        public static Vector3 Normalize(Vector3 v)
-        {
-            return v.normalized;
         }
 
         public static float Angle(Vector3 from, Vector3 to)

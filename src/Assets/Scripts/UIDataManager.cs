@@ -666,7 +666,7 @@ public class UIDataManager
                     }
                 });
             }
-        }, "提 示", string.Format(Localization.Get("确定花费 [ff0000]{0} [-]元宝购买 [00ff00]{1}[-] {2}?"), bagGridProp.currPrice, bagGridProp.effectValue, bagGridProp.effect));
+        }, "提 示", string.Format(Localization.Get("确定花费 [ff0000]{0} [-]元宝购买 [00ff00]{1}[-] {2}?"), bagGridProp.currPrice, bagGridProp.effectValue, bagGridProp.effect), "确 定", "取 消");
     }
 
     bool sendStatistic;

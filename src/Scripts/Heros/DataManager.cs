@@ -19,6 +19,16 @@ public class DataManager : MonoBehaviour
 
     public delegate void AttackMode();
 
+    /// <summary>
+    /// 职业 (RoleData.Character)
+    /// </summary>
+    public enum HeroCharacter
+    {
+        Fighter = 0,
+        Archer = 1,
+        Wizard = 2
+    }
+
     public Action MyAttackMode;
     public SkillBiSha.ProType SkillEndProType;
     public Action<HeroManager, SkillBiSha.ProType, int> SkillEndBuff;

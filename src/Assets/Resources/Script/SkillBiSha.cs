@@ -1123,7 +1123,7 @@ public class SkillBiSha : MonoBehaviour
             return;
         }
 
-        SkillTool.HpRecover(owner, Mathf.RoundToInt(roleData.MakeDamage * roleData._aXiXue), null);
+        SkillTool.HpRecover(owner, Mathf.RoundToInt((float)(roleData.MakeDamage * roleData._aXiXue)), null);
         BuffSystem.AddBuff_EffectHp(owner, 0);
     }
 

@@ -120,11 +120,11 @@ public class SDKControl : MonoBehaviour
 				{
 					if (AnySDKUser.getInstance().isFunctionSupported("exit"))
 					{
-						AnySDKUser.getInstance().callFuncWithParam("exit", null);
+						AnySDKUser.getInstance().callFuncWithParam("exit", (List<AnySDKParam>)null);
 					}
 					if (AnySDKUser.getInstance().isFunctionSupported("destroy"))
 					{
-						AnySDKUser.getInstance().callFuncWithParam("destroy", null);
+						AnySDKUser.getInstance().callFuncWithParam("destroy", (List<AnySDKParam>)null);
 					}
                     Application.Quit();
 					Log.Print("收到退出游戏回调------------");

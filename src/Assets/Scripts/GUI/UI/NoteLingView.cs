@@ -280,7 +280,7 @@ public class NoteLingView : BasePanel
                 this.AntiknockLab.text = Localization.Get("抗暴") + "：[FF6347]" + (int)currDetail.CardsBattle.Antiknock + "[-][82e855]→" + (int)nextDetail.CardsBattle.Antiknock + "[-]";
                 this.HitLab.text = Localization.Get("命中") + "：[FF6347]" + (int)currDetail.CardsBattle.Hit + "[-][82e855]→" + (int)nextDetail.CardsBattle.Hit + "[-]";
                 this.DodgeLab.text = Localization.Get("闪避") + "：[FF6347]" + (int)currDetail.CardsBattle.Dodge + "[-][82e855]→" + (int)nextDetail.CardsBattle.Dodge + "[-]";
-                combatLab.text = "[FF6347]" + currDetail.HeroFightNum() + "[-] [82e855]→ " + (int)Mathf.Floor(nextDetail.HeroFightNum()) + "[-]";
+                combatLab.text = "[FF6347]" + currDetail.HeroFightNum() + "[-] [82e855]→ " + (int)Mathf.Floor((float)nextDetail.HeroFightNum()) + "[-]";
             }
             else
             {
@@ -292,7 +292,7 @@ public class NoteLingView : BasePanel
                 this.AntiknockLab.text = Localization.Get("抗暴") + "：[FF6347]" + (int)currDetail.CardsBattle.Antiknock + "[-][82e855]→" + (int)currDetail.CardsBattle.Antiknock + "[-]";
                 this.HitLab.text = Localization.Get("命中") + "：[FF6347]" + (int)currDetail.CardsBattle.Hit + "[-][82e855]→" + (int)currDetail.CardsBattle.Hit + "[-]";
                 this.DodgeLab.text = Localization.Get("闪避") + "：[FF6347]" + (int)currDetail.CardsBattle.Dodge + "[-][82e855]→" + (int)currDetail.CardsBattle.Dodge + "[-]";
-                combatLab.text = "[FF6347]" + currDetail.HeroFightNum() + "[-] [82e855]→ " + (int)Mathf.Floor(currDetail.HeroFightNum()) + "[-]";
+                combatLab.text = "[FF6347]" + currDetail.HeroFightNum() + "[-] [82e855]→ " + (int)Mathf.Floor((float)currDetail.HeroFightNum()) + "[-]";
             }
             if (source.ZhuLingLevel == 0)
             {

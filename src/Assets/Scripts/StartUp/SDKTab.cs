@@ -1,0 +1,11 @@
+/// <summary>
+/// The platform SDK that a build signs in and pays with.
+/// </summary>
+public enum SDKTab
+{
+    None,
+    AnySDK,
+    UC,
+    VIVO,
+    ZhuoDong,
+}

@@ -1,0 +1,15 @@
+using System;
+
+/// <summary>
+/// Puts a field under a named group in the inspector.
+/// </summary>
+[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+public class GroupAttribute : Attribute
+{
+    public string name;
+
+    public GroupAttribute(string name)
+    {
+        this.name = name;
+    }
+}

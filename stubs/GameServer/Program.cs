@@ -1,0 +1,186 @@
+// Stand-in for the game server: a plain HTTP server on 127.0.0.1 that answers the game's requests.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Xml.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using ProtoBuf;
+
+namespace GameServer
+{
+    /// <summary>
+    /// Usage: GameServer [address]. Without an address it listens on the IP_Address of the game's
+    /// server list (data/StreamingAssets/Res/Xml/ServerList.xml), where the client looks for its server.
+    ///
+    /// Answers:
+    /// - GET  /api/user2/LoginByDevice?id=&amp;pwd=&amp;num= : Base64 of the protobuf User for account id;
+    /// - GET  /api/user/IsGameStart : "true," (the server is open);
+    /// - GET  /api/user2/Version : the version of the game data;
+    /// - POST /api/exchange/{ExchangeMethod} (protobuf request body) : the method's entry of answers.json
+    ///   (JSON of the response object) in protobuf, else an empty body, which the client reads as
+    ///   the empty message; an error status with a UTF-8 message when the request cannot be served.
+    /// MakeNick and SetTutorialStep answer what they were sent; MakeNick also puts the new nick in
+    /// place of the placeholder "未命名" of the answers, so later answers carry the player's name.
+    /// Each request is printed with its decoded body.
+    /// </summary>
+    public static class Program
+    {
+        private const string DataVersion = "1";
+        private const string NoNick = "未命名";
+
+        private static JObject answers;
+        private static Dictionary<ExchangeMethod, Type[]> types;
+
+        public static void Main(string[] args)
+        {
+            string address = args.Length > 0 ? args[0] : ReadListAddress();
+            string answersFile = Path.Combine(AppContext.BaseDirectory, "answers.json");
+            answers = JObject.Parse(File.ReadAllText(answersFile));
+            types = ExchangeTypes.Read();
+
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add(address.TrimEnd('/') + "/");
+            listener.Start();
+            Console.WriteLine("Game server stand-in on " + address + " (" + types.Count + " exchange methods, answers from " + answersFile + ")");
+            while (true)
+            {
+                HttpListenerContext context = listener.GetContext();
+                try
+                {
+                    Serve(context);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("  error: " + e);
+                    Answer(context.Response, 500, Encoding.UTF8.GetBytes(e.Message));
+                }
+            }
+        }
+
+        // The address of the server the client picks by default: the recommended one, else the first.
+        private static string ReadListAddress()
+        {
+            string list = Path.Combine(AppContext.BaseDirectory, "ServerList.xml");
+            List<XElement> servers = XDocument.Load(list).Root.Elements().ToList();
+            XElement server = servers.FirstOrDefault(s => (string)s.Element("Recommend") == "1") ?? servers[0];
+            return (string)server.Element("IP_Address");
+        }
+
+        private static void Serve(HttpListenerContext context)
+        {
+            HttpListenerRequest request = context.Request;
+            string path = request.Url.AbsolutePath;
+            Console.WriteLine(request.HttpMethod + " " + request.Url.PathAndQuery);
+            if (path == "/api/user2/LoginByDevice")
+            {
+                string account = request.QueryString["id"];
+                if (string.IsNullOrEmpty(account))
+                {
+                    Answer(context.Response, 406, Encoding.UTF8.GetBytes("请输入账号"));
+                    return;
+                }
+                User user = new User { _id = account, name = account, IsActivation = true };
+                Answer(context.Response, 200, Encoding.UTF8.GetBytes(Convert.ToBase64String(ToProtobuf(user))));
+            }
+            else if (path == "/api/user/IsGameStart")
+            {
+                Answer(context.Response, 200, Encoding.UTF8.GetBytes("true,"));
+            }
+            else if (path == "/api/user2/Version")
+            {
+                Answer(context.Response, 200, Encoding.UTF8.GetBytes(DataVersion));
+            }
+            else if (path.StartsWith("/api/exchange/"))
+            {
+                byte[] body;
+                using (MemoryStream stream = new MemoryStream())
+                {
+                    request.InputStream.CopyTo(stream);
+                    body = stream.ToArray();
+                }
+                Exchange(context.Response, path.Substring("/api/exchange/".Length), body);
+            }
+            else
+            {
+                Answer(context.Response, 404, Encoding.UTF8.GetBytes("Not found: " + path));
+            }
+        }
+
+        private static void Exchange(HttpListenerResponse response, string name, byte[] body)
+        {
+            ExchangeMethod method;
+            Type[] pair;
+            if (!Enum.TryParse(name, out method) || !types.TryGetValue(method, out pair))
+            {
+                Answer(response, 404, Encoding.UTF8.GetBytes("Unknown exchange method: " + name));
+                return;
+            }
+            object request = Serializer.NonGeneric.Deserialize(pair[0], new MemoryStream(body));
+            Console.WriteLine("  " + method + " " + pair[0].Name + " " + ToJson(request));
+
+            object answer = null;
+            string source = "empty message";
+            if (method == ExchangeMethod.MakeNick)
+            {
+                string nick = ((string)request).Split(',')[0];
+                foreach (JToken placeholder in answers.SelectTokens("$..Nick"))
+                {
+                    if ((string)placeholder == NoNick)
+                    {
+                        ((JValue)placeholder).Value = nick;
+                    }
+                }
+                answer = nick;
+                source = "the nick sent";
+            }
+            else if (method == ExchangeMethod.SetTutorialStep)
+            {
+                answer = request;
+                source = "the step sent";
+            }
+            else if (answers[name] != null)
+            {
+                // RoleInfo's setters write into the client's UIDataManager.
+                UIDataManager.Instance = new UIDataManager();
+                answer = answers[name].ToObject(pair[1]);
+                source = "answers.json";
+            }
+            byte[] bytes = answer == null ? new byte[0] : ToProtobuf(answer);
+            Console.WriteLine("  -> " + pair[1].Name + " from " + source + " (" + bytes.Length + " bytes)");
+            Answer(response, 200, bytes);
+        }
+
+        private static byte[] ToProtobuf(object value)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                Serializer.NonGeneric.Serialize(stream, value);
+                return stream.ToArray();
+            }
+        }
+
+        private static string ToJson(object value)
+        {
+            try
+            {
+                return JsonConvert.SerializeObject(value);
+            }
+            catch (Exception)
+            {
+                return value.ToString();
+            }
+        }
+
+        private static void Answer(HttpListenerResponse response, int status, byte[] body)
+        {
+            response.StatusCode = status;
+            response.ContentLength64 = body.Length;
+            response.OutputStream.Write(body, 0, body.Length);
+            response.Close();
+        }
+    }
+}

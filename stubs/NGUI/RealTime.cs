@@ -1,0 +1,15 @@
+// Stand-in for NGUI's RealTime: time that the time scale does not slow.
+using UnityEngine;
+
+public static class RealTime
+{
+    public static float time
+    {
+        get { return Time.realtimeSinceStartup; }
+    }
+
+    public static float deltaTime
+    {
+        get { return Time.unscaledDeltaTime; }
+    }
+}

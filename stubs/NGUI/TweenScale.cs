@@ -1,0 +1,25 @@
+// Stand-in for NGUI's TweenScale: tweens its object's local scale.
+using UnityEngine;
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one;
+    public Vector3 to = Vector3.one;
+
+    public Vector3 value
+    {
+        get { return transform.localScale; }
+        set { transform.localScale = value; }
+    }
+
+    // A new tween holds the current scale at both ends.
+    protected void Awake()
+    {
+        from = to = value;
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = Vector3.Lerp(from, to, factor);
+    }
+}

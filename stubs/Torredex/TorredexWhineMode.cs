@@ -1,0 +1,8 @@
+// Stand-in for the torredex chat SDK: voice effect of a recording.
+namespace torredex
+{
+    public enum TorredexWhineMode
+    {
+        TorredexWhineModeDefault
+    }
+}

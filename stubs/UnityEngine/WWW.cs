@@ -1,0 +1,120 @@
+// Stand-in for Unity's engine (UnityEngine): downloads from file:// (read at once) and http:// (in the background) addresses.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : IDisposable
+    {
+        static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+
+        sealed class Result
+        {
+            public byte[] bytes;
+            public string error;
+        }
+
+        readonly Task<Result> m_Task;
+        Texture2D m_Texture;
+        AssetBundle m_AssetBundle;
+
+        public WWW(string url)
+        {
+            this.url = url;
+            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                m_Task = Task.FromResult(ReadFile(url.Substring("file://".Length)));
+            else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+                m_Task = Fetch(url);
+            else
+                m_Task = Task.FromResult(new Result { error = "<url> malformed" });
+        }
+
+        public string url { get; private set; }
+
+        public bool isDone
+        {
+            get { return m_Task.IsCompleted; }
+        }
+
+        public float progress
+        {
+            get { return isDone ? 1f : 0f; }
+        }
+
+        // The results wait for the download to end.
+        public string error
+        {
+            get { return m_Task.Result.error; }
+        }
+
+        public byte[] bytes
+        {
+            get { return m_Task.Result.bytes ?? new byte[0]; }
+        }
+
+        public string text
+        {
+            get { return TextAsset.TextOf(m_Task.Result.bytes); }
+        }
+
+        public Texture2D texture
+        {
+            get
+            {
+                if (m_Texture == null)
+                {
+                    m_Texture = new Texture2D();
+                    m_Texture.LoadImage(bytes);
+                }
+                return m_Texture;
+            }
+        }
+
+        // Bundles are not shipped: a downloaded one stands as a placeholder bundle (null when the download failed).
+        public AssetBundle assetBundle
+        {
+            get
+            {
+                if (m_AssetBundle == null && error == null)
+                    m_AssetBundle = new AssetBundle(Path.GetFileNameWithoutExtension(url.Split('?')[0]));
+                return m_AssetBundle;
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+
+        static Result ReadFile(string path)
+        {
+            try
+            {
+                return new Result { bytes = File.ReadAllBytes(Path.GetFullPath(Uri.UnescapeDataString(path))) };
+            }
+            catch (Exception)
+            {
+                return new Result { error = "Couldn't open file " + path };
+            }
+        }
+
+        static async Task<Result> Fetch(string url)
+        {
+            try
+            {
+                using (HttpResponseMessage response = await s_Client.GetAsync(url).ConfigureAwait(false))
+                {
+                    byte[] data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    if (!response.IsSuccessStatusCode)
+                        return new Result { bytes = data, error = (int)response.StatusCode + " " + response.ReasonPhrase };
+                    return new Result { bytes = data };
+                }
+            }
+            catch (Exception e)
+            {
+                return new Result { error = e.InnerException != null ? e.InnerException.Message : e.Message };
+            }
+        }
+    }
+}
