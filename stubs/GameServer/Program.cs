@@ -21,10 +21,11 @@ namespace GameServer
     /// - GET  /api/user/IsGameStart : "true," (the server is open);
     /// - GET  /api/user2/Version : the version of the game data;
     /// - POST /api/exchange/{ExchangeMethod} (protobuf request body) : the method's entry of answers.json
-    ///   (JSON of the response object) in protobuf, else an empty body, which the client reads as
-    ///   the empty message; an error status with a UTF-8 message when the request cannot be served.
+    ///   (JSON of the response object) in protobuf, else a new object of the response type (the empty
+    ///   message); an error status with a UTF-8 message when the request cannot be served.
     /// MakeNick and SetTutorialStep answer what they were sent; MakeNick also puts the new nick in
-    /// place of the placeholder "未命名" of the answers, so later answers carry the player's name.
+    /// place of the placeholder "未命名" of the answers, so later answers carry the player's name until
+    /// the next login, which reads answers.json again.
     /// Each request is printed with its decoded body.
     /// </summary>
     public static class Program
@@ -32,13 +33,14 @@ namespace GameServer
         private const string DataVersion = "1";
         private const string NoNick = "未命名";
 
+        private static string answersFile;
         private static JObject answers;
         private static Dictionary<ExchangeMethod, Type[]> types;
 
         public static void Main(string[] args)
         {
             string address = args.Length > 0 ? args[0] : ReadListAddress();
-            string answersFile = Path.Combine(AppContext.BaseDirectory, "answers.json");
+            answersFile = Path.Combine(AppContext.BaseDirectory, "answers.json");
             answers = JObject.Parse(File.ReadAllText(answersFile));
             types = ExchangeTypes.Read();
 
@@ -55,8 +57,15 @@ namespace GameServer
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine("  error: " + e);
-                    Answer(context.Response, 500, Encoding.UTF8.GetBytes(e.Message));
+                    Console.WriteLine("  error: " + e.Message);
+                    try
+                    {
+                        Answer(context.Response, 500, Encoding.UTF8.GetBytes(e.Message));
+                    }
+                    catch (Exception)
+                    {
+                        // The listener has already answered (as it does a POST without a length).
+                    }
                 }
             }
         }
@@ -83,6 +92,8 @@ namespace GameServer
                     Answer(context.Response, 406, Encoding.UTF8.GetBytes("请输入账号"));
                     return;
                 }
+                // Each login starts the sample player anew.
+                answers = JObject.Parse(File.ReadAllText(answersFile));
                 User user = new User { _id = account, name = account, IsActivation = true };
                 Answer(context.Response, 200, Encoding.UTF8.GetBytes(Convert.ToBase64String(ToProtobuf(user))));
             }
@@ -148,6 +159,11 @@ namespace GameServer
                 UIDataManager.Instance = new UIDataManager();
                 answer = answers[name].ToObject(pair[1]);
                 source = "answers.json";
+            }
+            if (answer == null && pair[1].IsClass && pair[1].GetConstructor(Type.EmptyTypes) != null)
+            {
+                // A new object of the answer's type, so that a derived config carries its subtype on the wire.
+                answer = Activator.CreateInstance(pair[1]);
             }
             byte[] bytes = answer == null ? new byte[0] : ToProtobuf(answer);
             Console.WriteLine("  -> " + pair[1].Name + " from " + source + " (" + bytes.Length + " bytes)");

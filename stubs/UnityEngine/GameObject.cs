@@ -131,6 +131,11 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            return AddComponent(type, false);
+        }
+
+        Component AddComponent(Type type, bool blankAssets)
+        {
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
@@ -140,6 +145,8 @@ namespace UnityEngine
                 }
             }
             Component c = AddComponentSilently(type);
+            if (blankAssets)
+                FillBlankAssets(c);
             EngineHost.RefreshComponent(c);
             return c;
         }
@@ -164,8 +171,18 @@ namespace UnityEngine
         {
             Component c = FindComponent(type);
             if ((object)c == null && m_Placeholder && !m_Destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
-                c = AddComponent(type);
+                c = AddComponent(type, true);
             return c;
+        }
+
+        // A component of the missing art holds blank text assets where the art would reference shipped ones.
+        static void FillBlankAssets(Component c)
+        {
+            foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
+            {
+                if (f.FieldType == typeof(TextAsset) && f.GetValue(c) == null)
+                    f.SetValue(c, new TextAsset(f.Name, new byte[0]));
+            }
         }
 
         public T GetComponent<T>()

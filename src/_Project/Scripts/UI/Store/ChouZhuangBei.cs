@@ -13,8 +13,15 @@ public class ChouZhuangBei : MonoBehaviour
     private GameObject closeBtn;
     private Action onAgain;
 
-    void Awake()
+    /// <summary>
+    /// 找到子物体并挂上按钮事件；特效可能未激活过，所以在第一次使用时进行
+    /// </summary>
+    private void FindChildren()
     {
+        if (itemLabel != null)
+        {
+            return;
+        }
         itemLabel = transform.Find("Item/Label").GetComponent<UILabel>();
         priceLabel = transform.Find("Btn_Again/Price").GetComponent<UILabel>();
         priceIcon = transform.Find("Btn_Again/Icon").GetComponent<UISprite>();
@@ -49,6 +56,7 @@ public class ChouZhuangBei : MonoBehaviour
     /// <param name="cardBuyType">抽卡方式：2、5 元宝，6、7 金币</param>
     public void SetTheItem(string message, Action again, int price, int cardBuyType)
     {
+        FindChildren();
         gameObject.SetActive(true);
         onAgain = again;
         itemLabel.text = message;
@@ -61,6 +69,7 @@ public class ChouZhuangBei : MonoBehaviour
     /// </summary>
     public void Clear()
     {
+        FindChildren();
         onAgain = null;
         itemLabel.text = string.Empty;
         gameObject.SetActive(false);
