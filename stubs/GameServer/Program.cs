@@ -20,12 +20,12 @@ namespace GameServer
     /// - GET  /api/user2/LoginByDevice?id=&amp;pwd=&amp;num= : Base64 of the protobuf User for account id;
     /// - GET  /api/user/IsGameStart : "true," (the server is open);
     /// - GET  /api/user2/Version : the version of the game data;
-    /// - POST /api/exchange/{ExchangeMethod} (protobuf request body) : the method's entry of answers.json
+    /// - POST /api/exchange/{ExchangeMethod} (protobuf request body) : answers/{ExchangeMethod}.json
     ///   (JSON of the response object) in protobuf, else a new object of the response type (the empty
     ///   message); an error status with a UTF-8 message when the request cannot be served.
     /// MakeNick and SetTutorialStep answer what they were sent; MakeNick also puts the new nick in
     /// place of the placeholder "未命名" of the answers, so later answers carry the player's name until
-    /// the next login, which reads answers.json again.
+    /// the next login, which reads the answers again.
     /// Each request is printed with its decoded body.
     /// </summary>
     public static class Program
@@ -33,21 +33,21 @@ namespace GameServer
         private const string DataVersion = "1";
         private const string NoNick = "未命名";
 
-        private static string answersFile;
+        private static string answersFolder;
         private static JObject answers;
         private static Dictionary<ExchangeMethod, Type[]> types;
 
         public static void Main(string[] args)
         {
             string address = args.Length > 0 ? args[0] : ReadListAddress();
-            answersFile = Path.Combine(AppContext.BaseDirectory, "answers.json");
-            answers = JObject.Parse(File.ReadAllText(answersFile));
+            answersFolder = Path.Combine(AppContext.BaseDirectory, "answers");
+            answers = ReadAnswers();
             types = ExchangeTypes.Read();
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add(address.TrimEnd('/') + "/");
             listener.Start();
-            Console.WriteLine("Game server stand-in on " + address + " (" + types.Count + " exchange methods, answers from " + answersFile + ")");
+            Console.WriteLine("Game server stand-in on " + address + " (" + types.Count + " exchange methods, answers from " + answersFolder + ")");
             while (true)
             {
                 HttpListenerContext context = listener.GetContext();
@@ -68,6 +68,17 @@ namespace GameServer
                     }
                 }
             }
+        }
+
+        // The sample answers: the JSON of each method's response, in a file named after the method.
+        private static JObject ReadAnswers()
+        {
+            JObject all = new JObject();
+            foreach (string file in Directory.GetFiles(answersFolder, "*.json"))
+            {
+                all[Path.GetFileNameWithoutExtension(file)] = JToken.Parse(File.ReadAllText(file));
+            }
+            return all;
         }
 
         // The address of the server the client picks by default: the recommended one, else the first.
@@ -93,7 +104,7 @@ namespace GameServer
                     return;
                 }
                 // Each login starts the sample player anew.
-                answers = JObject.Parse(File.ReadAllText(answersFile));
+                answers = ReadAnswers();
                 User user = new User { _id = account, name = account, IsActivation = true };
                 Answer(context.Response, 200, Encoding.UTF8.GetBytes(Convert.ToBase64String(ToProtobuf(user))));
             }
@@ -158,7 +169,7 @@ namespace GameServer
                 // RoleInfo's setters write into the client's UIDataManager.
                 UIDataManager.Instance = new UIDataManager();
                 answer = answers[name].ToObject(pair[1]);
-                source = "answers.json";
+                source = "answers/" + name + ".json";
             }
             if (answer == null && pair[1].IsClass && pair[1].GetConstructor(Type.EmptyTypes) != null)
             {

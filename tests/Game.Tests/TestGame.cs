@@ -1,0 +1,92 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the example does, with the game server's stand-in running in this process on the
+// address of the shipped server list, and finds what the screens show.
+public static class TestGame
+{
+    static Process server;
+
+    public static void Start()
+    {
+        if (server == null && !Listening())
+        {
+            // The server runs in a process of its own, as it does beside the game.
+            server = Process.Start(new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "GameServer.dll"))
+            {
+                RedirectStandardOutput = true,
+                UseShellExecute = false
+            });
+            server.OutputDataReceived += (sender, e) => { };
+            server.BeginOutputReadLine();
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => server.Kill();
+            for (int i = 0; i < 100 && !Listening(); i++)
+            {
+                Thread.Sleep(100);
+            }
+        }
+        GameHost.Start();
+    }
+
+    static bool Listening()
+    {
+        try
+        {
+            using (TcpClient client = new TcpClient("127.0.0.1", 18080))
+            {
+                return true;
+            }
+        }
+        catch (SocketException)
+        {
+            return false;
+        }
+    }
+
+    // Runs frames until the object at path is active, for at most the given seconds.
+    public static GameObject WaitFor(string path, float seconds = 10)
+    {
+        for (float t = 0; t < seconds; t += 0.1f)
+        {
+            GameObject go = GameHost.Find(path);
+            if (go != null)
+                return go;
+            GameHost.Wait(0.1f);
+        }
+        return GameHost.Find(path);
+    }
+
+    public static string Label(string path)
+    {
+        GameObject go = GameHost.Find(path);
+        return go == null ? null : go.GetComponent<UILabel>().text;
+    }
+
+    // Signs in from the login screen and waits for the naming screen of the new player.
+    public static void ToNaming()
+    {
+        Start();
+        Assert.NotNull(WaitFor("LoginStart/Btn/GameEnter"));
+        GameHost.Click("LoginStart/Btn/GameEnter");
+        Assert.NotNull(WaitFor("RegisterName/Btn/Login"));
+    }
+
+    // Takes a new player through naming and the first card to the main UI.
+    public static void ToMainUI()
+    {
+        ToNaming();
+        GameHost.Type("RegisterName/Name/Input", "小明");
+        GameHost.Click("RegisterName/Btn/Login");
+        Assert.NotNull(WaitFor("Select/Detial/Enter"));
+        GameHost.Click("Select/Detial/Enter");
+        Assert.NotNull(WaitFor("PlayerInfo/Toggle/Label/Nick"));
+        GameHost.Wait(0.5f);
+    }
+}
