@@ -16,8 +16,7 @@ public static class GameHost
         GameObject uiRoot = EngineHost.CreatePlaceholder("UI_Root");
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();
-        EngineHost.CreatePlaceholder("Main");
-        GameObject container = EngineHost.CreatePlaceholder("GameStart");
+        GameObject container = EngineHost.CreatePlaceholder("Main");
         container.AddComponent<AudioSource>();
         container.SetActive(false);
         GameStart start = container.AddComponent<GameStart>();

@@ -13,7 +13,7 @@ using ProtoBuf;
 namespace GameServer
 {
     /// <summary>
-    /// Usage: GameServer [address]. Without an address it listens on the IP_Address of the game's
+    /// Usage: GameServer [address [answers folder]]. Without an address it listens on the IP_Address of the game's
     /// server list (data/StreamingAssets/Res/Xml/ServerList.xml), where the client looks for its server.
     ///
     /// Answers:
@@ -40,7 +40,7 @@ namespace GameServer
         public static void Main(string[] args)
         {
             string address = args.Length > 0 ? args[0] : ReadListAddress();
-            answersFolder = Path.Combine(AppContext.BaseDirectory, "answers");
+            answersFolder = args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "answers");
             answers = ReadAnswers();
             types = ExchangeTypes.Read();
 

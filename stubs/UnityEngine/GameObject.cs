@@ -166,11 +166,13 @@ namespace UnityEngine
             return null;
         }
 
-        // On a placeholder, a missing concrete component is added.
+        // On a placeholder, a missing concrete component is added (a box for a collider).
         public Component GetComponent(Type type)
         {
             Component c = FindComponent(type);
-            if ((object)c == null && m_Placeholder && !m_Destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
+            if ((object)c == null && m_Placeholder && !m_Destroyed && type == typeof(Collider))
+                c = AddComponent(typeof(BoxCollider), true);
+            else if ((object)c == null && m_Placeholder && !m_Destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
                 c = AddComponent(type, true);
             return c;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
@@ -32,7 +33,13 @@ public static class TestGame
                 Thread.Sleep(100);
             }
         }
+        EngineHost.DataPath = Path.Combine(SourceFolder(), "..", "..", "data");
         GameHost.Start();
+    }
+
+    static string SourceFolder([CallerFilePath] string file = null)
+    {
+        return Path.GetDirectoryName(file);
     }
 
     static bool Listening()
