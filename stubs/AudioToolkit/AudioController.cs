@@ -7,8 +7,13 @@ public class AudioController
     private static readonly Dictionary<string, AudioObject> s_playing = new Dictionary<string, AudioObject>();
     private static AudioObject s_music;
 
+    // No item has a null ID: as for an item the toolkit does not have, nothing plays and null comes back.
     public static AudioObject Play(string audioID, float volume = 1f, float delay = 0f, float startTime = 0f)
     {
+        if (audioID == null)
+        {
+            return null;
+        }
         AudioObject audio = new AudioObject(audioID);
         s_playing[audioID] = audio;
         return audio;

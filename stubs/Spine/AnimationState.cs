@@ -1,6 +1,7 @@
 // Stand-in for Spine's runtime (spine-csharp): the animations playing on each track of a skeleton. No animation data is
 // loaded: every animation lasts AnimationState.Duration seconds; a looping one completes at the end of each pass, a
-// non-looping one completes once and then its track ends. Queued animations start after their delay. No keyed events fire.
+// non-looping one completes once and then its track ends. Queued animations start after their delay. The events keyed
+// in an animation (by the skeleton data asset) fire as its time passes them, before its completion.
 using System.Collections.Generic;
 
 namespace Spine
@@ -32,6 +33,9 @@ namespace Spine
         public event CompleteDelegate Complete;
 
         public AnimationStateData Data { get; private set; }
+
+        // The events keyed in each animation, by name (see SkeletonDataAsset.events).
+        internal Dictionary<string, List<Event>> keyedEvents;
 
         // Plays the animation on the track now, in place of what the track played and had queued.
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
@@ -97,6 +101,11 @@ namespace Spine
                 }
                 float lastTime = current.time;
                 current.time += delta;
+                FireEvents(i, current, lastTime);
+                if (GetCurrent(i) != current)
+                {
+                    continue;
+                }
                 if (current.loop)
                 {
                     int count = (int)(current.time / Duration);
@@ -126,6 +135,31 @@ namespace Spine
                 else if (!current.loop && current.time >= Duration)
                 {
                     ClearTrack(i);
+                }
+            }
+        }
+
+        // Fires the events keyed in the entry's animation between lastTime and its time, on each pass when it loops.
+        private void FireEvents(int trackIndex, TrackEntry entry, float lastTime)
+        {
+            List<Event> keyed;
+            if (Event == null || keyedEvents == null || !keyedEvents.TryGetValue(entry.name, out keyed))
+            {
+                return;
+            }
+            for (float pass = entry.loop ? Duration * (int)(lastTime / Duration) : 0f; pass <= entry.time; pass += Duration)
+            {
+                foreach (Event e in keyed)
+                {
+                    float at = pass + e.Time;
+                    if (at > lastTime && at <= entry.time && GetCurrent(trackIndex) == entry)
+                    {
+                        Event(this, trackIndex, e);
+                    }
+                }
+                if (!entry.loop)
+                {
+                    break;
                 }
             }
         }

@@ -1,4 +1,5 @@
-// Stand-in for Spine's runtime (spine-csharp): an event keyed in an animation, as handed to AnimationState.Event handlers.
+// Stand-in for Spine's runtime (spine-csharp): an event keyed in an animation at a time, as handed to AnimationState.Event
+// handlers.
 namespace Spine
 {
     public class Event
@@ -8,8 +9,17 @@ namespace Spine
             Data = data;
         }
 
+        public Event(float time, EventData data)
+        {
+            Time = time;
+            Data = data;
+        }
+
         public EventData Data { get; private set; }
 
         public int Int { get; set; }
+
+        // Seconds from the start of the animation.
+        public float Time { get; private set; }
     }
 }

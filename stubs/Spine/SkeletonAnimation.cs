@@ -50,6 +50,7 @@ public class SkeletonAnimation : MonoBehaviour
     {
         skeleton = new Skeleton();
         state = new Spine.AnimationState();
+        state.keyedEvents = skeletonDataAsset == null ? null : skeletonDataAsset.events;
         if (!string.IsNullOrEmpty(_animationName))
         {
             state.SetAnimation(0, _animationName, loop);

@@ -166,24 +166,40 @@ namespace UnityEngine
             return null;
         }
 
-        // On a placeholder, a missing concrete component is added (a box for a collider).
+        // On a placeholder, a missing concrete component is added (for a collider, a box over a widget of NGUI's
+        // default 100x100 size).
         public Component GetComponent(Type type)
         {
             Component c = FindComponent(type);
             if ((object)c == null && m_Placeholder && !m_Destroyed && type == typeof(Collider))
+            {
                 c = AddComponent(typeof(BoxCollider), true);
+                ((BoxCollider)c).size = new Vector3(100f, 100f, 0f);
+            }
             else if ((object)c == null && m_Placeholder && !m_Destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
                 c = AddComponent(type, true);
             return c;
         }
 
-        // A component of the missing art holds blank text assets where the art would reference shipped ones.
+        // A component of the missing art holds blank text assets where the art would reference shipped ones; a game
+        // script of it references the art's objects and widgets as set in the inspector: placeholder children named
+        // after the fields; its serialized lists and arrays are empty, not null, as Unity deserializes them.
         static void FillBlankAssets(Component c)
         {
+            bool gameScript = c.GetType().Assembly != typeof(GameObject).Assembly;
             foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
             {
                 if (f.FieldType == typeof(TextAsset) && f.GetValue(c) == null)
                     f.SetValue(c, new TextAsset(f.Name, new byte[0]));
+                else if (gameScript && f.GetValue(c) == null && !f.IsNotSerialized && f.FieldType.Assembly == typeof(GameObject).Assembly
+                    && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+                {
+                    GameObject child = c.transform.Find(f.Name).gameObject;
+                    f.SetValue(c, f.FieldType == typeof(GameObject) ? child : child.GetComponent(f.FieldType));
+                }
+                else if (gameScript && f.GetValue(c) == null && !f.IsNotSerialized
+                    && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+                    f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
             }
         }
 

@@ -1,6 +1,7 @@
 /// <summary>
-/// Data read ahead once the main scene is entered: the stage the role has reached, and the systems
-/// opened by a new level.
+/// Data read ahead once the main scene is entered: the stage the role has reached, the heroes that the
+/// store shows, the stage records (stars and times left) that the dungeons read, and the systems opened by a
+/// new level.
 /// </summary>
 public class PreLoadData
 {
@@ -29,6 +30,8 @@ public class PreLoadData
             checkedLevel = role.RoleInfo.Level;
         }
         GetStageInfo();
+        Cmds1.GetShowCard(data => UIDataManager.Instance.ShowCardConfig = data);
+        Cmds1.GetMapStarList(record => UIDataManager.Instance.stageClearRecord = record);
     }
 
     /// <summary>

@@ -161,6 +161,7 @@ public class CardEvolveView : BaseView
         materialShowVO.CardId = mainVO.CardId;
         materialShowVO.BaseData = new CardsBaseDataConfig();
         materialShowVO.BaseData.Name = mainVO.Name;
+        materialShowVO.BaseData.EnglishName = mainVO.EnglishName;
         materialShowVO.Level = mainVO.Level;
         materialShowVO.BaseData.Character = mainVO.Character;
         materialShowVO.Country = mainVO.Country;
