@@ -39,7 +39,6 @@ public class BattleTests
         // The Embattle screen's logic (UiEmbattle) is a component of its art, which is not shipped: its commit
         // (OnEnable's mode, MakeNewDate's team, Mode_Normal's load) is done here, with the heroes' values
         // computed as the main UI's fight value computes them for the team.
-        CardSkills();
         GameManager.GAMEMODE = GameManager.GameMODE.NORMAL;
         DataSource.CurrentPlyaerTeam.Clear();
         for (int i = 0; i < 2; i++)
@@ -55,18 +54,6 @@ public class BattleTests
         }
         Assert.Equal(SceneControl.SCENE_FIGHT, Application.loadedLevelName);
         return FightScene.Load();
-    }
-
-    // Every card of the game has its three skills (kill, captain, vice), which the battle reads; the sample card
-    // table (answers/AllHeroes.json) has none yet, so they are given to the loaded table here.
-    static void CardSkills()
-    {
-        foreach (CardsQualityDataConfig lv in DataReader.heroBaseConfigNameDic.Values.SelectMany(c => c.LvData))
-        {
-            lv.SkillKill = new SkillKillConfig { _id = "1", Name = "横扫", SkillName = "横扫", SkillCD = 10, SkillType = 5, Value1 = 100 };
-            lv.SkillCaptain = new SkillCaptainConfig { _id = "0", Name = "无" };
-            lv.SkillVice = new SkillViceConfig { _id = "0", Name = "无" };
-        }
     }
 }
 

@@ -67,7 +67,7 @@ public class ScreensG4Tests
     {
         Assert.Equal("登录游戏", Open("MainUI/Btns_Right/UIgridTwo/single", SingleItems + "Item0/Label"));
 
-        Assert.Equal("活动时间:2026/1/1-2026/12/31", TestGame.Label("Single/Sprite/SpriteTitle/Label_time"));
+        Assert.Equal("活动时间:2026/1/1-2030/12/31", TestGame.Label("Single/Sprite/SpriteTitle/Label_time"));
         GameHost.Click(SingleItems + "Item1/Button");
         Assert.Equal("任务未完成", TestGame.Label("TipsMsg/Label_tips"));
         GameHost.Click("Single/Sprite/TabBtn/ActivityTwo");
@@ -96,7 +96,7 @@ public class ScreensG4Tests
         Assert.Equal("Zhao Yun", TestGame.Label("CardUpgrade(Clone)/Card/MainCard/Detials/Item1/Name"));
     }
 
-    [Fact(Skip = "needs FightRanking in the sample role's LimitDic")]
+    [Fact]
     public void RankButtonListsTheStrongestPlayersAndThePlayersPlace()
     {
         const string Fight = "Rank/Tab/Fight/";
@@ -106,7 +106,7 @@ public class ScreensG4Tests
         Assert.Equal("150", TestGame.Label(Fight + "MyRank/Rank/Label"));
     }
 
-    [Fact(Skip = "needs Talent in the sample role's LimitDic")]
+    [Fact]
     public void TalentShowsThePlayersTalentLevelAndTheNextTalent()
     {
         TestGame.ToMainUI();
@@ -118,7 +118,7 @@ public class ScreensG4Tests
         Assert.False(string.IsNullOrEmpty(TestGame.Label("NewValent/Next/Label_Name")));
     }
 
-    [Fact(Skip = "needs the big wheel's prizes in the reward form (元宝(10), style 7) and a price")]
+    [Fact]
     public void BigWheelShowsThePrizesAndRefusesASpinWithoutLuck()
     {
         Assert.Equal("x10", Open("MainUI/Btns_Right/UIgridTwo/BigWheel", "BigWheel/Sprite_Bg/Item/Label1"));
