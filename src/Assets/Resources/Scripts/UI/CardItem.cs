@@ -331,7 +331,7 @@ public class CardItem : MonoBehaviour
             return;
         }
 
-        if (MyHerosMs.hero.BaseData.Character != (int)HeroCharacter.DuanDa)
+        if (MyHerosMs.hero.BaseData.Character != (int)DataManager.HeroCharacter.Fighter)
         {
             return;
         }
