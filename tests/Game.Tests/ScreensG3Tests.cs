@@ -93,7 +93,7 @@ public class ScreensG3Tests
         Send("OPEN_NOTELING_VIEW");
 
         Assert.NotNull(TestGame.WaitFor("NoteLing/Tab/Upgrade/Detail/ProgressBar/Label_page"));
-        Assert.Equal("肉盾(初级)", TestGame.Label("NoteLing/Tab/Upgrade/Card/Main/Texing/Label"));
+        Assert.Equal("肉盾(初级)", TestGame.WaitForLabel("NoteLing/Tab/Upgrade/Card/Main/Texing/Label", "肉盾(初级)"));
         Assert.Equal("0/10", TestGame.Label("NoteLing/Tab/Upgrade/Detail/ProgressBar/Label_page"));
 
         GameHost.Click("NoteLing/Tab/Upgrade/Detail/Button_NoteLing");

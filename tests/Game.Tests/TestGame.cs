@@ -70,6 +70,16 @@ public static class TestGame
         return GameHost.Find(path);
     }
 
+    // Runs frames until the label at path shows text, for at most the given seconds; gives what it shows.
+    public static string WaitForLabel(string path, string text, float seconds = 10)
+    {
+        for (float t = 0; t < seconds && Label(path) != text; t += 0.1f)
+        {
+            GameHost.Wait(0.1f);
+        }
+        return Label(path);
+    }
+
     public static string Label(string path)
     {
         GameObject go = GameHost.Find(path);
