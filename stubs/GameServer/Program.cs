@@ -13,8 +13,8 @@ using ProtoBuf;
 namespace GameServer
 {
     /// <summary>
-    /// Usage: GameServer [address [answers folder]]. Without an address it listens on the IP_Address of the game's
-    /// server list (data/StreamingAssets/Res/Xml/ServerList.xml), where the client looks for its server.
+    /// Listens on the IP_Address of the game's server list (data/StreamingAssets/Res/Xml/ServerList.xml), where the
+    /// client looks for its server.
     ///
     /// Answers:
     /// - GET  /api/user2/LoginByDevice?id=&amp;pwd=&amp;num= : Base64 of the protobuf User for account id;
@@ -37,10 +37,10 @@ namespace GameServer
         private static JObject answers;
         private static Dictionary<ExchangeMethod, Type[]> types;
 
-        public static void Main(string[] args)
+        public static void Main()
         {
-            string address = args.Length > 0 ? args[0] : ReadListAddress();
-            answersFolder = args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "answers");
+            string address = ReadListAddress();
+            answersFolder = Path.Combine(AppContext.BaseDirectory, "answers");
             answers = ReadAnswers();
             types = ExchangeTypes.Read();
 

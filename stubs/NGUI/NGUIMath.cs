@@ -22,8 +22,6 @@ public static class NGUIMath
     // Slows the velocity (units per 1/60 s) down over deltaTime and gives the distance it covered meanwhile.
     public static Vector3 SpringDampen(ref Vector3 velocity, float strength, float deltaTime)
     {
-        if (strength <= 0f)
-            return velocity * (deltaTime * 60f);
         float keep = Mathf.Exp(-strength * Mathf.Min(deltaTime, 1f));
         Vector3 covered = velocity * ((1f - keep) * 60f / strength);
         velocity *= keep;

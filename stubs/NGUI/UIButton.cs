@@ -7,7 +7,6 @@ public class UIButton : UIWidgetContainer
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
     Color mDefaultColor = Color.white;
-    string mNormalSprite;
 
     // The colour of the button's widget when idle.
     public Color defaultColor
@@ -25,10 +24,8 @@ public class UIButton : UIWidgetContainer
     // The sprite the button's sprite shows when idle.
     public string normalSprite
     {
-        get { return mNormalSprite; }
         set
         {
-            mNormalSprite = value;
             UISprite sprite = NGUITools.Existing<UISprite>(gameObject);
             if (sprite != null)
                 sprite.spriteName = value;

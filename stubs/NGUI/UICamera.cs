@@ -8,7 +8,6 @@ public class UICamera : MonoBehaviour
     public enum ClickNotification
     {
         None,
-        Always,
         BasedOnDelta,
     }
 
@@ -17,9 +16,10 @@ public class UICamera : MonoBehaviour
     {
         public Vector2 pos;
         public Vector2 totalDelta;
-        public ClickNotification clickNotification = ClickNotification.Always;
+        public ClickNotification clickNotification;
     }
 
+    // The screen's size is fixed, so onScreenResize is never raised.
     public delegate void OnScreenResize();
 
     public static OnScreenResize onScreenResize;
@@ -32,35 +32,15 @@ public class UICamera : MonoBehaviour
     public static GameObject selectedObject;
 
     static readonly List<UICamera> list = new List<UICamera>();
-    static int lastScreenWidth;
-    static int lastScreenHeight;
 
     void OnEnable()
     {
         list.Add(this);
-        if (list.Count == 1)
-        {
-            lastScreenWidth = Screen.width;
-            lastScreenHeight = Screen.height;
-        }
     }
 
     void OnDisable()
     {
         list.Remove(this);
-    }
-
-    // The first UI camera watches the screen's size and tells the listeners when it changes.
-    void Update()
-    {
-        if (list.Count == 0 || list[0] != this)
-            return;
-        if (Screen.width == lastScreenWidth && Screen.height == lastScreenHeight)
-            return;
-        lastScreenWidth = Screen.width;
-        lastScreenHeight = Screen.height;
-        if (onScreenResize != null)
-            onScreenResize();
     }
 
     // Sends the message to the object if it is active, as a touch on it does: while the message runs,

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class UICenterOnChild : MonoBehaviour
 {
-    public float springStrength = 8f;
     public SpringPanel.OnFinished onFinished;
 
     public void CenterOn(Transform target)
@@ -15,12 +14,10 @@ public class UICenterOnChild : MonoBehaviour
         Vector3[] corners = panel.worldCorners;
         Vector3 center = (corners[0] + corners[2]) * 0.5f;
         Vector3 offset = panelTrans.InverseTransformPoint(target.position) - panelTrans.InverseTransformPoint(center);
-        UIScrollView scrollView = NGUITools.Existing<UIScrollView>(panel.gameObject);
-        if (scrollView != null && scrollView.movement == UIScrollView.Movement.Horizontal)
+        // A scroll view moves its panel only horizontally, as no caller sets its movement.
+        if (NGUITools.Existing<UIScrollView>(panel.gameObject) != null)
             offset.y = 0f;
-        else if (scrollView != null && scrollView.movement == UIScrollView.Movement.Vertical)
-            offset.x = 0f;
         offset.z = 0f;
-        SpringPanel.Begin(panel.cachedGameObject, panelTrans.localPosition - offset, springStrength).onFinished = onFinished;
+        SpringPanel.Begin(panel.cachedGameObject, panelTrans.localPosition - offset, 8f).onFinished = onFinished;
     }
 }

@@ -29,6 +29,5 @@ public class UIInput : MonoBehaviour
     public string text
     {
         get { return value; }
-        set { this.value = value; }
     }
 }

@@ -6,14 +6,12 @@ public class UIPanel : MonoBehaviour
 {
     public enum RenderQueue
     {
-        Automatic,
         StartAt,
-        Explicit,
     }
 
     public delegate void OnClippingMoved(UIPanel panel);
 
-    public RenderQueue renderQueue = RenderQueue.Automatic;
+    public RenderQueue renderQueue;
     public int startingRenderQueue = 3000;
     public OnClippingMoved onClipMove;
 

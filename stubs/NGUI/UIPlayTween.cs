@@ -1,20 +1,16 @@
-// Stand-in for NGUI's UIPlayTween: plays the tweens on a target object (its own by default) and below it.
+// Stand-in for NGUI's UIPlayTween: plays the tweens on its object and below it.
 using UnityEngine;
 
 public class UIPlayTween : MonoBehaviour
 {
-    public GameObject tweenTarget;
-    public bool includeChildren = true;
     public bool resetOnPlay;
 
-    // Plays every tween forwards or backwards, from its start when resetOnPlay is set; nothing plays on an inactive target.
+    // Plays every tween forwards or backwards, from its start when resetOnPlay is set; nothing plays on an inactive object.
     public void Play(bool forward)
     {
-        GameObject go = tweenTarget != null ? tweenTarget : gameObject;
-        if (!go.activeInHierarchy)
+        if (!gameObject.activeInHierarchy)
             return;
-        UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
-        foreach (UITweener tween in tweens)
+        foreach (UITweener tween in GetComponentsInChildren<UITweener>(false))
         {
             tween.Play(forward);
             if (resetOnPlay)

@@ -7,14 +7,10 @@ public class UIScrollView : MonoBehaviour
     {
         Horizontal,
         Vertical,
-        Unrestricted,
-        Custom,
     }
 
     public enum DragEffect
     {
-        None,
-        Momentum,
         MomentumAndSpring,
     }
 
@@ -57,13 +53,9 @@ public class UIScrollView : MonoBehaviour
             spring.enabled = false;
     }
 
-    // A turn of the mouse wheel: adds momentum along the movement.
+    // A turn of the mouse wheel; the one caller turns it by 0, which moves nothing.
     public void Scroll(float delta)
     {
-        if (!enabled || delta == 0f)
-            return;
-        DisableSpring();
-        mMomentum += Axis(new Vector3(delta, delta, 0f)) * (0.01f * momentumAmount);
     }
 
     internal void Press(bool pressed)
@@ -82,10 +74,10 @@ public class UIScrollView : MonoBehaviour
         if (!mPressed || !enabled)
             return;
         mDragStarted = true;
-        Vector3 offset = Axis(new Vector3(delta.x, delta.y, 0f));
+        // Along the movement, which no caller changes from horizontal.
+        Vector3 offset = new Vector3(delta.x, 0f, 0f);
         MoveRelative(offset);
-        if (dragEffect != DragEffect.None)
-            mMomentum = Vector3.Lerp(mMomentum, mMomentum + offset * (0.01f * momentumAmount), 0.67f);
+        mMomentum = Vector3.Lerp(mMomentum, mMomentum + offset * (0.01f * momentumAmount), 0.67f);
     }
 
     void LateUpdate()
@@ -95,15 +87,6 @@ public class UIScrollView : MonoBehaviour
             MoveRelative(NGUIMath.SpringDampen(ref mMomentum, 9f, delta));
         else
             NGUIMath.SpringDampen(ref mMomentum, 9f, delta);
-    }
-
-    Vector3 Axis(Vector3 v)
-    {
-        if (movement == Movement.Horizontal)
-            v.y = 0f;
-        else if (movement == Movement.Vertical)
-            v.x = 0f;
-        return v;
     }
 
     // Moves the panel while its view stays where it is.

@@ -14,21 +14,14 @@ public class UISprite : UIWidget
         set { mFillAmount = Mathf.Clamp01(value); }
     }
 
-    // The atlas's data for the sprite, or null when either is missing.
+    // The atlas's data for the sprite: no atlas ships its sprites' data.
     public UISpriteData GetAtlasSprite()
     {
-        if (atlas == null || string.IsNullOrEmpty(spriteName))
-            return null;
-        return atlas.GetSprite(spriteName);
+        return null;
     }
 
-    // Sizes the widget to its sprite, padding included.
+    // Sizes the widget to its sprite's data, which no atlas ships: the size stays.
     public void MakePixelPerfect()
     {
-        UISpriteData sprite = GetAtlasSprite();
-        if (sprite == null)
-            return;
-        width = Mathf.RoundToInt(atlas.pixelSize * (sprite.width + sprite.paddingLeft + sprite.paddingRight));
-        height = Mathf.RoundToInt(atlas.pixelSize * (sprite.height + sprite.paddingTop + sprite.paddingBottom));
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for NGUI's UISpriteData: one sprite's place and padding in an atlas, in pixels.
 public class UISpriteData
 {
-    public string name = "Sprite";
     public int width;
     public int height;
     public int paddingLeft;

@@ -1,6 +1,5 @@
-// Stand-in for NGUI's UIToggle: a check box whose value flips on a click, shows its active sprite when on, and runs onChange.
+// Stand-in for NGUI's UIToggle: a check box whose value flips on a click and runs onChange.
 using System.Collections.Generic;
-using UnityEngine;
 
 public class UIToggle : UIWidgetContainer
 {
@@ -17,8 +16,6 @@ public class UIToggle : UIWidgetContainer
             if (mValue == value)
                 return;
             mValue = value;
-            if (activeSprite != null)
-                activeSprite.alpha = value ? 1f : 0f;
             EventDelegate.Execute(onChange);
         }
     }

@@ -1,22 +1,13 @@
 // Stand-in for NGUI's UITweener: the base of tweens, which move a value from `from` to `to` over `duration` seconds
-// after `delay`, forwards or backwards, once, looping or ping-ponging, and run onFinished when a single play ends.
+// of real time after `delay`, forwards or backwards, once, and run onFinished when the play ends.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style
-    {
-        Once,
-        Loop,
-        PingPong,
-    }
-
-    public Style style = Style.Once;
     public float delay;
     public float duration = 1f;
     public bool steeperCurves;
-    public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     bool mStarted;
@@ -26,8 +17,8 @@ public abstract class UITweener : MonoBehaviour
 
     protected virtual void Update()
     {
-        float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
-        float time = ignoreTimeScale ? RealTime.time : Time.time;
+        float delta = RealTime.deltaTime;
+        float time = RealTime.time;
         if (!mStarted)
         {
             mStarted = true;
@@ -37,25 +28,7 @@ public abstract class UITweener : MonoBehaviour
             return;
 
         mFactor += mDirection * (duration > 0f ? delta / duration : 1f);
-        if (style == Style.Loop)
-        {
-            mFactor -= Mathf.Floor(mFactor);
-        }
-        else if (style == Style.PingPong)
-        {
-            if (mFactor > 1f)
-            {
-                mFactor = 2f - mFactor;
-                mDirection = -mDirection;
-            }
-            else if (mFactor < 0f)
-            {
-                mFactor = -mFactor;
-                mDirection = -mDirection;
-            }
-        }
-
-        if (style == Style.Once && (mDirection > 0f ? mFactor >= 1f : mFactor <= 0f))
+        if (mDirection > 0f ? mFactor >= 1f : mFactor <= 0f)
         {
             mFactor = Mathf.Clamp01(mFactor);
             OnUpdate(mFactor, true);
@@ -118,14 +91,5 @@ public abstract class UITweener : MonoBehaviour
         comp.duration = duration;
         comp.enabled = true;
         return comp;
-    }
-
-    // Ends a tween of no duration at once, at `to`.
-    protected void FinishNow()
-    {
-        mFactor = 1f;
-        OnUpdate(1f, true);
-        enabled = false;
-        EventDelegate.Execute(onFinished);
     }
 }

@@ -6,8 +6,6 @@ public class UIWidget : MonoBehaviour
     public enum AspectRatioSource
     {
         Free,
-        BasedOnWidth,
-        BasedOnHeight,
     }
 
     public delegate void OnRenderCallback(Material mat);
@@ -80,7 +78,6 @@ public class UIWidget : MonoBehaviour
                 mMaterial = new Material(Shader.Find("Unlit/Transparent Colored"));
             return mMaterial;
         }
-        set { mMaterial = value; }
     }
 
     // The batch it is drawn in, whose render queue follows the panel's.

@@ -26,8 +26,6 @@ namespace Spine
 
         public event StartEndDelegate Start;
 
-        public event StartEndDelegate End;
-
         public event EventDelegate Event;
 
         public event CompleteDelegate Complete;
@@ -82,7 +80,7 @@ namespace Spine
                 return;
             }
             m_tracks[trackIndex] = null;
-            OnEnd(trackIndex, current);
+            current.OnEnd(this, trackIndex);
         }
 
         // Moves every track on by delta seconds of the skeleton's time.
@@ -174,21 +172,12 @@ namespace Spine
             if (current != null)
             {
                 m_tracks[trackIndex] = null;
-                OnEnd(trackIndex, current);
+                current.OnEnd(this, trackIndex);
             }
             m_tracks[trackIndex] = entry;
             if (Start != null)
             {
                 Start(this, trackIndex);
-            }
-        }
-
-        private void OnEnd(int trackIndex, TrackEntry entry)
-        {
-            entry.OnEnd(this, trackIndex);
-            if (End != null)
-            {
-                End(this, trackIndex);
             }
         }
     }

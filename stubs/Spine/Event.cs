@@ -4,11 +4,6 @@ namespace Spine
 {
     public class Event
     {
-        public Event(EventData data)
-        {
-            Data = data;
-        }
-
         public Event(float time, EventData data)
         {
             Time = time;

@@ -1,4 +1,5 @@
-// Stand-in for Spine's Unity runtime: the extension that tints a whole skeleton with a Unity colour.
+// Stand-in for Spine's Unity runtime: the extension that tints a whole skeleton with a Unity colour (nothing is drawn, so
+// the tint is not kept).
 using Spine;
 using UnityEngine;
 
@@ -6,9 +7,5 @@ public static class SkeletonExtensions
 {
     public static void SetColor(this Skeleton skeleton, Color color)
     {
-        skeleton.r = color.r;
-        skeleton.g = color.g;
-        skeleton.b = color.b;
-        skeleton.A = color.a;
     }
 }

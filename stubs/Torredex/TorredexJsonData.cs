@@ -7,11 +7,6 @@ namespace gotyejson
     {
         readonly JToken m_Token;
 
-        public TorredexJsonData(string json)
-        {
-            m_Token = JToken.Parse(json);
-        }
-
         TorredexJsonData(JToken token)
         {
             m_Token = token;

@@ -7,27 +7,14 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args)
         {
-            this.className = className;
         }
-
-        internal string className { get; private set; }
 
         public void Call(string methodName, params object[] args)
         {
         }
 
-        public T Call<T>(string methodName, params object[] args)
-        {
-            return default(T);
-        }
-
         public void CallStatic(string methodName, params object[] args)
         {
-        }
-
-        public T CallStatic<T>(string methodName, params object[] args)
-        {
-            return default(T);
         }
 
         // A Java object field gives a blank object whose calls do nothing.

@@ -60,17 +60,11 @@ namespace UnityEngine
         }
 
         public static string loadedLevelName { get; private set; } = string.Empty;
-        public static int loadedLevel { get; private set; }
 
         // The level is loaded at the end of the frame.
         public static void LoadLevel(string name)
         {
             EngineHost.ScheduleLevel(name);
-        }
-
-        public static void LoadLevel(int index)
-        {
-            EngineHost.ScheduleLevel(index >= 0 && index < s_Levels.Count ? s_Levels[index] : index.ToString());
         }
 
         internal static int SetLoadedLevel(string name)
@@ -82,7 +76,6 @@ namespace UnityEngine
                 index = s_Levels.Count - 1;
             }
             loadedLevelName = name;
-            loadedLevel = index;
             return index;
         }
 
@@ -120,7 +113,6 @@ namespace UnityEngine
             logMessageReceived = null;
             s_Levels.Clear();
             loadedLevelName = string.Empty;
-            loadedLevel = 0;
             targetFrameRate = 0;
         }
     }
@@ -128,7 +120,6 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor = 0,
-        OSXPlayer = 1,
         WindowsPlayer = 2,
         WindowsEditor = 7,
         IPhonePlayer = 8,

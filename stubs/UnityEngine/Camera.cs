@@ -7,11 +7,11 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; }
-        public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
+        public bool orthographic { get; }
+        public float fieldOfView { get; } = 60f;
+        public float nearClipPlane { get; } = 0.3f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
+        public int cullingMask { get; } = -1;
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
         // The first enabled camera tagged MainCamera among active objects.

@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         Material m_Material;
 
-        public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; }
 
         // The renderer's own copy of its shared material, made on first use.
@@ -31,11 +30,6 @@ namespace UnityEngine
                 }
                 return m_Material;
             }
-            set
-            {
-                m_Material = value;
-                sharedMaterial = value;
-            }
         }
     }
 
@@ -47,12 +41,9 @@ namespace UnityEngine
 
         public Material(Shader shader)
         {
-            this.shader = shader;
         }
 
-        internal Shader shader { get; private set; }
         public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
         public int renderQueue { get; set; }
     }
 
@@ -87,31 +78,22 @@ namespace UnityEngine
         {
             isPlaying = true;
         }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 
     public class AudioClip : Object
     {
-        public float length { get; internal set; }
     }
 
     public class ParticleSystem : Component
     {
         public float emissionRate { get; set; } = 10f;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public void Clear()

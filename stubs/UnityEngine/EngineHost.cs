@@ -72,7 +72,7 @@ namespace UnityEngine
                     {
                         b.m_Started = true;
                         if (Messages.Call(b, "Start", null) is IEnumerator routine && Runs(b))
-                            b.StartCoroutine(routine, "Start");
+                            b.StartCoroutine(routine);
                     }
                 }
                 foreach (MonoBehaviour b in all)
@@ -105,19 +105,6 @@ namespace UnityEngine
                 Coroutines.s_InEndOfFrame = false;
                 Coroutines.s_InFrame = false;
             }
-        }
-
-        public static void RunFrames(int count, float deltaTime)
-        {
-            for (int i = 0; i < count; i++)
-                Step(deltaTime);
-        }
-
-        // Runs frames of deltaTime until the game's time (at time scale 1) has moved on by seconds.
-        public static void RunSeconds(float seconds, float deltaTime)
-        {
-            int frames = Math.Max(1, (int)Math.Ceiling(seconds / deltaTime - 1e-4));
-            RunFrames(frames, deltaTime);
         }
 
         // The key is down (GetKeyDown and GetKey) during the next frame.

@@ -16,21 +16,9 @@ namespace UnityEngine
         internal string m_Tag = "Untagged";
         Transform m_Transform;
 
-        public GameObject()
-            : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
             : this(name, true)
         {
-        }
-
-        public GameObject(string name, params Type[] components)
-            : this(name, true)
-        {
-            foreach (Type t in components)
-                AddComponent(t);
         }
 
         internal GameObject(string name, bool register)
@@ -83,12 +71,6 @@ namespace UnityEngine
         public bool active
         {
             get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
-        internal bool InScene
-        {
-            get { return !m_Transform.root.gameObject.m_IsAsset; }
         }
 
         public ParticleSystem particleSystem
@@ -138,11 +120,8 @@ namespace UnityEngine
         {
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                {
-                    if (t != null && GetComponent(t) == null && !t.IsAbstract)
-                        AddComponent(t);
-                }
+                if (GetComponent(rc.m_Type0) == null)
+                    AddComponent(rc.m_Type0);
             }
             Component c = AddComponentSilently(type);
             if (blankAssets)
@@ -239,11 +218,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         static void CollectInChildren<T>(Transform t, bool includeInactive, List<T> list)
         {
             if (!includeInactive && !t.gameObject.activeInHierarchy)
@@ -294,43 +268,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value)
         {
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        // Sends to this object and to every active object below it.
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            List<GameObject> all = new List<GameObject>();
-            CollectActive(m_Transform, all);
-            bool received = false;
-            foreach (GameObject go in all)
-            {
-                foreach (Component c in go.m_Components.ToArray())
-                {
-                    if (c is MonoBehaviour mb && !mb.m_Destroyed && Messages.Send(mb, methodName, value))
-                        received = true;
-                }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        static void CollectActive(Transform t, List<GameObject> all)
-        {
-            if (!t.gameObject.activeInHierarchy)
-                return;
-            all.Add(t.gameObject);
-            foreach (Transform child in t.m_Children)
-                CollectActive(child, all);
         }
 
         // By name, or by path "a/b/c" from an object named "a" ("/a/b" from a root); only active objects in the scene.

@@ -60,7 +60,6 @@ namespace UnityEngine
         public Vector3 direction
         {
             get { return m_Direction; }
-            set { m_Direction = value.normalized; }
         }
 
         public Vector3 GetPoint(float distance)
@@ -97,15 +96,8 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Collider collider { get; set; }
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
-
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
+        public Collider collider { get; }
+        public Vector3 point { get; }
     }
 
     // Nothing collides: no scene geometry exists.
@@ -116,25 +108,11 @@ namespace UnityEngine
             hitInfo = default(RaycastHit);
             return false;
         }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = default(RaycastHit);
-            return false;
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            hitInfo = default(RaycastHit);
-            return false;
-        }
     }
 
     public struct LayerMask
     {
         static readonly List<string> s_Names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-
-        public int value { get; set; }
 
         // The engine's built-in layers, then each other name gets the next free layer from 8 when first asked.
         public static int NameToLayer(string layerName)
@@ -148,16 +126,6 @@ namespace UnityEngine
                 return -1;
             s_Names.Add(layerName);
             return s_Names.Count - 1;
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.value;
-        }
-
-        public static implicit operator LayerMask(int value)
-        {
-            return new LayerMask { value = value };
         }
     }
 }

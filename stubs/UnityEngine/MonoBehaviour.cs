@@ -19,11 +19,6 @@ namespace UnityEngine
         // Runs to its first yield at once; the frame loop resumes it.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return StartCoroutine(routine, null);
-        }
-
-        internal Coroutine StartCoroutine(IEnumerator routine, string methodName)
-        {
             if (routine == null)
                 throw new NullReferenceException("routine is null");
             if (m_Destroyed || !gameObject.activeInHierarchy)
@@ -31,40 +26,14 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine(this, routine, methodName);
+            Coroutine c = new Coroutine(this, routine);
             Coroutines.Start(c);
             return c;
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator routine = Messages.Call(this, methodName, value) as IEnumerator;
-            if (routine == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return StartCoroutine(routine, methodName);
         }
 
         public void StopCoroutine(IEnumerator routine)
         {
             Coroutines.Stop(this, c => c.m_Routine == routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Coroutines.Stop(this, c => c == routine);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Coroutines.Stop(this, c => c.m_MethodName == methodName);
         }
 
         public void StopAllCoroutines()
@@ -90,11 +59,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             Invokes.Cancel(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Invokes.IsInvoking(this, null);
         }
 
         public bool IsInvoking(string methodName)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine): the base of every engine object, with Unity's null rule, Destroy, Instantiate and the object searches.
+// Stand-in for Unity's engine (UnityEngine): the base of every engine object, with Unity's null rule, Destroy and Instantiate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -108,19 +108,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Clone(original, position, rotation);
-        }
-
-        // Finds among the components of active objects in the scene.
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in EngineHost.SceneObjectsOfType(type))
-                return o;
-            return null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
         }
     }
 

@@ -5,16 +5,6 @@ namespace UnityEngine
     {
         static System.Random s_Random = new System.Random();
 
-        public static int seed
-        {
-            set { s_Random = new System.Random(value); }
-        }
-
-        public static float value
-        {
-            get { return (float)s_Random.NextDouble(); }
-        }
-
         public static int Range(int min, int max)
         {
             return min >= max ? min : s_Random.Next(min, max);

@@ -17,11 +17,6 @@ namespace UnityEngine
             return Load(path, typeof(Object));
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path, typeof(T)) as T;
-        }
-
         // The same path and type give the same object each time, as loaded assets do.
         public static Object Load(string path, Type type)
         {
@@ -83,22 +78,17 @@ namespace UnityEngine
             return found;
         }
 
-        // Not shipped: a prefab (also when no type is given) is a placeholder, a component is found on one,
-        // a texture, sound or material is blank; text stays missing (null).
+        // Not shipped: a prefab (when no type is given) is a placeholder, a texture or sound is blank.
         static Object MakeMissing(string path, Type type)
         {
             string name = Path.GetFileName(path);
-            if (type == typeof(Object) || type == typeof(GameObject))
+            if (type == typeof(Object))
                 return MakePlaceholderPrefab(name);
-            if (typeof(Component).IsAssignableFrom(type))
-                return MakePlaceholderPrefab(name).GetComponent(type);
             Object blank = null;
-            if (type == typeof(Texture) || type == typeof(Texture2D))
+            if (type == typeof(Texture))
                 blank = new Texture2D();
             else if (type == typeof(AudioClip))
                 blank = new AudioClip();
-            else if (type == typeof(Material))
-                blank = new Material();
             if (blank != null)
                 blank.name = name;
             return blank;

@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine (UnityEngine): position, rotation and scale in a parent/child hierarchy, with searches by path.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -63,17 +62,6 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
         }
 
         public Transform parent

@@ -17,7 +17,6 @@ namespace UnityEngine
         }
 
         readonly Task<Result> m_Task;
-        Texture2D m_Texture;
         AssetBundle m_AssetBundle;
 
         public WWW(string url)
@@ -38,11 +37,6 @@ namespace UnityEngine
             get { return m_Task.IsCompleted; }
         }
 
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
         // The results wait for the download to end.
         public string error
         {
@@ -57,19 +51,6 @@ namespace UnityEngine
         public string text
         {
             get { return TextAsset.TextOf(m_Task.Result.bytes); }
-        }
-
-        public Texture2D texture
-        {
-            get
-            {
-                if (m_Texture == null)
-                {
-                    m_Texture = new Texture2D();
-                    m_Texture.LoadImage(bytes);
-                }
-                return m_Texture;
-            }
         }
 
         // Bundles are not shipped: a downloaded one stands as a placeholder bundle (null when the download failed).

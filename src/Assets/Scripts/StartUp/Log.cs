@@ -21,41 +21,37 @@ public class Log
 
     public static void Cly(object message, string tag = "")
     {
-        Write("Cly", message, tag);
+        Write("Cly", message);
     }
 
-    public static void Wsy(object message, string tag = "")
+    public static void Wsy(object message)
     {
-        Write("Wsy", message, tag);
+        Write("Wsy", message);
     }
 
     public static void Fenritia(object message, string tag = "")
     {
-        Write("Fenritia", message, tag);
+        Write("Fenritia", message);
     }
 
-    public static void Garnevik(object message, string tag = "")
+    public static void Garnevik(object message)
     {
-        Write("Garnevik", message, tag);
+        Write("Garnevik", message);
     }
 
-    public static void Fatlin(object message, string tag = "")
+    public static void Fatlin(object message)
     {
-        Write("Fatlin", message, tag);
+        Write("Fatlin", message);
     }
 
-    public static void Fenmetro(object message, string tag = "")
+    public static void Fenmetro(object message)
     {
-        Write("Fenmetro", message, tag);
+        Write("Fenmetro", message);
     }
 
-    private static void Write(string source, object message, string tag)
+    private static void Write(string source, object message)
     {
         string text = message == null ? "Null" : message.ToString();
-        if (!string.IsNullOrWhiteSpace(tag))
-        {
-            text = tag + " " + text;
-        }
         Debug.Log("[" + source + "] " + text);
     }
 }

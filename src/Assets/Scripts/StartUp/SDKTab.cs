@@ -4,8 +4,4 @@
 public enum SDKTab
 {
     None,
-    AnySDK,
-    UC,
-    VIVO,
-    ZhuoDong,
 }

@@ -11,13 +11,13 @@ public static class Cmds
         Cmds1.GetPublicNoticeList(callback, error);
     }
 
-    public static void SetHeadCard(string cardId, Action<RoleInfo> callback, Action<string> error = null)
+    public static void SetHeadCard(string cardId, Action<RoleInfo> callback)
     {
-        Cmds1.SetHeadCard(cardId, callback, error);
+        Cmds1.SetHeadCard(cardId, callback);
     }
 
-    public static void SellCards(List<string> bagIndexes, Action<RoleInfo> callback, Action<string> error = null)
+    public static void SellCards(List<string> bagIndexes, Action<RoleInfo> callback)
     {
-        Cmds1.SellCards(bagIndexes, callback, error);
+        Cmds1.SellCards(bagIndexes, callback);
     }
 }

@@ -105,12 +105,10 @@ public class GameManager : MonoBehaviour
     #endregion
 
     private GameShowstate _gameShowState;
-    private GameInfiniti _infinitiGameState;
     private int _cameraFight = 1;
 
     public GameShowstate GameShowState
     {
-        get { return _gameShowState; }
         set
         {
             GameShowstate old = _gameShowState;
@@ -137,13 +135,10 @@ public class GameManager : MonoBehaviour
 
     public GameInfiniti InfinitiGameState
     {
-        get { return _infinitiGameState; }
         set
         {
-            _infinitiGameState = value;
             if (value == GameInfiniti.ReStart)
             {
-                _infinitiGameState = GameInfiniti.Fight;
                 BeginFight(1);
             }
         }

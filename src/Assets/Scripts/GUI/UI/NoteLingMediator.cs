@@ -8,14 +8,11 @@ public class NoteLingMediator : BaseMediator
 {
     public const string MEDIATOR_NAME = "NoteLingMediator";
 
-    public static NoteLingMediator Instance;
-
     NoteLingView view;
     HeroConfig hero;
 
     public NoteLingMediator() : base(MEDIATOR_NAME)
     {
-        Instance = this;
         _uiLayer = UIManager.Layer.Second;
     }
 

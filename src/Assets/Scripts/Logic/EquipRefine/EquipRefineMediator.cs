@@ -8,8 +8,6 @@ public class EquipRefineMediator : BaseMediator
 {
     public const string MEDIATOR_NAME = "EquipRefineMediator";
 
-    public static EquipRefineMediator Instance;
-
     EquipRefineView view;
     /// <summary>
     /// 选择武将的面板，第一次切换武将时载入
@@ -19,7 +17,6 @@ public class EquipRefineMediator : BaseMediator
 
     public EquipRefineMediator() : base(MEDIATOR_NAME)
     {
-        Instance = this;
         _uiLayer = UIManager.Layer.Second;
     }
 

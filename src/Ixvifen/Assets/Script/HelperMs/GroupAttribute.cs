@@ -6,10 +6,7 @@ using System;
 [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
 public class GroupAttribute : Attribute
 {
-    public string name;
-
     public GroupAttribute(string name)
     {
-        this.name = name;
     }
 }

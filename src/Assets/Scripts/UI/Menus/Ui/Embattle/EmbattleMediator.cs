@@ -8,11 +8,8 @@ public class EmbattleMediator : BaseMediator
 {
     public const string MEDIATOR_NAME = "EmbattleMediator";
 
-    public static EmbattleMediator Instance;
-
     public EmbattleMediator() : base(MEDIATOR_NAME)
     {
-        Instance = this;
         _uiLayer = UIManager.Layer.Second;
     }
 

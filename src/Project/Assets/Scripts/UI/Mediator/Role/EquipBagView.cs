@@ -33,10 +33,6 @@ public class EquipBagView : BasePanel
 
     public Tab currTab
     {
-        get
-        {
-            return _currTab;
-        }
         set
         {
             _currTab = value;
