@@ -68,6 +68,11 @@ public class ScreensG4Tests
         Assert.Equal("登录游戏", Open("MainUI/Btns_Right/UIgridTwo/single", SingleItems + "Item0/Label"));
 
         Assert.Equal("活动时间:2026/1/1-2030/12/31", TestGame.Label("Single/Sprite/SpriteTitle/Label_time"));
+        // The tasks' states come in their own answer, which the tap checks.
+        for (int i = 0; i < 100 && UIDataManager.Instance.role.HolidayTask == null; i++)
+        {
+            GameHost.Wait(0.1f);
+        }
         GameHost.Click(SingleItems + "Item1/Button");
         Assert.Equal("任务未完成", TestGame.Label("TipsMsg/Label_tips"));
         GameHost.Click("Single/Sprite/TabBtn/ActivityTwo");
