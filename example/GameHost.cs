@@ -5,7 +5,8 @@ using System.Threading;
 using UnityEngine;
 
 // Does Unity's part for the game: loads the start scene (its root objects, as placeholders for the art it
-// holds, and GameStart with its inspector fields), runs the frames, and carries out what a player does.
+// holds, and GameStart with its inspector fields) and each scene the game loads (Scenes), runs the frames, and
+// carries out what a player does.
 public static class GameHost
 {
     public const float FrameTime = 1f / 30f;
@@ -13,9 +14,11 @@ public static class GameHost
     public static GameStart Start()
     {
         EngineHost.Reset();
+        EngineHost.LevelLoaded = Scenes.Load;
         GameObject uiRoot = EngineHost.CreatePlaceholder("UI_Root");
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();
+        Scenes.Embattle(uiRoot);
         GameObject container = EngineHost.CreatePlaceholder("Main");
         container.AddComponent<AudioSource>();
         container.SetActive(false);

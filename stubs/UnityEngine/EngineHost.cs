@@ -51,6 +51,10 @@ namespace UnityEngine
             return roots;
         }
 
+        // Called with the level's name when a level loads, after the old scene is gone and before OnLevelWasLoaded
+        // is sent: the host makes the loaded scene's objects here.
+        public static Action<string> LevelLoaded;
+
         // Set when the game calls Application.Quit.
         public static bool QuitRequested { get; internal set; }
 
@@ -346,7 +350,7 @@ namespace UnityEngine
             s_PendingLevel = level;
         }
 
-        // Destroys the scene's roots not kept by DontDestroyOnLoad, then sends OnLevelWasLoaded; the new scene brings no objects.
+        // Destroys the scene's roots not kept by DontDestroyOnLoad, lets the host make the new scene's objects, then sends OnLevelWasLoaded.
         static void LoadLevelNow(string level)
         {
             foreach (GameObject go in LiveObjects())
@@ -355,6 +359,8 @@ namespace UnityEngine
                     DestroyNow(go);
             }
             int index = Application.SetLoadedLevel(level);
+            if (LevelLoaded != null)
+                LevelLoaded(level);
             foreach (MonoBehaviour b in s_Behaviours.ToArray())
             {
                 if (!b.m_Destroyed && b.m_Awoken && b.m_GameObject.activeInHierarchy)

@@ -97,7 +97,7 @@ public class ScreensG1Tests
     public void StoreShowsTheFreeDrawsAndTheLuckOfThePlayer()
     {
         TestGame.ToMainUI();
-        Facade.Instance.SendNotification("OPEN_STORE");
+        GameHost.Click("Map/Store/Icon");
         Assert.NotNull(TestGame.WaitFor("Store/Bar/Point"));
 
         Assert.Equal("30%", TestGame.Label("Store/Bar/Point"));
@@ -110,7 +110,7 @@ public class ScreensG1Tests
     public void BattleShowsChapterOneUpToTheReachedStage()
     {
         TestGame.ToMainUI();
-        Facade.Instance.SendNotification("OPEN_BATTLE");
+        GameHost.Click("Map/Adventure");
         string sections = "Battle/Level/ClipView/Panel/Chapter0/Sections/";
 
         Assert.NotNull(TestGame.WaitFor(sections + "item1/tips"));

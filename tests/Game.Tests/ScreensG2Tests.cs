@@ -8,11 +8,18 @@ public class ScreensG2Tests
     const string Bosses = "Boss/BossList/Panel/ItemRoot/";
     const string Guilds = "Guild/Tab/GuildList/GuildList/ClipView/Panel/ItemRoot/";
 
-    // Sends what the caller of a screen sends where the main UI has no button for it (the main scene's map
-    // buttons, the stage screen's fight button), and waits for the object at path.
+    // Sends what the caller of a screen sends where no button of the main UI or the main scene opens it (the
+    // stage screen's fight button, the guild list's detail), and waits for the object at path.
     static void Open(string notification, object body, string path)
     {
         Facade.Instance.SendNotification(notification, body);
+        Assert.NotNull(TestGame.WaitFor(path));
+    }
+
+    // Taps a building of the main scene's map and waits for the object at path.
+    static void Tap(string building, string path)
+    {
+        GameHost.Click("Map/" + building);
         Assert.NotNull(TestGame.WaitFor(path));
     }
 
@@ -72,7 +79,7 @@ public class ScreensG2Tests
     {
         TestGame.ToMainUI();
         const string Gold = "NewShop/Tab/GoldShop/";
-        Open("OPEN_NEWSHOP", null, Gold + "ClipView/Panel/ItemRoot/Item1");
+        Tap("Draw", Gold + "ClipView/Panel/ItemRoot/Item1");
 
         Assert.Equal("100", TestGame.Label(Gold + "Gold_icon/Shengdian_lab"));
         Assert.Equal("体力药水", TestGame.Label(Gold + "ClipView/Panel/ItemRoot/Item0/Name"));
@@ -84,7 +91,7 @@ public class ScreensG2Tests
     public void GuildOfAPlayerWithoutOneListsTheGuildsToJoin()
     {
         TestGame.ToMainUI();
-        Open("OPEN_GUID", null, Guilds + "Item1");
+        Tap("Guild", Guilds + "Item1");
 
         Assert.Equal("老当益壮   LV.1", TestGame.Label(Guilds + "Item0/Name"));
         Assert.Equal("12/30", TestGame.Label(Guilds + "Item1/Count/Label"));
@@ -104,7 +111,7 @@ public class ScreensG2Tests
     public void CreatingAGuildLeadsThroughTheIconSettingSteps()
     {
         TestGame.ToMainUI();
-        Open("OPEN_GUID", null, Guilds + "Item1");
+        Tap("Guild", Guilds + "Item1");
         GameHost.Click("Guild/Tab/GuildList/GuildList/Btn_Create");
         Assert.Equal("当前铜币:5000", TestGame.Label("GuildList/CreateGuild/Label_Copper"));
 
@@ -123,7 +130,7 @@ public class ScreensG2Tests
     {
         TestGame.ToMainUI();
         const string Tower = "Dup/Tab/NewPataDup/";
-        Open("OPEN_DUP", DupView.Tab.PataDup, Tower + "Panel/Grid/Item1");
+        Tap("Tower/Icon", Tower + "Panel/Grid/Item1");
 
         Assert.True(Shown(Tower + "Panel/Grid/Item0/Btn"));
         Assert.False(Shown(Tower + "Panel/Grid/Item1/Btn"));
@@ -134,7 +141,7 @@ public class ScreensG2Tests
     public void StageOfTheBattleMapShowsItsDetails()
     {
         TestGame.ToMainUI();
-        Open("OPEN_BATTLE", null, "Chapter0/Sections/item0");
+        Tap("Adventure", "Chapter0/Sections/item0");
         GameHost.Click("Chapter0/Sections/item0");
 
         Assert.NotNull(TestGame.WaitFor("MapMessage/EnterBtn"));

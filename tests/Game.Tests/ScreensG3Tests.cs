@@ -5,11 +5,17 @@ using Xunit;
 // soul infusion, the god beast, the welfare activities and the player's own panel.
 public class ScreensG3Tests
 {
-    // Sends what the screen's caller sends (a button of the main scene's map or of another screen) and lets
-    // the screen come up.
+    // Sends what the screen's caller (another screen) sends and lets the screen come up.
     static void Send(string notification)
     {
         Facade.Instance.SendNotification(notification);
+        GameHost.Wait(0.3f);
+    }
+
+    // Taps a building of the main scene's map and lets its screen come up.
+    static void Tap(string building)
+    {
+        GameHost.Click("Map/" + building);
         GameHost.Wait(0.3f);
     }
 
@@ -42,7 +48,7 @@ public class ScreensG3Tests
     public void MailRewardIsTakenIntoTheCoins()
     {
         TestGame.ToMainUI();
-        Send("OPEN_MAIL");
+        Tap("Mail");
         Assert.NotNull(TestGame.WaitFor("Mail/Main/ClipView/Panel/ItemRoot/Item0"));
         Assert.Equal("未读", TestGame.Label("Mail/Main/ClipView/Panel/ItemRoot/Item0/State/Label"));
 
@@ -77,20 +83,20 @@ public class ScreensG3Tests
     {
         TestGame.ToMainUI();
 
-        Send("OPEN_CHALLENGE");
+        Tap("Challenge/Icon");
         Assert.Equal("竞技场：主公等级达到10级开启", TestGame.Label("TipsMsg/Label_tips"));
-        Assert.Null(GameHost.Find("Challenge"));
+        Assert.Null(GameHost.Find("CenterAnchor/Challenge"));
 
-        Send("OPEN_NATIONAL_VIEW");
+        Tap("NationalWar");
         Assert.Equal("封地：主公等级达到15级开启", TestGame.Label("TipsMsg/Label_tips"));
-        Assert.Null(GameHost.Find("NationalWar"));
+        Assert.Null(GameHost.Find("CenterAnchor/NationalWar"));
     }
 
     [Fact]
     public void SoulInfusionShowsTheHeadCardAndRefusesWithoutStones()
     {
         TestGame.ToMainUI();
-        Send("OPEN_NOTELING_VIEW");
+        Tap("Oracle");
 
         Assert.NotNull(TestGame.WaitFor("NoteLing/Tab/Upgrade/Detail/ProgressBar/Label_page"));
         Assert.Equal("肉盾(初级)", TestGame.WaitForLabel("NoteLing/Tab/Upgrade/Card/Main/Texing/Label", "肉盾(初级)"));

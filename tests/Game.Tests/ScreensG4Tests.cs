@@ -115,8 +115,7 @@ public class ScreensG4Tests
     public void TalentShowsThePlayersTalentLevelAndTheNextTalent()
     {
         TestGame.ToMainUI();
-        // What the talent building of the main scene sends.
-        Facade.Instance.SendNotification("OPEN_NEWVALENT");
+        GameHost.Click("Map/Talent/Icon");
 
         Assert.Equal("Lv.0", WaitForText("NewValent/Label_Level"));
         Assert.Equal("0", TestGame.Label("NewValent/Label_SP"));

@@ -571,7 +571,7 @@ public class UIDataManager
         List<HeroConfig> heroConfigs = new List<HeroConfig>();
         for (int i = 0, imax = param.Count; i < imax; i++)
         {
-            heroConfigs.Add(param[i].GetHeroConfigFromSimple());
+            heroConfigs.Add(param[i].GetHeroConfigFromSimple(true));
         }
         return heroConfigs;
     }

@@ -100,6 +100,16 @@ public class UiEmbattle : MonoBehaviour
         UIEventListener.Get(Trigger_Commit).onClick = OnClick_Commit;
         UIEventListener.Get(Trigger_SetLeader).onClick = OnClick_SetLeader;
         UIEventListener.Get(ChangeAid).onClick = OnClick_ChangTongshuai;
+        heroGrid = new CardGridItem(gameObject, null);
+        heroGrid.onVOChange = addHero;
+        UIEventListener.Get(Trigger_Row1).onClick = OnClick_Row;
+        UIEventListener.Get(Trigger_Row2).onClick = OnClick_Row;
+    }
+
+    // 点击阵型的一排：从背包选择上阵武将
+    private void OnClick_Row(GameObject ob)
+    {
+        UITool.OpenBagSelect(null, CardItem.CList.Select(c => c.MyHeroId).ToList(), heroGrid, BagSelectMediator.Type.SelectMajor);
     }
 
     private int lastTeamFightValue;

@@ -1,0 +1,194 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+// The objects of the game's scenes that carry its scripts, made as Unity loads each scene: blank placeholders for
+// the art, with the scripts on them and their inspector references linked as the code reads them.
+public static class Scenes
+{
+    // The main scene's buildings, in the order of MainSceneManager's menu indexes.
+    public static readonly string[] Buildings =
+    {
+        "Adventure", "Store", "Mail", "Challenge", "Draw", "Talent", "Tower", "Guild",
+        "Unopened", "NationalWar", "TimeLimitDup", "Experience", "Oracle", "Rank"
+    };
+
+    // The buildings whose button is their "Icon" child, as MainSceneManager.Awake reads them.
+    static readonly int[] IconButtons = { 1, 3, 5, 6, 13 };
+
+    public static void Load(string level)
+    {
+        if (level == SceneControl.SCENE_MAIN)
+            MainScene();
+        else if (level == SceneControl.SCENE_FIGHT)
+            Fight();
+    }
+
+    // The Embattle panel of the start scene's UI, with its logic (UiEmbattle) on it.
+    public static void Embattle(GameObject uiRoot)
+    {
+        Transform panel = uiRoot.transform.Find("Camera/CenterAnchor/Embattle");
+        panel.gameObject.SetActive(false);
+        UiEmbattle embattle = panel.GetComponent<UiEmbattle>();
+        embattle.Row1 = panel.Find("Rows/Row1").GetComponent<MyUiGrid>();
+        embattle.Row2 = panel.Find("Rows/Row2").GetComponent<MyUiGrid>();
+        embattle.Row1.Row = 1;
+        embattle.Row2.Row = 2;
+        embattle.Row1.GridOhter = embattle.Row2;
+        embattle.Row2.GridOhter = embattle.Row1;
+        embattle.HintManager = panel.Find("HintManager").GetComponent<HintManager>();
+        embattle.HintManager.gameObject.SetActive(false);
+        embattle.EmbatPlotWarning = panel.Find("EmbatPlotWarning").GetComponent<EmbatPlotWarning>();
+        embattle.AttackModeSeatList = Enumerable.Range(0, 7).Select(i => panel.Find("Seats/Seat" + i).GetComponent<UISprite>()).ToList();
+        embattle.Bag.gameObject.tag = "Bag";
+        // What the screen sets while it runs is empty in the inspector.
+        embattle.CurrentCard = embattle.AidHero = embattle.AidHeroGameObject = embattle.DragObj = embattle.HitOb = null;
+        GameObject card = EngineHost.CreatePlaceholderPrefab("CardItem");
+        card.GetComponent<CardItem>();
+        card.GetComponent<MyDragDrop>();
+        embattle.PreCardItem = card;
+        GameObject bar = EngineHost.CreatePlaceholderPrefab("UiBloodBar");
+        bar.GetComponent<BloodBarExp>();
+        embattle.PreBloodBar = bar;
+    }
+
+    // The main scene: the map's buildings under MainSceneManager, each with its red dot ("News").
+    static void MainScene()
+    {
+        GameObject root = Root("MainScene", "Untagged");
+        MainSceneManager manager = root.GetComponent<MainSceneManager>();
+        manager.Map = root.transform.Find("Map").GetComponent<DragRotationObject>();
+        manager.Sprites = new UISprite[Buildings.Length];
+        for (int i = 0; i < Buildings.Length; i++)
+        {
+            Transform building = manager.Map.transform.Find(Buildings[i]);
+            if (IconButtons.Contains(i))
+                building.Find("Icon");
+            manager.Sprites[i] = building.Find("News").GetComponent<UISprite>();
+        }
+        manager.Map.transform.Find("Guild/fire_r_003").GetComponent<Renderer>();
+        manager.Map.transform.Find("Guild/fire_r_004").GetComponent<Renderer>();
+        manager.GuideList = Children(root, "Guide", 4);
+        manager.newGuideList = Children(root, "NewGuide", 6);
+        manager.GuidelistLabels = manager.GuideList.Select(g => g.transform.Find("Label").GetComponent<UILabel>()).ToArray();
+        foreach (GameObject guide in manager.newGuideList)
+        {
+            guide.SetActive(false);
+        }
+        root.SetActive(true);
+    }
+
+    static GameObject[] Children(GameObject root, string name, int count)
+    {
+        return Enumerable.Range(0, count).Select(i => root.transform.Find(name + i).gameObject).ToArray();
+    }
+
+    // The Fight scene: the battle's managers, the teams with their seats, the camera and the battle UI, and the
+    // heroes' art with the events keyed in it.
+    static void Fight()
+    {
+        GameObject gmGo = Root("_GameManager", "GameManager");
+        GameObject teamGo = Root("Team", "Team");
+        GameObject cameraGo = Root("MainCamera", "MainCamera");
+        GameObject uiGo = Root("FightUi", "Untagged");
+
+        GameManager gm = gmGo.GetComponent<GameManager>();
+        GameSetup setup = gm.GameSetup = gmGo.GetComponent<GameSetup>();
+        setup.GameManager = gm;
+        setup.SkillBiSha = gmGo.GetComponent<SkillBiSha>();
+        setup.SkillLeaderData = gmGo.GetComponent<SkillLeaderData>();
+        setup.SkillFuJiangData = gmGo.GetComponent<SkillFuJiangData>();
+        setup.SkillLianXie = gmGo.GetComponent<SkillLianXie>();
+        setup.DropSystem = gmGo.GetComponent<DropSystem>();
+        gmGo.transform.Find("Middle").GetComponent<MiddleManager>();
+        MyPoolManager pools = setup.MyPoolManager = gmGo.GetComponent<MyPoolManager>();
+        foreach (string pool in new[] { "FlashLabel", "CriLabel", "Hurt1", "Hurt2", "Hurt3", "PreDeath" })
+        {
+            pools.MyPrePoolNames.Add(pool);
+            pools.MyPreGameObjects.Add(EngineHost.CreatePlaceholderPrefab(pool));
+            pools.MyNums.Add(3);
+            pools.MyParents.Add(pools.PoolParent);
+            pools.MyScale.Add(Vector3.one);
+        }
+
+        TeamMainManager main = gm.TeamMainManager = setup.TeamMainManager = teamGo.GetComponent<TeamMainManager>();
+        main.GameManager = gm;
+        cameraGo.GetComponent<Camera>();
+        main.MainCameraManager = cameraGo.GetComponent<MainCameraManager>();
+        main.MainCameraManager.GameManager = gm;
+        main.PlayerTeamManager = setup.PlayerTeam = Team(teamGo, "PlayerTeam", "Player", gm, main);
+        main.EnemyTeamsManagers = new[]
+        {
+            main.EnemyTeamManager1 = setup.EnemyTeam1 = Team(teamGo, "EnemyTeam1", "Enemy", gm, main),
+            main.EnemyTeamManager2 = setup.EnemyTeam2 = Team(teamGo, "EnemyTeam2", "Enemy", gm, main),
+            main.EnemyTeamManager3 = setup.EnemyTeam3 = Team(teamGo, "EnemyTeam3", "Enemy", gm, main)
+        };
+
+        UiSkillManager skillUi = setup.UiSkillManager = uiGo.transform.Find("UiSkillManager").GetComponent<UiSkillManager>();
+        skillUi.Seats = Enumerable.Range(0, 7).Select(i => skillUi.transform.Find("Seat" + i).GetComponent<UISeat>()).ToArray();
+        uiGo.GetComponent<FightWinManager>();
+        newBattleWin result = gm.NewBattleWin = uiGo.transform.Find("BattleWin").GetComponent<newBattleWin>();
+        result.GameManager = gm;
+        result.Starts = Enumerable.Range(0, 3).Select(i => result.WinGameObject.transform.Find("Star" + i).gameObject).ToArray();
+        foreach (GameObject hidden in new[] { result.WinGameObject, result.FailGameObject, result.ExitBotton })
+        {
+            hidden.SetActive(false);
+        }
+        uiGo.transform.Find("SpecialSkill").GetComponent<SpecialSkill>();
+        uiGo.transform.Find("Energy").GetComponent<EnergyManager>();
+        EffectImageManager effects = gm.EffectImageManager = setup.EffectImageManager = uiGo.transform.Find("EffectImage").GetComponent<EffectImageManager>();
+        effects.ImageEfIcon = effects.Icon.GetComponent<ImageEfIcon>();
+
+        foreach (CardsConfig card in DataReader.heroBaseConfigNameDic.Values)
+        {
+            HeroArt(card._id);
+        }
+        foreach (GameObject root in new[] { gmGo, teamGo, cameraGo, uiGo })
+        {
+            root.SetActive(true);
+        }
+    }
+
+    static GameObject Root(string name, string tag)
+    {
+        GameObject go = EngineHost.CreatePlaceholder(name);
+        go.tag = tag;
+        go.SetActive(false);
+        return go;
+    }
+
+    // A team with its six seats, numbered and linked as the editor sets them.
+    static TeamManager Team(GameObject parent, string name, string tag, GameManager gm, TeamMainManager main)
+    {
+        GameObject go = parent.transform.Find(name).gameObject;
+        go.tag = tag;
+        TeamManager team = go.AddComponent<TeamManager>();
+        team.GameManager = gm;
+        team.TeamMainManager = main;
+        for (int i = 0; i < 6; i++)
+        {
+            GameObject seat = go.transform.Find("Seat" + i).gameObject;
+            seat.tag = tag;
+            seat.AddComponent<SeatManager>();
+        }
+        team.SetupSeatNum();
+        team.SetSeat();
+        team.SetGetSeatManager();
+        team.Seats[0].OtherFightSeat = team.Seats[3];
+        team.Seats[3].OtherFightSeat = team.Seats[0];
+        return team;
+    }
+
+    // A hero's art: the hit keyed in its attack, the effect and the end keyed in its skill.
+    static void HeroArt(string cardId)
+    {
+        GameObject prefab = (GameObject)Resources.Load("Hero/Hero_" + cardId);
+        Dictionary<string, List<Spine.Event>> events = prefab.transform.Find("Model").GetComponent<SkeletonAnimation>().skeletonDataAsset.events;
+        events["Attack"] = new List<Spine.Event> { new Spine.Event(0.5f, new Spine.EventData("Attack")) };
+        events["Skill"] = new List<Spine.Event>
+        {
+            new Spine.Event(0.4f, new Spine.EventData("Skill")) { Int = 1 },
+            new Spine.Event(0.7f, new Spine.EventData("Skill"))
+        };
+    }
+}
