@@ -21,10 +21,10 @@ namespace UnityEngine
             get { return RuntimePlatform.WindowsEditor; }
         }
 
-        // Online, but not on a local network: the game then skips its resource download.
+        // On a local network, as a PC is: the game then checks its resources against the resource server.
         public static NetworkReachability internetReachability
         {
-            get { return NetworkReachability.ReachableViaCarrierDataNetwork; }
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
 
         public static bool isPlaying

@@ -1,6 +1,9 @@
 // Stand-in for Unity's engine (UnityEngine): downloads from file:// (read at once) and http:// (in the background) addresses.
+// This machine's host setting (data/hosts) holds for them and for the process's .NET web requests (WebClient).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -9,6 +12,7 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        static readonly Dictionary<string, string> s_Hosts = ReadHosts();
 
         sealed class Result
         {
@@ -25,7 +29,7 @@ namespace UnityEngine
             if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
                 m_Task = Task.FromResult(ReadFile(url.Substring("file://".Length)));
             else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
-                m_Task = Fetch(url);
+                m_Task = Fetch(Map(url));
             else
                 m_Task = Task.FromResult(new Result { error = "<url> malformed" });
         }
@@ -66,6 +70,42 @@ namespace UnityEngine
 
         public void Dispose()
         {
+        }
+
+        // Each line of data/hosts maps a host:port that the game names to the host:port on this machine that serves it.
+        static Dictionary<string, string> ReadHosts()
+        {
+            Dictionary<string, string> hosts = new Dictionary<string, string>();
+            string file = Path.Combine(EngineHost.DataPath, "hosts");
+            if (!File.Exists(file))
+                return hosts;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                hosts[parts[0]] = parts[1];
+                WebRequest.RegisterPrefix("http://" + parts[0] + "/", new MappedRequests());
+            }
+            return hosts;
+        }
+
+        static string Map(string url)
+        {
+            Uri uri = new Uri(url);
+            string to;
+            if (!s_Hosts.TryGetValue(uri.Host + ":" + uri.Port, out to))
+                return url;
+            return uri.Scheme + "://" + to + uri.PathAndQuery;
+        }
+
+        // Makes the web requests for a mapped host:port to the address it maps to.
+        sealed class MappedRequests : IWebRequestCreate
+        {
+            public WebRequest Create(Uri uri)
+            {
+#pragma warning disable SYSLIB0014
+                return WebRequest.CreateDefault(new Uri(Map(uri.AbsoluteUri)));
+#pragma warning restore SYSLIB0014
+            }
         }
 
         static Result ReadFile(string path)
