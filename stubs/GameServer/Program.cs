@@ -22,7 +22,9 @@ namespace GameServer
     /// - GET  /api/user2/Version : the version of the game data;
     /// - POST /api/exchange/{ExchangeMethod} (protobuf request body) : answers/{ExchangeMethod}.json
     ///   (JSON of the response object) in protobuf, else a new object of the response type (the empty
-    ///   message); an error status with a UTF-8 message when the request cannot be served.
+    ///   message); an error status with a UTF-8 message when the request cannot be served;
+    /// - GET  /ResControl/{path} : the file of the sample resources (ResControl/: Version.xml, the list of the
+    ///   files with their MD5, and the files it lists), which the game's resource check reads.
     /// MakeNick and SetTutorialStep answer what they were sent; MakeNick also puts the new nick in
     /// place of the placeholder "未命名" of the answers, so later answers carry the player's name until
     /// the next login, which reads the answers again.
@@ -125,6 +127,10 @@ namespace GameServer
                     body = stream.ToArray();
                 }
                 Exchange(context.Response, path.Substring("/api/exchange/".Length), body);
+            }
+            else if (path.StartsWith("/ResControl/") && File.Exists(AppContext.BaseDirectory + path.Substring(1)))
+            {
+                Answer(context.Response, 200, File.ReadAllBytes(AppContext.BaseDirectory + path.Substring(1)));
             }
             else
             {
