@@ -3,11 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using VersionControl;
 
 /// <summary>
-/// The game's resources and local files. A resource is read from the local resource folder (dataPath) when a
-/// copy is there, else from the copy shipped in StreamingAssets, else from the resource server (netDataPath),
-/// whose copy is then kept in the local folder. Loaded resources are kept until RemoveRes.
+/// The game's resources and local files. A resource that the start's resource check found changed is first
+/// downloaded into the local folder by VersionManager. A resource is read from the local resource folder
+/// (dataPath) when a copy is there, else from the copy shipped in StreamingAssets, else from the resource server
+/// (netDataPath), whose copy is then kept in the local folder. Loaded resources are kept until RemoveRes.
 /// </summary>
 public class ResManager
 {
@@ -141,6 +143,18 @@ public class ResManager
 
     private IEnumerator Load(ResLoader loader)
     {
+        if (VersionManager.Instance.IsFileNeedUpdate(loader.Url))
+        {
+            // From the next frame: VersionManager stops its loading when its check's callback, which asks for the
+            // first resources, returns.
+            yield return null;
+            bool done = false;
+            VersionManager.Instance.LoadRes(loader.Url, result => done = true);
+            while (!done)
+            {
+                yield return null;
+            }
+        }
         string localPath = dataPath + loader.Url;
         string shippedPath = Application.streamingAssetsPath + "/" + loader.Url;
         bool fromServer = false;
