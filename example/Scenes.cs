@@ -139,14 +139,60 @@ public static class Scenes
         EffectImageManager effects = gm.EffectImageManager = setup.EffectImageManager = uiGo.transform.Find("EffectImage").GetComponent<EffectImageManager>();
         effects.ImageEfIcon = effects.Icon.GetComponent<ImageEfIcon>();
 
-        foreach (CardsConfig card in DataReader.heroBaseConfigNameDic.Values)
+        ShowGame(gm, setup, uiGo);
+
+        // The first battle comes before the game's data is read.
+        if (DataReader.heroBaseConfigNameDic != null)
         {
-            HeroArt(card._id);
+            foreach (CardsConfig card in DataReader.heroBaseConfigNameDic.Values)
+            {
+                HeroArt(card._id);
+            }
         }
         foreach (GameObject root in new[] { gmGo, teamGo, cameraGo, uiGo })
         {
             root.SetActive(true);
         }
+    }
+
+    // The new player's first battle (SHOWGAME): the guide that opens the scripted scene (the DialogBox prefab with its
+    // four animations and its pass button), the dialog box of the battle UI, and the show's teams as the inspector
+    // sets them on SetShowGame: the player's 关羽 against 吕布.
+    static void ShowGame(GameManager gm, GameSetup setup, GameObject uiGo)
+    {
+        gm.GuideMameger = gm.transform.Find("GuideMananger").GetComponent<GuideMananger>();
+        GameObject box = (GameObject)Resources.Load("DialogBox");
+        DialogBox dialogBox = box.GetComponent<DialogBox>();
+        dialogBox.PassBtn = box.transform.Find("PassBtn").GetComponent<UIButton>();
+        dialogBox.SkeletonAnimations = Enumerable.Range(0, 4).Select(i => box.transform.Find("Animation" + i).GetComponent<SkeletonAnimation>()).ToList();
+
+        // The box's plain parts (ShowOb, BtnMask, and each side's name, words and art) are the placeholders of the
+        // inspector; the sides, the player's and the enemy's, are in ShowOb.
+        DialogView view = uiGo.transform.Find("Dialog").GetComponent<DialogView>();
+        view.Player = view.ShowOb.transform.Find("Player").GetComponent<DialogItemCr>();
+        view.Enemy = view.ShowOb.transform.Find("Enemy").GetComponent<DialogItemCr>();
+        view.ShowOb.SetActive(false);
+
+        SetShowGame show = setup.SetShowGame = gm.transform.Find("SetShowGame").GetComponent<SetShowGame>();
+        show.MyHeroNum = 1;
+        show.MyHeroSeats[0] = 1;
+        show.MyHeroId[0] = "10503";
+        show.MyHeroAtk[0] = 500;
+        show.MyHeroLife[0] = 5000;
+        show.MyHeroHit[0] = 100;
+        show.MyHeroQulity[0] = 5;
+        show.MyHeroSkillCd[0] = 10;
+        show.MyEnemyHeroNum = 1;
+        show.MyEnemySeats[0] = 1;
+        show.MyEnemyId[0] = "40506";
+        show.MyEnemyAtk[0] = 50;
+        show.MyEnemyLife[0] = 1000;
+        show.MyEnemyHit[0] = 100;
+        show.MyEnemyQulity[0] = 5;
+        show.MyEnemySkillCd[0] = 10;
+        show.MyEnemyScale[0] = Vector3.one;
+        HeroArt("10503");
+        HeroArt("40506");
     }
 
     static GameObject Root(string name, string tag)

@@ -29,6 +29,8 @@ namespace GameServer
     /// place of the placeholder "未命名" of the answers, so later answers carry the player's name until
     /// the next login, which reads the answers again.
     /// Each request is printed with its decoded body.
+    /// An argument names a second answers folder (beside answers/, or a full path) whose files take the place of
+    /// the same-named files of answers/: answers-new-account/ holds the player who has not played the first battle.
     /// </summary>
     public static class Program
     {
@@ -36,20 +38,25 @@ namespace GameServer
         private const string NoNick = "未命名";
 
         private static string answersFolder;
+        private static string overridesFolder;
         private static JObject answers;
         private static Dictionary<ExchangeMethod, Type[]> types;
 
-        public static void Main()
+        public static void Main(string[] args)
         {
             string address = ReadListAddress();
             answersFolder = Path.Combine(AppContext.BaseDirectory, "answers");
+            if (args.Length > 0)
+            {
+                overridesFolder = Path.Combine(AppContext.BaseDirectory, args[0]);
+            }
             answers = ReadAnswers();
             types = ExchangeTypes.Read();
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add(address.TrimEnd('/') + "/");
             listener.Start();
-            Console.WriteLine("Game server stand-in on " + address + " (" + types.Count + " exchange methods, answers from " + answersFolder + ")");
+            Console.WriteLine("Game server stand-in on " + address + " (" + types.Count + " exchange methods, answers from " + answersFolder + (overridesFolder == null ? "" : " and " + overridesFolder) + ")");
             while (true)
             {
                 HttpListenerContext context = listener.GetContext();
@@ -72,13 +79,21 @@ namespace GameServer
             }
         }
 
-        // The sample answers: the JSON of each method's response, in a file named after the method.
+        // The sample answers: the JSON of each method's response, in a file named after the method; a file of the
+        // second folder takes the place of the first's.
         private static JObject ReadAnswers()
         {
             JObject all = new JObject();
-            foreach (string file in Directory.GetFiles(answersFolder, "*.json"))
+            foreach (string folder in new[] { answersFolder, overridesFolder })
             {
-                all[Path.GetFileNameWithoutExtension(file)] = JToken.Parse(File.ReadAllText(file));
+                if (folder == null)
+                {
+                    continue;
+                }
+                foreach (string file in Directory.GetFiles(folder, "*.json"))
+                {
+                    all[Path.GetFileNameWithoutExtension(file)] = JToken.Parse(File.ReadAllText(file));
+                }
             }
             return all;
         }
