@@ -14,20 +14,35 @@ using Xunit;
 public static class TestGame
 {
     static Process server;
+    static string serverAnswers;
 
-    public static void Start()
+    // answers names the server's second answers folder (answers-new-account), or none: a server of this process
+    // started on other answers is stopped and started again on these.
+    public static void Start(string answers = null)
     {
+        if (server != null && serverAnswers != answers)
+        {
+            server.Kill();
+            server.WaitForExit();
+            server = null;
+            for (int i = 0; i < 100 && Listening(); i++)
+            {
+                Thread.Sleep(100);
+            }
+        }
         if (server == null && !Listening())
         {
             // The server runs in a process of its own, as it does beside the game.
-            server = Process.Start(new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "GameServer.dll"))
+            string arguments = Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + (answers == null ? "" : " " + answers);
+            Process started = server = Process.Start(new ProcessStartInfo("dotnet", arguments)
             {
                 RedirectStandardOutput = true,
                 UseShellExecute = false
             });
+            serverAnswers = answers;
             server.OutputDataReceived += (sender, e) => { };
             server.BeginOutputReadLine();
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => server.Kill();
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => started.Kill();
             for (int i = 0; i < 100 && !Listening(); i++)
             {
                 Thread.Sleep(100);
