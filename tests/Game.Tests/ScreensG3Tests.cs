@@ -66,7 +66,7 @@ public class ScreensG3Tests
     public void PlayerPanelShowsTheHeadCardAndItsMenuOpensTheAtlas()
     {
         TestGame.ToMainUI();
-        Assert.Equal("Zhao Yun", TestGame.Label("PlayerInfo/Toggle/Detials/Item1/Name"));
+        Assert.Equal("Zhao Yun", TestGame.WaitForLabel("PlayerInfo/Toggle/Detials/Item1/Name", "Zhao Yun"));
 
         GameHost.Click("PlayerInfo/Toggle");
         Assert.NotNull(TestGame.WaitFor("PopBox/HeroMenu/Btn/Item3"));
