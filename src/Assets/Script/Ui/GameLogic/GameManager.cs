@@ -484,6 +484,7 @@ public class GameManager : MonoBehaviour
                 win.FengDiResult(1);
                 break;
             case GameMODE.INFINITI:
+                DupPrizeView.showDupPrize(true, Wave);
                 win.FightWin(FightWinManager.WinModel.PaTa);
                 OpenWinPanel();
                 break;
