@@ -51,6 +51,8 @@ public static class TestGame
         EngineHost.DataPath = Path.Combine(SourceFolder(), "..", "..", "data");
         // Each test starts the game as a new process does: without the object pools of an earlier run.
         Breed.instance = null;
+        NewPataDupView.pataAllData = null;
+        NewPataDupView.MoveToIndex = true;
         GameHost.Start();
     }
 
