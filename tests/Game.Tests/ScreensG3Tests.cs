@@ -1,7 +1,7 @@
 using PureMVC.Patterns;
 using Xunit;
 
-// Screens opened from the main UI: buying coins, friends, mail, the atlas, the arena, the fief war, the
+// Screens opened from the main UI: buying coins, friends, mail, the atlas, the daily tasks' level, the
 // soul infusion, the god beast, the welfare activities and the player's own panel.
 public class ScreensG3Tests
 {
@@ -79,17 +79,15 @@ public class ScreensG3Tests
     }
 
     [Fact]
-    public void ArenaAndFiefWarTellANewPlayerTheLevelTheyOpenAt()
+    public void DailyTasksTellThePlayerTheLevelTheyOpenAt()
     {
         TestGame.ToMainUI();
+        GameHost.Click("Menu/Item1");
+        Assert.NotNull(TestGame.WaitFor("Task/TabBtns/1"));
 
-        Tap("Challenge/Icon");
-        Assert.Equal("竞技场：主公等级达到10级开启", TestGame.Label("TipsMsg/Label_tips"));
-        Assert.Null(GameHost.Find("CenterAnchor/Challenge"));
-
-        Tap("NationalWar");
-        Assert.Equal("封地：主公等级达到15级开启", TestGame.Label("TipsMsg/Label_tips"));
-        Assert.Null(GameHost.Find("CenterAnchor/NationalWar"));
+        GameHost.Click("Task/TabBtns/1");
+        Assert.Equal("每日任务：主公等级达到25级开启", TestGame.Label("TipsMsg/Label_tips"));
+        Assert.True(GameHost.Find("Task/TabBtns/0").GetComponent<UIToggle>().value);
     }
 
     [Fact]
