@@ -28,6 +28,8 @@ namespace GameServer
     /// MakeNick and SetTutorialStep answer what they were sent; MakeNick also puts the new nick in
     /// place of the placeholder "未命名" of the answers, so later answers carry the player's name until
     /// the next login, which reads the answers again.
+    /// A file answers/{ExchangeMethod}-{request}.json answers only that request (GetStageList-301.json: the
+    /// intrusion's enemies, asked as chapter 301).
     /// Each request is printed with its decoded body.
     /// An argument names a second answers folder (beside answers/, or a full path) whose files take the place of
     /// the same-named files of answers/: answers-new-account/ holds the player who has not played the first battle.
@@ -164,6 +166,11 @@ namespace GameServer
             }
             object request = Serializer.NonGeneric.Deserialize(pair[0], new MemoryStream(body));
             Console.WriteLine("  " + method + " " + pair[0].Name + " " + ToJson(request));
+            // A file named after the method and the request (GetStageList-301.json) answers that request alone.
+            if (answers[name + "-" + request] != null)
+            {
+                name = name + "-" + request;
+            }
 
             object answer = null;
             string source = "empty message";
