@@ -252,6 +252,7 @@ public class MainUIMediator : BaseMediator
 	private void SucessCallBack(Dictionary<LimitIdEum,int> data)
 	{
 		UITool.ShowLoading(false,true,string.Empty);
+		MainSceneManager.SetHasNews(30, data.ContainsKey(LimitIdEum.NanMan));
 
 		if(MainSceneManager.HasNews[30])
 		{

@@ -28,7 +28,7 @@ public class MainSceneManager : MonoBehaviour
     /// </summary> 
     public GameObject[] newGuideList;
     string tips;
-    public static Dictionary<int, bool> HasNews = new Dictionary<int, bool>();
+    public static Dictionary<int, bool> HasNews = new Dictionary<int, bool> { { 30, false } };
     public static Dictionary<LimitIdEum, int> GuideDictionary = new Dictionary<LimitIdEum, int>();
 
     int limitConfig;
