@@ -476,6 +476,7 @@ public class GameManager : MonoBehaviour
                 break;
             case GameMODE.EXPERIENCE:
                 win.FightWin(FightWinManager.WinModel.LiLian);
+                OpenWinPanel();
                 break;
             case GameMODE.INTRUSION:
                 win.FightWin(FightWinManager.WinModel.INTRUSION);
