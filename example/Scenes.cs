@@ -140,6 +140,7 @@ public static class Scenes
         effects.ImageEfIcon = effects.Icon.GetComponent<ImageEfIcon>();
 
         ShowGame(gm, setup, uiGo);
+        Boss(gm, uiGo);
 
         // The first battle comes before the game's data is read.
         if (DataReader.heroBaseConfigNameDic != null)
@@ -193,6 +194,16 @@ public static class Scenes
         show.MyEnemyScale[0] = Vector3.one;
         HeroArt("10503");
         HeroArt("40506");
+    }
+
+    // The world boss's battle (BOSS): the boss's health bar and skill bar over the battle UI, and the count of its
+    // seconds.
+    static void Boss(GameManager gm, GameObject uiGo)
+    {
+        PlotManagerBoss boss = gm.PlotManagerBoss = uiGo.transform.Find("PlotManagerBoss").GetComponent<PlotManagerBoss>();
+        boss.GameManager = gm;
+        boss.PlotManagerBossCd = boss.transform.Find("PlotManagerBossCd").GetComponent<PlotManagerBossCd>();
+        uiGo.transform.Find("TimeCount").GetComponent<TimeCount>();
     }
 
     static GameObject Root(string name, string tag)
