@@ -25,6 +25,7 @@ namespace GameServer
     ///   message); an error status with a UTF-8 message when the request cannot be served;
     /// - GET  /ResControl/{path} : the file of the sample resources (ResControl/: Version.xml, the list of the
     ///   files with their MD5, and the files it lists), which the game's resource check reads.
+    /// WinToEnemy takes the damage it was sent off the boss's CurrHealth in the answers of GetEnemyList.
     /// MakeNick and SetTutorialStep answer what they were sent; MakeNick also puts the new nick in
     /// place of the placeholder "未命名" of the answers, so later answers carry the player's name until
     /// the next login, which reads the answers again.
@@ -167,6 +168,15 @@ namespace GameServer
 
             object answer = null;
             string source = "empty message";
+            if (method == ExchangeMethod.WinToEnemy)
+            {
+                // "boss id,damage,boss's health left": the boss of the list loses the damage, which the next list shows.
+                string[] fight = ((string)request).Split(',');
+                foreach (JToken boss in answers["GetEnemyList"].Where(b => (string)b["_id"] == fight[0]))
+                {
+                    boss["CurrHealth"] = Math.Max(0, (double)boss["CurrHealth"] - int.Parse(fight[1]));
+                }
+            }
             if (method == ExchangeMethod.MakeNick)
             {
                 string nick = ((string)request).Split(',')[0];
