@@ -123,9 +123,18 @@ public static class Scenes
             main.EnemyTeamManager2 = setup.EnemyTeam2 = Team(teamGo, "EnemyTeam2", "Enemy", gm, main),
             main.EnemyTeamManager3 = setup.EnemyTeam3 = Team(teamGo, "EnemyTeam3", "Enemy", gm, main)
         };
+        // The arena's enemy team carries its talents' manager.
+        setup.EnemyTeam1.TalentSkillManager = setup.EnemyTeam1.GetComponent<TalentSkillManager>();
 
         UiSkillManager skillUi = setup.UiSkillManager = uiGo.transform.Find("UiSkillManager").GetComponent<UiSkillManager>();
         skillUi.Seats = Enumerable.Range(0, 7).Select(i => skillUi.transform.Find("Seat" + i).GetComponent<UISeat>()).ToArray();
+        // The skill bar's seats queue their skills on the bar's manager; a seat shows once a hero takes it.
+        skillUi.GameManager = gm;
+        foreach (UISeat seat in skillUi.Seats)
+        {
+            seat.UiSkillManager = skillUi;
+            seat.gameObject.SetActive(false);
+        }
         uiGo.GetComponent<FightWinManager>();
         newBattleWin result = gm.NewBattleWin = uiGo.transform.Find("BattleWin").GetComponent<newBattleWin>();
         result.GameManager = gm;
@@ -134,6 +143,9 @@ public static class Scenes
         {
             hidden.SetActive(false);
         }
+        // The arena's result and its exit show once the server has answered the win.
+        result.PvpWinGameObject.SetActive(false);
+        result.ExitButton4.SetActive(false);
         uiGo.transform.Find("SpecialSkill").GetComponent<SpecialSkill>();
         uiGo.transform.Find("Energy").GetComponent<EnergyManager>();
         EffectImageManager effects = gm.EffectImageManager = setup.EffectImageManager = uiGo.transform.Find("EffectImage").GetComponent<EffectImageManager>();
