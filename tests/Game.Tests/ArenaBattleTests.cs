@@ -41,6 +41,9 @@ public class ArenaBattleTests
         Assert.Equal(SceneControl.SCENE_FIGHT, Application.loadedLevelName);
         GameManager game = GameObject.Find("_GameManager").GetComponent<GameManager>();
         Assert.Equal(GameManager.GameMODE.PVP, GameManager.GAMEMODE);
+        // The enemy team is the opponent's defending team.
+        Assert.Same(Global.ChallengeRoleZhenConfig, DataSource.JjcCurrentEnemyZhen);
+        Assert.Equal("card-21", DataSource.JjcCurrentEnemyZhen[1]._id);
 
         // The win; the server's answer to its end gives the role its new rank; the result shows the old rank, the new
         // one, the score, the battle points and the ingots won.
