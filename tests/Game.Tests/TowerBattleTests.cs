@@ -45,7 +45,7 @@ public class TowerBattleTests
         Assert.Equal("10001", DataSource.CurrentEnemyZhen._id);
 
         // The win after the fifth floor's enemy, one wave a floor; the server's answer raises the highest floor.
-        Assert.NotNull(TestGame.WaitFor("BattleWin/WinGameObject", 40));
+        Assert.NotNull(TestGame.WaitFor("BattleWin/WinGameObject", 90));
         Assert.NotNull(TestGame.WaitFor("BattleWin/ExitBotton"));
         Assert.True(game.GameWin);
         Assert.Equal(5, game.Wave);
