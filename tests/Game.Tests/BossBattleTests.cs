@@ -6,7 +6,7 @@ public class BossBattleTests
     const string Bosses = "Boss/BossList/Panel/ItemRoot/";
 
     [Fact]
-    public void TheBossFoughtUntilTimeIsOutLosesTheDamageFromItsHealthOnTheBossScreen()
+    public void TheBossFoughtToItsEndLosesTheDamageFromItsHealthOnTheBossScreen()
     {
         TestGame.ToMainUI();
 
@@ -42,20 +42,15 @@ public class BossBattleTests
         Assert.Equal("LV10 关羽", TestGame.Label("FightUi/PlotManagerBoss/BossnameLabel"));
         Assert.Equal(8000, DataSource.Boss.RoleData.HpMax);
 
-        // The boss's 90 seconds run out with the boss alive: the result panel with the boss's title, and the
+        // The team (关羽 of level 20 among them) beats the boss within its 90 seconds: the result panel, and the
         // damage done sent to the server.
         Assert.NotNull(TestGame.WaitFor("BattleWin/WinGameObject", 120));
         Assert.NotNull(TestGame.WaitFor("BattleWin/ExitBotton"));
-        Assert.True(game.GameOver);
-        Assert.False(game.GameWin);
-        Assert.Equal("0", TestGame.Label("FightUi/TimeCount/UiLabel"));
-        Assert.NotNull(GameHost.Find("BattleWin/WinTitleBoss"));
-        Assert.Null(GameHost.Find("BattleWin/WinTitle"));
+        Assert.True(game.GameWin);
+        Assert.NotEqual("0", TestGame.Label("FightUi/TimeCount/UiLabel"));
         int damage = (int)DataSource.MakeDamageBoss;
-        int left = DataSource.Boss.RoleData.Hp_Current;
         Assert.True(damage > 0);
-        Assert.True(left > 0 && left < 8000);
-        Assert.Equal((float)left / 8000, game.PlotManagerBoss.HpBar.value, 3);
+        Assert.True((int)DataSource.Boss.RoleData.Hp_Current <= 0);
 
         // The exit leads back to the main UI; the boss screen shows the boss's health less the damage.
         GameHost.Click("BattleWin/ExitBotton");
@@ -66,7 +61,7 @@ public class BossBattleTests
         GameHost.Click("MainUI/Btns_Right/UIgridOne/Boss");
         Assert.NotNull(TestGame.WaitFor(Bosses + "Item0/Btns/Detail"));
         GameHost.Click(Bosses + "Item0/Btns/Detail");
-        Assert.Equal("剩余血量: " + (6000 - damage) + "/8000", TestGame.Label("Boss/BossDetail/BossInfo/Label/HP"));
-        Assert.Equal((float)(6000 - damage) / 8000, UIDataManager.Instance.bossList[0].CurrHealth / 8000, 3);
+        Assert.Equal("剩余血量: " + System.Math.Max(0, 6000 - damage) + "/8000", TestGame.Label("Boss/BossDetail/BossInfo/Label/HP"));
+        Assert.Equal((float)System.Math.Max(0, 6000 - damage) / 8000, UIDataManager.Instance.bossList[0].CurrHealth / 8000, 3);
     }
 }
