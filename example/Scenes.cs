@@ -126,6 +126,15 @@ public static class Scenes
 
         UiSkillManager skillUi = setup.UiSkillManager = uiGo.transform.Find("UiSkillManager").GetComponent<UiSkillManager>();
         skillUi.Seats = Enumerable.Range(0, 7).Select(i => skillUi.transform.Find("Seat" + i).GetComponent<UISeat>()).ToArray();
+        // The fief war's battle uses its skills by itself, through each seat's skill manager; a seat is shut until
+        // a hero is set on it.
+        skillUi.GameManager = gm;
+        foreach (UISeat seat in skillUi.Seats)
+        {
+            seat.UiSkillManager = skillUi;
+            seat.GameManager = gm;
+            seat.gameObject.SetActive(false);
+        }
         uiGo.GetComponent<FightWinManager>();
         newBattleWin result = gm.NewBattleWin = uiGo.transform.Find("BattleWin").GetComponent<newBattleWin>();
         result.GameManager = gm;
