@@ -4,6 +4,7 @@ using Xunit;
 public class FiefWarBattleTests
 {
     const string Fief = "NationalWar/MyTerritory/";
+    const string Mines = "NationalWar/NeutralTerritory/Sections/item0";
 
     [Fact]
     public void APlunderIsWonAndItsCoinAndTheNextPlundersPriceAreReadBack()
@@ -29,29 +30,13 @@ public class FiefWarBattleTests
         // The screen takes no commit in its first 0.6 s.
         GameHost.Wait(1f);
 
-        for (int i = 0; i < 2; i++)
-        {
-            GameHost.Click("Embattle/Trigger_Row1");
-            Assert.NotNull(TestGame.WaitFor("BagSelect/ClipView/Panel/ItemRoot/Item" + i));
-            GameHost.Wait(0.5f);
-            GameHost.Click("BagSelect/ClipView/Panel/ItemRoot/Item" + i);
-        }
-        GameHost.Click("Embattle/Trigger_Commit");
-        for (int i = 0; i < 100 && GameObject.Find("_GameManager") == null; i++)
-        {
-            GameHost.Wait(0.1f);
-        }
-        Assert.Equal(SceneControl.SCENE_FIGHT, Application.loadedLevelName);
-        GameManager game = GameObject.Find("_GameManager").GetComponent<GameManager>();
-        Assert.Equal(GameManager.GameMODE.FIELD, GameManager.GAMEMODE);
+        GameManager game = CommitTwoCards();
         Assert.Equal(1, DataSource.MyFieldEnemys.Count);
         Assert.Equal("enemy-card-1", DataSource.MyFieldEnemys[1]._id);
 
         // The win: the server's answer to the plunder gives its coin, counted on the result panel and into the role;
         // the count of plunders goes up.
-        Assert.NotNull(TestGame.WaitFor("BattleWin/WinGameObject", 120));
-        Assert.NotNull(TestGame.WaitFor("BattleWin/ExitBotton"));
-        Assert.True(game.GameWin);
+        WaitForTheWin(game);
         Assert.Equal("800", TestGame.WaitForLabel("BattleWin/CoinNum", "800"));
         Assert.Equal(5800, UIDataManager.Instance.role.RoleInfo.Coin);
         Assert.Equal(1, FengFieldData.Instance.myRoleFiefConfig.Num);
@@ -65,5 +50,75 @@ public class FiefWarBattleTests
         Assert.Equal("5800", TestGame.WaitForLabel("MainUI/Data/Coin/Label", "5800"));
         GameHost.Click("Map/NationalWar");
         Assert.Equal("2000", TestGame.WaitForLabel(Fief + "CostLab/Cost", "2000"));
+    }
+
+    [Fact]
+    public void ANeutralMineIsTakenAndShownHeldByThePlayer()
+    {
+        TestGame.ToMainUI();
+
+        // The fief's other tab lists the neutral mines; the mine 铁矿 is held by 董卓.
+        GameHost.Click("Map/NationalWar");
+        Assert.NotNull(TestGame.WaitFor(Fief + "Sections/itemMy"));
+        GameHost.Wait(1f);
+        GameHost.Click(Fief + "Sections/itemMy");
+        Assert.Equal("铁矿\n300/小时\n董卓", TestGame.WaitForLabel(Mines + "/Label", "铁矿\n300/小时\n董卓"));
+        GameHost.Click(Mines);
+        Assert.Equal("董卓", TestGame.Label("NationalWar/NeutralMine/Label_Owner"));
+        Assert.Null(GameHost.Find("NationalWar/NeutralMine/Button_Harvest"));
+
+        // The attack on the holder: the Embattle screen in mode FIELD against his defence.
+        GameHost.Click("NationalWar/NeutralMine/Button_Occupy");
+        Assert.NotNull(TestGame.WaitFor("Embattle/Trigger_Commit"));
+        Assert.Equal(1, FengFieldData.Instance.type);
+        Assert.Equal(1, FengFieldData.Instance.FieldNum);
+        GameHost.Wait(1f);
+        GameManager game = CommitTwoCards();
+        Assert.Equal("enemy-card-2", DataSource.MyFieldEnemys[1]._id);
+
+        // The win: the server's answer gives the mine to the player; a mine brings no coin in the battle.
+        WaitForTheWin(game);
+        Assert.Equal("role-1", FengFieldData.Instance.countyFiefConfig.CountyFiefInfoDic[1].PlayerId);
+        Assert.Equal("0", TestGame.Label("BattleWin/CoinNum"));
+
+        // Back on the main UI, the fief's neutral tab shows the mine held by the player, who may harvest it.
+        GameHost.Click("BattleWin/ExitBotton");
+        Assert.NotNull(TestGame.WaitFor("MainUI/Data/Coin/Label"));
+        Assert.Equal("MainScene", Application.loadedLevelName);
+        GameHost.Click("Map/NationalWar");
+        Assert.Equal("铁矿\n300/小时\n小明", TestGame.WaitForLabel(Mines + "/Label", "铁矿\n300/小时\n小明"));
+        GameHost.Click(Mines);
+        Assert.Equal("小明", TestGame.Label("NationalWar/NeutralMine/Label_Owner"));
+        Assert.NotNull(GameHost.Find("NationalWar/NeutralMine/Button_Harvest"));
+        Assert.NotNull(GameHost.Find("NationalWar/NeutralMine/Button_GiveUp"));
+        Assert.Null(GameHost.Find("NationalWar/NeutralMine/Button_Occupy"));
+    }
+
+    // Puts the first two cards of the bag on the Embattle screen's first row and commits: the Fight scene in mode FIELD.
+    static GameManager CommitTwoCards()
+    {
+        for (int i = 0; i < 2; i++)
+        {
+            GameHost.Click("Embattle/Trigger_Row1");
+            Assert.NotNull(TestGame.WaitFor("BagSelect/ClipView/Panel/ItemRoot/Item" + i));
+            GameHost.Wait(0.5f);
+            GameHost.Click("BagSelect/ClipView/Panel/ItemRoot/Item" + i);
+        }
+        GameHost.Click("Embattle/Trigger_Commit");
+        for (int i = 0; i < 100 && GameObject.Find("_GameManager") == null; i++)
+        {
+            GameHost.Wait(0.1f);
+        }
+        Assert.Equal(SceneControl.SCENE_FIGHT, Application.loadedLevelName);
+        Assert.Equal(GameManager.GameMODE.FIELD, GameManager.GAMEMODE);
+        return GameObject.Find("_GameManager").GetComponent<GameManager>();
+    }
+
+    // The result panel opens when the server has answered the win.
+    static void WaitForTheWin(GameManager game)
+    {
+        Assert.NotNull(TestGame.WaitFor("BattleWin/WinGameObject", 120));
+        Assert.NotNull(TestGame.WaitFor("BattleWin/ExitBotton"));
+        Assert.True(game.GameWin);
     }
 }
