@@ -5,6 +5,7 @@ public class FiefWarBattleTests
 {
     const string Fief = "NationalWar/MyTerritory/";
     const string Mines = "NationalWar/NeutralTerritory/Sections/item0";
+    const string Foes = "NationalWar/Revenge/ClipView/Panel/ItemRoot/Item0";
 
     [Fact]
     public void APlunderIsWonAndItsCoinAndTheNextPlundersPriceAreReadBack()
@@ -92,6 +93,42 @@ public class FiefWarBattleTests
         Assert.NotNull(GameHost.Find("NationalWar/NeutralMine/Button_Harvest"));
         Assert.NotNull(GameHost.Find("NationalWar/NeutralMine/Button_GiveUp"));
         Assert.Null(GameHost.Find("NationalWar/NeutralMine/Button_Occupy"));
+    }
+
+    [Fact]
+    public void ARevengeIsWonAndDoesNotRaiseThePlundersPrice()
+    {
+        TestGame.ToMainUI();
+
+        // The revenge list: 袁绍 plundered 500 coin from the player.
+        GameHost.Click("Map/NationalWar");
+        Assert.Equal("1000", TestGame.WaitForLabel(Fief + "CostLab/Cost", "1000"));
+        GameHost.Click(Fief + "Button_Revencge");
+        Assert.Equal("袁绍", TestGame.WaitForLabel(Foes + "/Label_Name", "袁绍"));
+        Assert.Equal("失败!损失500金币", TestGame.Label(Foes + "/LoseLabel"));
+
+        // His fief from the server, then the Embattle screen in mode FIELD against his defence.
+        GameHost.Click(Foes + "/ChangelBtn");
+        Assert.NotNull(TestGame.WaitFor("Embattle/Trigger_Commit"));
+        Assert.Equal(1, FengFieldData.Instance.isRevenge);
+        Assert.Equal("袁绍", FengFieldData.Instance.enemyFiefConfig.role.Nick);
+        GameHost.Wait(1f);
+        GameManager game = CommitTwoCards();
+        Assert.Equal("enemy-card-3", DataSource.MyFieldEnemys[1]._id);
+
+        // The win gives the server's coin; a revenge does not count as a plunder.
+        WaitForTheWin(game);
+        Assert.Equal("800", TestGame.WaitForLabel("BattleWin/CoinNum", "800"));
+        Assert.Equal(5800, UIDataManager.Instance.role.RoleInfo.Coin);
+        Assert.Equal(0, FengFieldData.Instance.myRoleFiefConfig.Num);
+
+        // Back on the main UI with the coin; the fief asks the price of a first plunder still.
+        GameHost.Click("BattleWin/ExitBotton");
+        Assert.Equal("5800", TestGame.WaitForLabel("MainUI/Data/Coin/Label", "5800"));
+        GameHost.Click("Map/NationalWar");
+        Assert.NotNull(TestGame.WaitFor(Fief + "CostLab/Cost"));
+        GameHost.Wait(1f);
+        Assert.Equal("1000", TestGame.Label(Fief + "CostLab/Cost"));
     }
 
     // Puts the first two cards of the bag on the Embattle screen's first row and commits: the Fight scene in mode FIELD.
