@@ -128,11 +128,13 @@ public static class Scenes
 
         UiSkillManager skillUi = setup.UiSkillManager = uiGo.transform.Find("UiSkillManager").GetComponent<UiSkillManager>();
         skillUi.Seats = Enumerable.Range(0, 7).Select(i => skillUi.transform.Find("Seat" + i).GetComponent<UISeat>()).ToArray();
-        // The skill bar's seats queue their skills on the bar's manager; a seat shows once a hero takes it.
+        // The skill bar's seats queue their skills on the bar's manager (the arena's and the fief war's battles use
+        // them by themselves); a seat shows once a hero takes it.
         skillUi.GameManager = gm;
         foreach (UISeat seat in skillUi.Seats)
         {
             seat.UiSkillManager = skillUi;
+            seat.GameManager = gm;
             seat.gameObject.SetActive(false);
         }
         uiGo.GetComponent<FightWinManager>();
