@@ -26,20 +26,8 @@ public class ArenaBattleTests
         // The screen takes no commit in its first 0.6 s.
         GameHost.Wait(1f);
 
-        for (int i = 0; i < 2; i++)
-        {
-            GameHost.Click("Embattle/Trigger_Row1");
-            Assert.NotNull(TestGame.WaitFor("BagSelect/ClipView/Panel/ItemRoot/Item" + i));
-            GameHost.Wait(0.5f);
-            GameHost.Click("BagSelect/ClipView/Panel/ItemRoot/Item" + i);
-        }
-        GameHost.Click("Embattle/Trigger_Commit");
-        for (int i = 0; i < 100 && GameObject.Find("_GameManager") == null; i++)
-        {
-            GameHost.Wait(0.1f);
-        }
-        Assert.Equal(SceneControl.SCENE_FIGHT, Application.loadedLevelName);
-        GameManager game = GameObject.Find("_GameManager").GetComponent<GameManager>();
+        TestGame.TakeTheBag();
+        GameManager game = TestGame.Commit();
         Assert.Equal(GameManager.GameMODE.PVP, GameManager.GAMEMODE);
         // The enemy team is the opponent's defending team.
         Assert.Same(Global.ChallengeRoleZhenConfig, DataSource.JjcCurrentEnemyZhen);

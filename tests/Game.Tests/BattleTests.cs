@@ -51,20 +51,8 @@ public class BattleTests
     static GameManager ToFight()
     {
         ToEmbattle();
-        for (int i = 0; i < 2; i++)
-        {
-            GameHost.Click("Embattle/Trigger_Row1");
-            Assert.NotNull(TestGame.WaitFor("BagSelect/ClipView/Panel/ItemRoot/Item" + i));
-            GameHost.Wait(0.5f);
-            GameHost.Click("BagSelect/ClipView/Panel/ItemRoot/Item" + i);
-        }
+        TestGame.TakeTheBag();
         Assert.Equal("20", TestGame.Label("Embattle/LabelLeadshipCurrent"));
-        GameHost.Click("Embattle/Trigger_Commit");
-        for (int i = 0; i < 100 && GameObject.Find("_GameManager") == null; i++)
-        {
-            GameHost.Wait(0.1f);
-        }
-        Assert.Equal(SceneControl.SCENE_FIGHT, Application.loadedLevelName);
-        return GameObject.Find("_GameManager").GetComponent<GameManager>();
+        return TestGame.Commit();
     }
 }

@@ -24,20 +24,8 @@ public class BossBattleTests
         Assert.Equal(GameManager.GameMODE.BOSS, GameManager.GAMEMODE);
         Assert.Equal(SceneControl.BattleType.Boss, SceneControl.Instance.battleType);
         GameHost.Wait(1f);
-        for (int i = 0; i < 2; i++)
-        {
-            GameHost.Click("Embattle/Trigger_Row1");
-            Assert.NotNull(TestGame.WaitFor("BagSelect/ClipView/Panel/ItemRoot/Item" + i));
-            GameHost.Wait(0.5f);
-            GameHost.Click("BagSelect/ClipView/Panel/ItemRoot/Item" + i);
-        }
-        GameHost.Click("Embattle/Trigger_Commit");
-        for (int i = 0; i < 100 && GameObject.Find("_GameManager") == null; i++)
-        {
-            GameHost.Wait(0.1f);
-        }
-        Assert.Equal(SceneControl.SCENE_FIGHT, Application.loadedLevelName);
-        GameManager game = GameObject.Find("_GameManager").GetComponent<GameManager>();
+        TestGame.TakeTheBag();
+        GameManager game = TestGame.Commit();
         Assert.NotNull(TestGame.WaitFor("FightUi/PlotManagerBoss/BossnameLabel"));
         Assert.Equal("LV10 关羽", TestGame.Label("FightUi/PlotManagerBoss/BossnameLabel"));
         Assert.Equal(8000, DataSource.Boss.RoleData.HpMax);

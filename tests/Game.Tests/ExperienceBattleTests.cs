@@ -41,13 +41,7 @@ public class ExperienceBattleTests
         Assert.Null(GameHost.Find("BagSelect"));
         Assert.Equal("10", TestGame.Label("Embattle/LabelLeadshipCurrent"));
 
-        GameHost.Click("Embattle/Trigger_Commit");
-        for (int i = 0; i < 100 && GameObject.Find("_GameManager") == null; i++)
-        {
-            GameHost.Wait(0.1f);
-        }
-        Assert.Equal(SceneControl.SCENE_FIGHT, Application.loadedLevelName);
-        GameManager game = GameObject.Find("_GameManager").GetComponent<GameManager>();
+        GameManager game = TestGame.Commit();
         Assert.Equal(GameManager.GameMODE.EXPERIENCE, GameManager.GAMEMODE);
 
         // The win: the health each side keeps for the cave, and the server's answer raising the cave's progress.

@@ -134,21 +134,10 @@ public class FiefWarBattleTests
     // Puts the first two cards of the bag on the Embattle screen's first row and commits: the Fight scene in mode FIELD.
     static GameManager CommitTwoCards()
     {
-        for (int i = 0; i < 2; i++)
-        {
-            GameHost.Click("Embattle/Trigger_Row1");
-            Assert.NotNull(TestGame.WaitFor("BagSelect/ClipView/Panel/ItemRoot/Item" + i));
-            GameHost.Wait(0.5f);
-            GameHost.Click("BagSelect/ClipView/Panel/ItemRoot/Item" + i);
-        }
-        GameHost.Click("Embattle/Trigger_Commit");
-        for (int i = 0; i < 100 && GameObject.Find("_GameManager") == null; i++)
-        {
-            GameHost.Wait(0.1f);
-        }
-        Assert.Equal(SceneControl.SCENE_FIGHT, Application.loadedLevelName);
+        TestGame.TakeTheBag();
+        GameManager game = TestGame.Commit();
         Assert.Equal(GameManager.GameMODE.FIELD, GameManager.GAMEMODE);
-        return GameObject.Find("_GameManager").GetComponent<GameManager>();
+        return game;
     }
 
     // The result panel opens when the server has answered the win.

@@ -125,4 +125,28 @@ public static class TestGame
         Assert.NotNull(WaitFor("PlayerInfo/Toggle/Label/Nick"));
         GameHost.Wait(0.5f);
     }
+
+    // Puts the bag's first two cards on the Embattle screen's team: a tap on a row, then a card of the bag.
+    public static void TakeTheBag()
+    {
+        for (int i = 0; i < 2; i++)
+        {
+            GameHost.Click("Embattle/Trigger_Row1");
+            Assert.NotNull(WaitFor("BagSelect/ClipView/Panel/ItemRoot/Item" + i));
+            GameHost.Wait(0.5f);
+            GameHost.Click("BagSelect/ClipView/Panel/ItemRoot/Item" + i);
+        }
+    }
+
+    // The Embattle screen's commit, to the Fight scene: its GameManager.
+    public static GameManager Commit()
+    {
+        GameHost.Click("Embattle/Trigger_Commit");
+        for (int i = 0; i < 100 && GameObject.Find("_GameManager") == null; i++)
+        {
+            GameHost.Wait(0.1f);
+        }
+        Assert.Equal(SceneControl.SCENE_FIGHT, Application.loadedLevelName);
+        return GameObject.Find("_GameManager").GetComponent<GameManager>();
+    }
 }
