@@ -28,7 +28,7 @@ public class MainSceneManager : MonoBehaviour
     /// </summary> 
     public GameObject[] newGuideList;
     string tips;
-    public static Dictionary<int, bool> HasNews = new Dictionary<int, bool> { { 30, false } };
+    public static Dictionary<int, bool> HasNews = new Dictionary<int, bool> { { 30, false }, { 32, false }, { 33, false }, { 34, false }, { 35, false }, { 36, false }, { 37, false } };
     public static Dictionary<LimitIdEum, int> GuideDictionary = new Dictionary<LimitIdEum, int>();
 
     int limitConfig;
