@@ -202,6 +202,7 @@ public class MainUIView : BasePanel
 
             //七日活动开启
             Cmds1.GetSevenActiveList((List<SevenActivityListConfig> lists) => {
+                NewActivityMediator.Instance.sevenActivityList = lists;
                 if(lists[0].CreateDay > 7){
                     NGUITools.SetActive(qiriActivity, false);
                     upshow();
