@@ -33,7 +33,7 @@ public class WelfareTests
         Assert.Equal("21:00-23:00", TestGame.Label("NewActivity/tili/Sprite/Sprite/Sprite3/Label_time"));
         Assert.Equal("50", TestGame.Label("NewActivity/tili/Sprite/Sprite/Sprite3/Label_tili"));
         Tab("level");
-        Assert.Equal("等级50", TestGame.Label(Level + "Item6/Label"));
+        Assert.Equal("等级1", TestGame.Label(Level + "Item6/Label"));
         Tab("jihuoma");
         Assert.NotNull(GameHost.Find("NewActivity/Activation/Button_Receive"));
         Tab("leiji");
@@ -50,7 +50,7 @@ public class WelfareTests
         Open("MainUI/Btns_Right/UIgridOne/FirstRecharge");
         Tab("level");
 
-        Assert.True(GameHost.Click(Level + "Item0/Button"));
+        Assert.True(GameHost.Click(Level + "Item6/Button"));
 
         Assert.Equal("奖励领取成功", TestGame.WaitForLabel("TipsMsg/Label_tips", "奖励领取成功"));
         Assert.Equal("7000", TestGame.Label("MainUI/Data/Coin/Label"));
@@ -62,7 +62,7 @@ public class WelfareTests
         Open("Menu/Item2");
         Tab("level");
 
-        Assert.True(GameHost.Click(Level + "Item1/Button"));
+        Assert.True(GameHost.Click(Level + "Item0/Button"));
 
         Assert.Equal("等级不够", TestGame.Label("TipsMsg/Label_tips"));
         Assert.Equal("5000", TestGame.Label("MainUI/Data/Coin/Label"));
