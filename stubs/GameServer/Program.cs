@@ -30,7 +30,9 @@ namespace GameServer
     /// place of the placeholder "未命名" of the answers, so later answers carry the player's name until
     /// the next login, which reads the answers again.
     /// A file answers/{ExchangeMethod}-{request}.json answers only that request (GetStageList-301.json: the
-    /// intrusion's enemies, asked as chapter 301).
+    /// intrusion's enemies, asked as chapter 301); a buy (BuyData) is named by its buy type (ShopItemBuy-BuyCoin.json).
+    /// A file answers/{name}.{n}.json answers the n-th such request since the login (ShopItemBuy-BuyCoin.2.json: the
+    /// second gold buy, with the count of buys one up).
     /// Each request is printed with its decoded body.
     /// An argument names a second answers folder (beside answers/, or a full path) whose files take the place of
     /// the same-named files of answers/: answers-new-account/ holds the player who has not played the first battle.
@@ -44,6 +46,7 @@ namespace GameServer
         private static string overridesFolder;
         private static JObject answers;
         private static Dictionary<ExchangeMethod, Type[]> types;
+        private static Dictionary<string, int> asked = new Dictionary<string, int>();
 
         public static void Main(string[] args)
         {
@@ -125,6 +128,7 @@ namespace GameServer
                 }
                 // Each login starts the sample player anew.
                 answers = ReadAnswers();
+                asked.Clear();
                 User user = new User { _id = account, name = account, IsActivation = true };
                 Answer(context.Response, 200, Encoding.UTF8.GetBytes(Convert.ToBase64String(ToProtobuf(user))));
             }
@@ -167,10 +171,19 @@ namespace GameServer
             }
             object request = Serializer.NonGeneric.Deserialize(pair[0], new MemoryStream(body));
             Console.WriteLine("  " + method + " " + pair[0].Name + " " + ToJson(request));
-            // A file named after the method and the request (GetStageList-301.json) answers that request alone.
-            if (answers[name + "-" + request] != null)
+            // A file named after the method and the request (GetStageList-301.json) answers that request alone; a buy
+            // is named by its buy type (ShopItemBuy-BuyCoin.json).
+            string named = request is BuyData ? ((BuyData)request).BuyShopItemType : request + "";
+            if (answers[name + "-" + named] != null)
             {
-                name = name + "-" + request;
+                name = name + "-" + named;
+            }
+            // The n-th time since the login takes name.n.json where there is one (ShopItemBuy-BuyCoin.2.json).
+            int times;
+            asked[name] = times = (asked.TryGetValue(name, out times) ? times : 0) + 1;
+            if (answers[name + "." + times] != null)
+            {
+                name = name + "." + times;
             }
 
             object answer = null;
