@@ -180,7 +180,8 @@ namespace GameServer
             }
             // The n-th time since the login takes name.n.json where there is one (ShopItemBuy-BuyCoin.2.json).
             int times;
-            asked[name] = times = (asked.TryGetValue(name, out times) ? times : 0) + 1;
+            asked.TryGetValue(name, out times);
+            asked[name] = ++times;
             if (answers[name + "." + times] != null)
             {
                 name = name + "." + times;
