@@ -30,7 +30,10 @@ namespace GameServer
     /// place of the placeholder "未命名" of the answers, so later answers carry the player's name until
     /// the next login, which reads the answers again.
     /// A file answers/{ExchangeMethod}-{request}.json answers only that request (GetStageList-301.json: the
-    /// intrusion's enemies, asked as chapter 301).
+    /// intrusion's enemies, asked as chapter 301); a request object without a text of its own is named by the values
+    /// of its fields (WinTenTime-1,1,0,1.json: a single sweep of stage 1-1). A file
+    /// answers/{ExchangeMethod}-{request}-{n}.json answers that request from its n-th time since the login on
+    /// (GetNewCard-Coin-2.json: the coin draw after the free one, which the server alone tells apart).
     /// Each request is printed with its decoded body.
     /// An argument names a second answers folder (beside answers/, or a full path) whose files take the place of
     /// the same-named files of answers/: answers-new-account/ holds the player who has not played the first battle.
@@ -43,6 +46,7 @@ namespace GameServer
         private static string answersFolder;
         private static string overridesFolder;
         private static JObject answers;
+        private static Dictionary<string, int> askedTimes = new Dictionary<string, int>();
         private static Dictionary<ExchangeMethod, Type[]> types;
 
         public static void Main(string[] args)
@@ -125,6 +129,7 @@ namespace GameServer
                 }
                 // Each login starts the sample player anew.
                 answers = ReadAnswers();
+                askedTimes.Clear();
                 User user = new User { _id = account, name = account, IsActivation = true };
                 Answer(context.Response, 200, Encoding.UTF8.GetBytes(Convert.ToBase64String(ToProtobuf(user))));
             }
@@ -167,10 +172,24 @@ namespace GameServer
             }
             object request = Serializer.NonGeneric.Deserialize(pair[0], new MemoryStream(body));
             Console.WriteLine("  " + method + " " + pair[0].Name + " " + ToJson(request));
-            // A file named after the method and the request (GetStageList-301.json) answers that request alone.
-            if (answers[name + "-" + request] != null)
+            // A file named after the method and the request (GetStageList-301.json) answers that request alone; a
+            // request object without a text of its own is named by the values of its fields (WinTenTime-1,1,0,1.json).
+            string asked = request != null && request.ToString() == request.GetType().ToString() ? string.Join(",", request.GetType().GetFields().Select(f => f.GetValue(request)).Where(v => v != null)) : Convert.ToString(request);
+            if (answers[name + "-" + asked] != null)
             {
-                name = name + "-" + request;
+                name = name + "-" + asked;
+                // A file with a count after the request (GetNewCard-Coin-2.json) answers it from that time on.
+                int times;
+                askedTimes.TryGetValue(name, out times);
+                askedTimes[name] = ++times;
+                while (times > 1 && answers[name + "-" + times] == null)
+                {
+                    times--;
+                }
+                if (times > 1)
+                {
+                    name = name + "-" + times;
+                }
             }
 
             object answer = null;
