@@ -30,9 +30,11 @@ namespace GameServer
     /// place of the placeholder "未命名" of the answers, so later answers carry the player's name until
     /// the next login, which reads the answers again.
     /// A file answers/{ExchangeMethod}-{request}.json answers only that request (GetStageList-301.json: the
-    /// intrusion's enemies, asked as chapter 301); a buy (BuyData) is named by its buy type (ShopItemBuy-BuyCoin.json).
-    /// A file answers/{name}.{n}.json answers the n-th such request since the login (ShopItemBuy-BuyCoin.2.json: the
-    /// second gold buy, with the count of buys one up).
+    /// intrusion's enemies, asked as chapter 301); a request object without a text of its own is named by the values
+    /// of its fields (WinTenTime-1,1,0,1.json: a single sweep of stage 1-1), or by the first of them where no file names
+    /// them all (ShopItemBuy-BuyCoin.json: a gold buy, whatever stage is selected). A file
+    /// answers/{ExchangeMethod}-{request}-{n}.json answers that request from its n-th time since the login on
+    /// (GetNewCard-Coin-2.json: the coin draw after the free one, which the server alone tells apart).
     /// Each request is printed with its decoded body.
     /// An argument names a second answers folder (beside answers/, or a full path) whose files take the place of
     /// the same-named files of answers/: answers-new-account/ holds the player who has not played the first battle.
@@ -45,8 +47,8 @@ namespace GameServer
         private static string answersFolder;
         private static string overridesFolder;
         private static JObject answers;
+        private static Dictionary<string, int> askedTimes = new Dictionary<string, int>();
         private static Dictionary<ExchangeMethod, Type[]> types;
-        private static Dictionary<string, int> asked = new Dictionary<string, int>();
 
         public static void Main(string[] args)
         {
@@ -128,7 +130,7 @@ namespace GameServer
                 }
                 // Each login starts the sample player anew.
                 answers = ReadAnswers();
-                asked.Clear();
+                askedTimes.Clear();
                 User user = new User { _id = account, name = account, IsActivation = true };
                 Answer(context.Response, 200, Encoding.UTF8.GetBytes(Convert.ToBase64String(ToProtobuf(user))));
             }
@@ -171,20 +173,29 @@ namespace GameServer
             }
             object request = Serializer.NonGeneric.Deserialize(pair[0], new MemoryStream(body));
             Console.WriteLine("  " + method + " " + pair[0].Name + " " + ToJson(request));
-            // A file named after the method and the request (GetStageList-301.json) answers that request alone; a buy
-            // is named by its buy type (ShopItemBuy-BuyCoin.json).
-            string named = request is BuyData ? ((BuyData)request).BuyShopItemType : request + "";
-            if (answers[name + "-" + named] != null)
+            // A file named after the method and the request (GetStageList-301.json) answers that request alone; a
+            // request object without a text of its own is named by the values of its fields (WinTenTime-1,1,0,1.json).
+            string asked = request != null && request.ToString() == request.GetType().ToString() ? string.Join(",", request.GetType().GetFields().Select(f => f.GetValue(request)).Where(v => v != null)) : Convert.ToString(request);
+            // Where no file names all the values, the first ones do (ShopItemBuy-BuyCoin.json: a gold buy from any stage).
+            while (answers[name + "-" + asked] == null && asked.Contains(","))
             {
-                name = name + "-" + named;
+                asked = asked.Substring(0, asked.LastIndexOf(','));
             }
-            // The n-th time since the login takes name.n.json where there is one (ShopItemBuy-BuyCoin.2.json).
-            int times;
-            asked.TryGetValue(name, out times);
-            asked[name] = ++times;
-            if (answers[name + "." + times] != null)
+            if (answers[name + "-" + asked] != null)
             {
-                name = name + "." + times;
+                name = name + "-" + asked;
+                // A file with a count after the request (GetNewCard-Coin-2.json) answers it from that time on.
+                int times;
+                askedTimes.TryGetValue(name, out times);
+                askedTimes[name] = ++times;
+                while (times > 1 && answers[name + "-" + times] == null)
+                {
+                    times--;
+                }
+                if (times > 1)
+                {
+                    name = name + "-" + times;
+                }
             }
 
             object answer = null;
