@@ -40,6 +40,7 @@ public class EquipBagMediator : BaseMediator
       case "OPEN_EquipBag":
         if (view != null)
           view.currTab = EquipBagView.Tab.Weapon;
+        UpdateEquipBag();
         OpenView();
         break;
       case "CLOSE_EquipBag":
