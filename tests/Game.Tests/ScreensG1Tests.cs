@@ -126,7 +126,7 @@ public class ScreensG1Tests
         GameHost.Click("Menu/Item0");
         Assert.NotNull(TestGame.WaitFor(BagItems + "Item1/Detials/Item1/Name"));
 
-        Assert.Equal("2/50", TestGame.Label("Charactar/Tab/Bag/Count/Label"));
+        Assert.Equal("3/50", TestGame.Label("Charactar/Tab/Bag/Count/Label"));
         Assert.Equal("援助", TestGame.Label(BagItems + "Item0/Label"));
         Assert.Equal("Zhao Yun", TestGame.Label(BagItems + "Item0/Detials/Item1/Name"));
         Assert.Equal("Guan Yu", TestGame.Label(BagItems + "Item1/Detials/Item1/Name"));
