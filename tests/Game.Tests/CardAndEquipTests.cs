@@ -136,4 +136,23 @@ public class CardAndEquipTests
         GameHost.Click("Equip/Btn_Close");
         Assert.Equal("拥有：1", TestGame.Label("EquipBag/Info/Count"));
     }
+
+    [Fact]
+    public void JadePendantIsCompoundedFromItsFragmentsThenTooFewAreRefused()
+    {
+        const string Fragments = "Compound/Tab/PartEquip/ClipView/Panel/ItemRoot/Item0/";
+        TestGame.ToMainUI();
+        GameHost.Click("Menu/Item5");
+        Assert.NotNull(TestGame.WaitFor("Compound/TabBtns/PartEquip"));
+        GameHost.Click("Compound/TabBtns/PartEquip");
+        Assert.Equal("10/10", TestGame.WaitForLabel(Fragments + "Count", "10/10"));
+
+        GameHost.Click(Fragments + "CompoundBtn");
+
+        Assert.Equal("0/10", TestGame.WaitForLabel(Fragments + "Count", "0/10"));
+        Assert.Equal("成功合成[4EFEB3]1[-]件[FF8000]玉佩[-]", TestGame.Label("TipsMsg/Label_tips"));
+        GameHost.Wait(1f);
+        GameHost.Click(Fragments + "CompoundBtn");
+        Assert.Equal("碎片不足", TestGame.Label("TipsMsg/Label_tips"));
+    }
 }

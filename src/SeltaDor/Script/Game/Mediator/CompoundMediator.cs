@@ -121,7 +121,7 @@ public class CompoundMediator : BaseMediator
         view.zhuLingCardView.dataSource = UIDataManager.Instance.role.ZhuLingStone;
         view.currTab = currTab;
         view.partCardView.dataSource = DataReader.fragmentConfigList;
-        view.partEquipView.dataSource = DataReader.equipPartConfigList;
+        UpdatePartEquip();
         view.vo = vo;
         base.Init();
     }
