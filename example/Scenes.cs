@@ -52,6 +52,18 @@ public static class Scenes
         embattle.PreBloodBar = bar;
     }
 
+    // The guild panel, which the game finds under the centre anchor, as its prefab (not shipped) holds it: the tab of
+    // the guild's own page on, the page a made guild opens on; the inputs' default texts, which the game compares.
+    public static void Guild(GameObject uiRoot)
+    {
+        Transform panel = uiRoot.transform.Find("Camera/CenterAnchor/Guild");
+        panel.gameObject.SetActive(false);
+        panel.Find("Tab/Myguild/TabBtns/MyGuild").GetComponent<UIToggle>().value = true;
+        panel.Find("Tab/GuildList/CreateGuild/Input_Name/Label").GetComponent<UILabel>().text = "请输入公会名称";
+        panel.Find("Tab/GuildList/CreateGuild/Input_Description/Label").GetComponent<UILabel>().text = "公会描述不超过50个字";
+        panel.Find("Tab/GuildList/SearchGuild/Input_Search/Label").GetComponent<UILabel>().text = "请输入公会名称";
+    }
+
     // The main scene: the map's buildings under MainSceneManager, each with its red dot ("News").
     static void MainScene()
     {

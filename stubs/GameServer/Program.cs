@@ -26,8 +26,12 @@ namespace GameServer
     /// - GET  /ResControl/{path} : the file of the sample resources (ResControl/: Version.xml, the list of the
     ///   files with their MD5, and the files it lists), which the game's resource check reads.
     /// WinToEnemy takes the damage it was sent off the boss's CurrHealth in the answers of GetEnemyList.
+    /// CreateSociaty makes the guild of its answer the player's, with the name, description and icon sent (later
+    /// GetSociatyByRoleId answers and the guild list carry it); SociatyDonation and SociatyUpdateScience change it
+    /// and the player's contribution in GetSociatyMenberList, so that the guild keeps them until the next login.
+    /// An answer file holding null answers "no content" (204), which the client reads as null.
     /// MakeNick and SetTutorialStep answer what they were sent; MakeNick also puts the new nick in
-    /// place of the placeholder "未命名" of the answers, so later answers carry the player's name until
+    /// place of the placeholder "未命名" (a Nick or Name) of the answers, so later answers carry the player's name until
     /// the next login, which reads the answers again.
     /// A file answers/{ExchangeMethod}-{request}.json answers only that request (GetStageList-301.json: the
     /// intrusion's enemies, asked as chapter 301).
@@ -184,10 +188,44 @@ namespace GameServer
                     boss["CurrHealth"] = Math.Max(0, (double)boss["CurrHealth"] - int.Parse(fight[1]));
                 }
             }
+            if (method == ExchangeMethod.CreateSociaty)
+            {
+                // "name|||slogan|||description|||icon": the guild of the answer takes what was sent and is the player's
+                // guild from then on (GetSociatyByRoleId) and in the guild list.
+                string[] sent = ((string)request).Split(new[] { "|||" }, StringSplitOptions.None);
+                JToken made = answers[name]["Key"];
+                made["Name"] = sent[0];
+                made["Slogan"] = sent[1];
+                made["Desc"] = sent[2];
+                made["IcoInfo"] = sent[3];
+                answers["GetSociatyByRoleId"] = made.DeepClone();
+                ((JArray)answers["GetSociatyList"]).Add(made.DeepClone());
+            }
+            else if (method == ExchangeMethod.SociatyDonation || method == ExchangeMethod.SociatyUpdateScience)
+            {
+                // A donation gives the player's guild its experience and the player its contribution; a skill's level
+                // (the answer) is kept in the guild and costs the player the level's contribution. The donation's
+                // answer carries the guild so.
+                JToken guild = answers["GetSociatyByRoleId"];
+                JToken member = answers["GetSociatyMenberList"].First(m => (string)m["_id"] == (string)answers["GetRoleInfo"]["_id"]);
+                if (method == ExchangeMethod.SociatyDonation)
+                {
+                    JToken donation = answers["GetAllSociatyDonationList"].First(d => (string)d["_id"] == (string)request);
+                    guild["Exp"] = (double)guild["Exp"] + (int)donation["GetSociatyExp"];
+                    member["Contribution"] = (int)member["Contribution"] + (int)donation["GetContributionExp"];
+                    answers[name]["Key"] = guild.DeepClone();
+                }
+                else
+                {
+                    JToken science = answers["GetAllSociatyScienceList"].First(s => (string)s["_id"] == (string)request);
+                    guild["SociatyScience"][(string)request] = answers[name];
+                    member["Contribution"] = (int)member["Contribution"] - (int)science["SociatyParame"][(string)answers[name]]["NeedContribution"];
+                }
+            }
             if (method == ExchangeMethod.MakeNick)
             {
                 string nick = ((string)request).Split(',')[0];
-                foreach (JToken placeholder in answers.SelectTokens("$..Nick"))
+                foreach (JToken placeholder in answers.SelectTokens("$..['Nick','Name']"))
                 {
                     if ((string)placeholder == NoNick)
                     {
@@ -201,6 +239,13 @@ namespace GameServer
             {
                 answer = request;
                 source = "the step sent";
+            }
+            else if (answers[name] != null && answers[name].Type == JTokenType.Null)
+            {
+                // null: no such object (no guild of the name searched); the client reads no content as null.
+                Console.WriteLine("  -> " + pair[1].Name + " null from answers/" + name + ".json (no content)");
+                Answer(response, 204, new byte[0]);
+                return;
             }
             else if (answers[name] != null)
             {

@@ -9,7 +9,7 @@ using UnityEngine;
 ///
 /// Exchange protocol: POST {Global.ServerSource}/api/exchange/{ExchangeMethod name} with the request
 /// in protobuf as body; the server answers 200 with the response in protobuf as body (an empty body
-/// is the empty message), or an error status with a UTF-8 message as body.
+/// is the empty message), 204 (no content) for null, or an error status with a UTF-8 message as body.
 /// </summary>
 public static class ConvertHelper1
 {
@@ -34,6 +34,15 @@ public static class ConvertHelper1
         if (response == null)
         {
             Fail(method, ExchangeResult.ConnectError, Localization.Get("网络不太给力哦，亲"), error);
+            yield break;
+        }
+        if (response.status == 204)
+        {
+            // No content: the server's null (no guild of the name searched).
+            if (callback != null)
+            {
+                callback(default(TRes));
+            }
             yield break;
         }
         if (response.status != 200)

@@ -97,6 +97,7 @@ public class GuildView : BasePanel
         UIChangeEvent.Add(tabToggle[Tab.MyGuild], ToggleTab, Tab.MyGuild);
         UIChangeEvent.Add(tabToggle[Tab.GuildActivity], ToggleTab, Tab.GuildActivity);
         UIChangeEvent.Add(tabToggle[Tab.GuildSkill], ToggleTab, Tab.GuildSkill);
+        UIChangeEvent.Add(tabToggle[Tab.GuildStore], ToggleTab, Tab.GuildStore);
         UIChangeEvent.Add(tabToggle[Tab.Member], ToggleTab, Tab.Member);
 
 
