@@ -31,8 +31,8 @@ namespace GameServer
     /// and the player's contribution in GetSociatyMenberList, so that the guild keeps them until the next login.
     /// An answer file holding null answers "no content" (204), which the client reads as null.
     /// MakeNick and SetTutorialStep answer what they were sent; MakeNick also puts the new nick in
-    /// place of the placeholder "未命名" (a Nick or Name) of the answers, so later answers carry the player's name until
-    /// the next login, which reads the answers again.
+    /// place of the placeholder "未命名" (a Nick or Name) of the answers, so later answers carry the player's name
+    /// until the next login, which reads the answers again.
     /// A file answers/{ExchangeMethod}-{request}.json answers only that request (GetStageList-301.json: the
     /// intrusion's enemies, asked as chapter 301).
     /// Each request is printed with its decoded body.
@@ -207,19 +207,21 @@ namespace GameServer
                 // (the answer) is kept in the guild and costs the player the level's contribution. The donation's
                 // answer carries the guild so.
                 JToken guild = answers["GetSociatyByRoleId"];
-                JToken member = answers["GetSociatyMenberList"].First(m => (string)m["_id"] == (string)answers["GetRoleInfo"]["_id"]);
+                string role = (string)answers["GetRoleInfo"]["_id"];
+                JToken member = answers["GetSociatyMenberList"].First(m => (string)m["_id"] == role);
                 if (method == ExchangeMethod.SociatyDonation)
                 {
-                    JToken donation = answers["GetAllSociatyDonationList"].First(d => (string)d["_id"] == (string)request);
+                    JToken donation = answers["GetAllSociatyDonationList"].First(d => (string)d["_id"] == request.ToString());
                     guild["Exp"] = (double)guild["Exp"] + (int)donation["GetSociatyExp"];
                     member["Contribution"] = (int)member["Contribution"] + (int)donation["GetContributionExp"];
                     answers[name]["Key"] = guild.DeepClone();
                 }
                 else
                 {
-                    JToken science = answers["GetAllSociatyScienceList"].First(s => (string)s["_id"] == (string)request);
-                    guild["SociatyScience"][(string)request] = answers[name];
-                    member["Contribution"] = (int)member["Contribution"] - (int)science["SociatyParame"][(string)answers[name]]["NeedContribution"];
+                    JToken science = answers["GetAllSociatyScienceList"].First(s => (string)s["_id"] == request.ToString());
+                    JToken level = science["SociatyParame"][answers[name].ToString()];
+                    guild["SociatyScience"][request.ToString()] = answers[name];
+                    member["Contribution"] = (int)member["Contribution"] - (int)level["NeedContribution"];
                 }
             }
             if (method == ExchangeMethod.MakeNick)
