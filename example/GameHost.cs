@@ -19,6 +19,7 @@ public static class GameHost
         uiRoot.AddComponent<UIRoot>();
         uiRoot.AddComponent<AudioSource>();
         Scenes.Embattle(uiRoot);
+        Scenes.HiddenParts(uiRoot);
         GameObject container = EngineHost.CreatePlaceholder("Main");
         container.AddComponent<AudioSource>();
         container.SetActive(false);

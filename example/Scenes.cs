@@ -52,6 +52,19 @@ public static class Scenes
         embattle.PreBloodBar = bar;
     }
 
+    // The panels of the UI (closed until opened) whose art keeps a part hidden until a tap shows it: the sign-in's
+    // reward tips, the level activity's picture and the part-equipment's compound panel.
+    public static void HiddenParts(GameObject uiRoot)
+    {
+        string[,] parts = { { "LoginAward", "SignInTips" }, { "LevelActivity", "Panel_bg" }, { "Compound", "Tab/PartEquip/Compound" } };
+        for (int i = 0; i < parts.GetLength(0); i++)
+        {
+            Transform panel = uiRoot.transform.Find("Camera/CenterAnchor/" + parts[i, 0]);
+            panel.gameObject.SetActive(false);
+            panel.Find(parts[i, 1]).gameObject.SetActive(false);
+        }
+    }
+
     // The main scene: the map's buildings under MainSceneManager, each with its red dot ("News").
     static void MainScene()
     {

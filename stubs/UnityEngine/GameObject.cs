@@ -12,6 +12,8 @@ namespace UnityEngine
         internal bool m_IsAsset;
         // Blank stand-in for art that is not shipped: Transform.Find makes missing children, GetComponent adds missing components.
         internal bool m_Placeholder;
+        // The root of a copy made by Instantiate (a list's item cloned from one item).
+        internal bool m_Cloned;
         internal bool m_KeepOnLoad;
         internal string m_Tag = "Untagged";
         Transform m_Transform;

@@ -135,6 +135,7 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceComparer.Instance);
             GameObject clone = CloneObjects(go, null, map);
             clone.name = go.name + "(Clone)";
+            clone.m_Cloned = true;
             Transform src = go.transform;
             Transform dst = clone.transform;
             dst.localPosition = position ?? src.position;
