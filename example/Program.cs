@@ -7,6 +7,8 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        // PlayerPrefs are kept from one start to the next beside data/, as Unity's player keeps them.
+        EngineHost.PrefsPath = System.IO.Path.Combine(EngineHost.DataPath, "..", "PlayerPrefs.json");
         GameHost.Start();
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)

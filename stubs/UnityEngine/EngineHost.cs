@@ -14,6 +14,7 @@ namespace UnityEngine
         static readonly HashSet<Object> s_Dying = new HashSet<Object>();
         static string s_PendingLevel;
         static string s_DataPath;
+        static string s_PrefsPath;
 
         // The folder holding Resources/ and StreamingAssets/. By default the data/ folder beside Game.csproj,
         // searched from the current directory upwards.
@@ -37,6 +38,13 @@ namespace UnityEngine
                 return s_DataPath;
             }
             set { s_DataPath = value == null ? null : Path.GetFullPath(value); }
+        }
+
+        // The file that keeps PlayerPrefs from one start to the next; none (null): they are kept in memory only.
+        public static string PrefsPath
+        {
+            get { return s_PrefsPath; }
+            set { s_PrefsPath = value == null ? null : Path.GetFullPath(value); }
         }
 
         // The root objects of the scene, in the order they were made, for the host to walk.
@@ -131,7 +139,8 @@ namespace UnityEngine
             return Resources.MakePlaceholderPrefab(name);
         }
 
-        // Destroys every object and forgets all engine state (time, coroutines, invokes, prefs, loaded assets, input, log callbacks).
+        // Destroys every object and forgets all engine state (time, coroutines, invokes, prefs, loaded assets, input,
+        // log callbacks); the prefs of a named file are read from it again at their next use.
         public static void Reset()
         {
             foreach (GameObject go in s_Objects.ToArray())
@@ -149,7 +158,7 @@ namespace UnityEngine
             Invokes.Clear();
             Time.Reset();
             Input.Reset();
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.Reset();
             Resources.Reset();
             Application.Reset();
         }
