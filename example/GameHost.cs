@@ -20,6 +20,7 @@ public static class GameHost
         uiRoot.AddComponent<AudioSource>();
         Scenes.Embattle(uiRoot);
         Scenes.Guild(uiRoot);
+        Scenes.HiddenParts(uiRoot);
         GameObject container = EngineHost.CreatePlaceholder("Main");
         container.AddComponent<AudioSource>();
         container.SetActive(false);
