@@ -115,6 +115,8 @@ public class ScreensG2Tests
         GameHost.Click("Guild/Tab/GuildList/GuildList/Btn_Create");
         Assert.Equal("当前铜币:5000", TestGame.Label("GuildList/CreateGuild/Label_Copper"));
 
+        GameHost.Type("GuildList/CreateGuild/Input_Name", "蜀汉");
+        GameHost.Type("GuildList/CreateGuild/Input_Description", "同心协力");
         GameHost.Click("GuildList/CreateGuild/Button");
         const string Icon = "Guild/Tab/GuildIconSetting/";
         Assert.NotNull(TestGame.WaitFor(Icon + "Btn_Confirm"));
