@@ -52,6 +52,31 @@ public static class Scenes
         embattle.PreBloodBar = bar;
     }
 
+    // The guild panel, which the game finds under the centre anchor, as its prefab (not shipped) holds it: the tab of
+    // the guild's own page on, the page a made guild opens on; the inputs' default texts, which the game compares.
+    public static void Guild(GameObject uiRoot)
+    {
+        Transform panel = uiRoot.transform.Find("Camera/CenterAnchor/Guild");
+        panel.gameObject.SetActive(false);
+        panel.Find("Tab/Myguild/TabBtns/MyGuild").GetComponent<UIToggle>().value = true;
+        panel.Find("Tab/GuildList/CreateGuild/Input_Name/Label").GetComponent<UILabel>().text = "请输入公会名称";
+        panel.Find("Tab/GuildList/CreateGuild/Input_Description/Label").GetComponent<UILabel>().text = "公会描述不超过50个字";
+        panel.Find("Tab/GuildList/SearchGuild/Input_Search/Label").GetComponent<UILabel>().text = "请输入公会名称";
+    }
+
+    // The panels of the UI (closed until opened) whose art keeps a part hidden until a tap shows it: the sign-in's
+    // reward tips, the level activity's picture and the part-equipment's compound panel.
+    public static void HiddenParts(GameObject uiRoot)
+    {
+        string[,] parts = { { "LoginAward", "SignInTips" }, { "LevelActivity", "Panel_bg" }, { "Compound", "Tab/PartEquip/Compound" } };
+        for (int i = 0; i < parts.GetLength(0); i++)
+        {
+            Transform panel = uiRoot.transform.Find("Camera/CenterAnchor/" + parts[i, 0]);
+            panel.gameObject.SetActive(false);
+            panel.Find(parts[i, 1]).gameObject.SetActive(false);
+        }
+    }
+
     // The main scene: the map's buildings under MainSceneManager, each with its red dot ("News").
     static void MainScene()
     {
