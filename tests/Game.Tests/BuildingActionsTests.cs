@@ -55,7 +55,7 @@ public class BuildingActionsTests
         GameHost.Click("Store/SubView/Mask");
         GameHost.Click("Store/Btn_Close");
         GameHost.Click("Menu/Item0");
-        Assert.Equal("4/50", TestGame.WaitForLabel("Charactar/Tab/Bag/Count/Label", "4/50"));
+        Assert.Equal("5/50", TestGame.WaitForLabel("Charactar/Tab/Bag/Count/Label", "5/50"));
     }
 
     [Fact]
