@@ -51,23 +51,17 @@ public class MainUIActionsTests
     }
 
     [Fact]
-    public void GoldBuyAddsTheCoinsAndCountsTheBuy()
+    public void GoldBuyAddsTheCoinsAndCountsTheBuyUntilTheDiamondsRunOut()
     {
         Open("MainUI/Data/Coin", "BuyGold/Sprite/Button");
         Buy("BuyGold/Sprite/Button", 1, "80");
-
         Assert.Equal("15000", TestGame.Label(Coin));
         Assert.Equal("(今日已购[82e855]1[-][82e855]/5[-])", TestGame.Label("BuyGold/Sprite/availableCoins"));
         Assert.Equal("30", TestGame.Label("BuyGold/Sprite/Label_Current"));
         Assert.Equal("10000", TestGame.Label(GoldBuys + "Item(Clone)/Label_Gold3"));
-    }
 
-    [Fact]
-    public void GoldBuyIsRefusedWhenTheDiamondsRunOut()
-    {
-        Open("MainUI/Data/Coin", "BuyGold/Sprite/Button");
-        // 20, 30 and 50 diamonds; the second buy doubles its coins.
-        Buy("BuyGold/Sprite/Button", 3, "0");
+        // 30 and 50 diamonds more; the second buy doubles its coins.
+        Buy("BuyGold/Sprite/Button", 2, "0");
         Assert.Equal("45000", TestGame.Label(Coin));
         Assert.Equal("(今日已购[82e855]3[-][82e855]/5[-])", TestGame.Label("BuyGold/Sprite/availableCoins"));
 
@@ -77,21 +71,15 @@ public class MainUIActionsTests
     }
 
     [Fact]
-    public void StaminaBuyAddsTheStaminaAndCountsTheBuy()
+    public void StaminaBuyAddsTheStaminaAndCountsTheBuyUntilTheDiamondsRunOut()
     {
         Open("MainUI/Data/Strength", "BuyTili/Button_buy");
         Buy("BuyTili/Button_buy", 1, "50");
-
         Assert.Equal("购买成功, 体力+60", TestGame.Label("TipsMsg/Label_tips"));
         Assert.Equal("120/60", TestGame.Label(Strength));
         Assert.Equal(1, UIDataManager.Instance.role.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.BuyFatigue].CurrentTime);
-    }
 
-    [Fact]
-    public void StaminaBuyIsRefusedWhenTheDiamondsRunOut()
-    {
-        Open("MainUI/Data/Strength", "BuyTili/Button_buy");
-        Buy("BuyTili/Button_buy", 2, "0");
+        Buy("BuyTili/Button_buy", 1, "0");
         Assert.Equal("180/60", TestGame.Label(Strength));
         Assert.Equal("100", TestGame.Label("BuyTili/Label_gold"));
 
@@ -119,21 +107,15 @@ public class MainUIActionsTests
     }
 
     [Fact]
-    public void FlashSaleBuyLowersTheStockAndAddsTheStamina()
+    public void FlashSaleBuyLowersTheStockAndAddsTheStaminaUntilTheDiamondsRunOut()
     {
         Open("MainUI/Btns_Right/UIgridTwo/flashSale", FlashItem + "Btn_Buy");
         Buy(FlashItem + "Btn_Buy", 1, "50");
-
         Assert.Equal("购买成功", TestGame.Label("TipsMsg/Label_tips"));
         Assert.Equal("120/60", TestGame.Label(Strength));
         Assert.Equal("99", TestGame.Label(FlashItem + "DesCount"));
-    }
 
-    [Fact]
-    public void FlashSaleBuyIsRefusedWithoutTheDiamonds()
-    {
-        Open("MainUI/Btns_Right/UIgridTwo/flashSale", FlashItem + "Btn_Buy");
-        Buy(FlashItem + "Btn_Buy", 2, "0");
+        Buy(FlashItem + "Btn_Buy", 1, "0");
         Assert.Equal("98", TestGame.Label(FlashItem + "DesCount"));
 
         Buy(FlashItem + "Btn_Buy", 1, "0");
