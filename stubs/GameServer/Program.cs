@@ -39,6 +39,9 @@ namespace GameServer
     /// them all (ShopItemBuy-BuyCoin.json: a gold buy, whatever stage is selected). A file
     /// answers/{ExchangeMethod}-{request}-{n}.json answers that request from its n-th time since the login on
     /// (GetNewCard-Coin-2.json: the coin draw after the free one, which the server alone tells apart).
+    /// Each answer carries the server's clock in its HTTP Date header (HttpListener sends it); a role of an answer
+    /// whose file leaves RecordFatigueTime 0 has its stamina counted at that clock, so that a point comes back each
+    /// 4 minutes after the answer.
     /// Each request is printed with its decoded body.
     /// An argument names a second answers folder (beside answers/, or a full path) whose files take the place of
     /// the same-named files of answers/: answers-new-account/ holds the player who has not played the first battle.
@@ -278,7 +281,16 @@ namespace GameServer
             {
                 // RoleInfo's setters write into the client's UIDataManager.
                 UIDataManager.Instance = new UIDataManager();
-                answer = answers[name].ToObject(pair[1]);
+                // A role whose file leaves the time of its stamina's count at 0 has it counted at this answer, by the
+                // server's clock that the answer carries (its Date header).
+                JToken sent = answers[name].DeepClone();
+                List<JObject> roles = (sent as JContainer ?? new JArray()).DescendantsAndSelf().OfType<JObject>()
+                    .Where(o => o["MaxFatigue"] != null && (long)(o["RecordFatigueTime"] ?? 0) == 0).ToList();
+                foreach (JObject info in roles)
+                {
+                    info["RecordFatigueTime"] = DateTime.UtcNow.Ticks;
+                }
+                answer = sent.ToObject(pair[1]);
                 source = "answers/" + name + ".json";
             }
             if (answer == null && pair[1].IsClass && pair[1].GetConstructor(Type.EmptyTypes) != null)

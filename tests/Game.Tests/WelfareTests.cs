@@ -1,6 +1,8 @@
+using System;
 using Xunit;
 
-// The welfare screen (NewActivity): its tabs with the server's sample activities, and a level gift's claim.
+// The welfare screen (NewActivity): its tabs with the server's sample activities, a level gift's claim and the
+// stamina gift of the hour.
 public class WelfareTests
 {
     const string Level = "NewActivity/levelbg/ClipView/Panel/ItemRoot/";
@@ -54,6 +56,50 @@ public class WelfareTests
 
         Assert.Equal("奖励领取成功", TestGame.WaitForLabel("TipsMsg/Label_tips", "奖励领取成功"));
         Assert.Equal("7000", TestGame.Label("MainUI/Data/Coin/Label"));
+        // Claimed: the gift shows it taken, with no button to claim it again.
+        Assert.NotNull(GameHost.Find(Level + "Item6/Sprite_yijing"));
+        Assert.False(GameHost.Click(Level + "Item6/Button"));
+        Assert.Equal("7000", TestGame.Label("MainUI/Data/Coin/Label"));
+    }
+
+    // Puts the local zone where the machine's clock shows the given hour; the stamina tab reads the hour of the
+    // server's time in the local zone.
+    static void LocalHour(int hour)
+    {
+        int ahead = (hour - DateTime.UtcNow.Hour + 36) % 24 - 12;
+        Environment.SetEnvironmentVariable("TZ", ahead >= 0 ? "Etc/GMT-" + ahead : "Etc/GMT+" + -ahead);
+        TimeZoneInfo.ClearCachedData();
+    }
+
+    static void ClaimStamina(int hour)
+    {
+        LocalHour(hour);
+        Open("MainUI/Btns_Right/UIgridOne/FirstRecharge");
+        Tab("tili");
+        Assert.True(GameHost.Click("NewActivity/tili/Sprite/Sprite/SpriteBg/Buttonbg"));
+    }
+
+    [Fact]
+    public void StaminaGiftIsClaimedInItsHoursAndRefusedOutsideThem()
+    {
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        try
+        {
+            ClaimStamina(15);
+            Assert.Equal("未到领取时间", TestGame.Label("TipsMsg/Label_tips"));
+            Assert.Equal("60/60", TestGame.Label("MainUI/Data/Strength/Label"));
+
+            ClaimStamina(12);
+            Assert.Equal("体力领取成功", TestGame.WaitForLabel("TipsMsg/Label_tips", "体力领取成功"));
+            Assert.Equal("11:00-13:00", TestGame.Label("NewActivity/tili/Sprite/Sprite/SpriteBg/Label_time"));
+            Assert.Equal("90/60", TestGame.WaitForLabel("MainUI/Data/Strength/Label", "90/60"));
+            Assert.Null(GameHost.Find("NewActivity/tili/Sprite/Sprite/SpriteBg/Buttonbg"));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+        }
     }
 
     [Fact]

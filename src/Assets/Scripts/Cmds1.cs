@@ -76,6 +76,7 @@ public static class Cmds1
             }
             else if (response.status == 200)
             {
+                response.SetServerTime();
                 Debug.Log("response: " + response.Text);
                 var user = ConvertHelper1.DeserializeFromBase64String<User>(response.Text);
                 Debug.Log("user id: " + user._id);

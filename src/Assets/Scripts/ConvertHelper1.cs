@@ -10,6 +10,8 @@ using UnityEngine;
 /// Exchange protocol: POST {Global.ServerSource}/api/exchange/{ExchangeMethod name} with the request
 /// in protobuf as body; the server answers 200 with the response in protobuf as body (an empty body
 /// is the empty message), 204 (no content) for null, or an error status with a UTF-8 message as body.
+/// Each answer carries the server's clock in its HTTP Date header; the exchange and the login keep it as
+/// UIDataManager's serverTicks, with the local clock of its arrival as localTicks.
 /// </summary>
 public static class ConvertHelper1
 {
@@ -36,6 +38,7 @@ public static class ConvertHelper1
             Fail(method, ExchangeResult.ConnectError, Localization.Get("网络不太给力哦，亲"), error);
             yield break;
         }
+        response.SetServerTime();
         if (response.status == 204)
         {
             // No content: the server's null (no guild of the name searched).

@@ -53,7 +53,14 @@ public class RequestHelper
             }
             using (HttpResponseMessage answer = await client.SendAsync(message))
             {
-                response = new ServerResponse((int)answer.StatusCode, await answer.Content.ReadAsByteArrayAsync());
+                long arrived = DateTime.UtcNow.Ticks;
+                ServerResponse read = new ServerResponse((int)answer.StatusCode, await answer.Content.ReadAsByteArrayAsync());
+                if (answer.Headers.Date.HasValue)
+                {
+                    read.serverTicks = answer.Headers.Date.Value.UtcTicks;
+                    read.localTicks = arrived;
+                }
+                response = read;
             }
         }
         catch (Exception)

@@ -20,7 +20,7 @@ public class FatigueTimer : MonoBehaviour {
 
         long tick = System.DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks;
         DateTime currTime = new DateTime(tick + UIDataManager.Instance.serverTicks);
-        DateTime svrTime = new DateTime(tick + UIDataManager.Instance.role.RoleInfo.RecordFatigueTime);
+        DateTime svrTime = new DateTime(UIDataManager.Instance.role.RoleInfo.RecordFatigueTime);
         int fatigue = (int)(currTime - svrTime).TotalMinutes / 4;
 
         int ret = Mathf.Clamp(fatigue, 0, maxfatigue - srv_fatigue) + srv_fatigue;
