@@ -225,7 +225,7 @@ public class DupPrizeView : BaseView
             {
                 rewardIcons[index].spriteName = "coin1";
                 itemGamObject[index].SetActive(true);
-                rewardLabs[index].text = Localization.Get("金币") + "x" + curCofing.Coin.ToString();
+                rewardLabs[index].text = Localization.Get("金币") + "x" + reward.Coin.ToString();
                 rewardBGs[index].spriteName = "kuang1";
                 DesIcons[index].alpha = 0;
                 index += 1;
