@@ -14,7 +14,7 @@ public class Test : MonoBehaviour {
 	}
 	
 	void SetFiles(){
-		string[] files = System.IO.Directory.GetDirectories(@"C:\Users\TelriRex\Desktop\Heros\");
+		string[] files = System.IO.Directory.GetFiles(@"G:\Baobao\Assets\_Resource\OtherResource\Card\");
 		foreach(string path in files){
 			foreach(var i in _fileList){
 				CopyJpg(path,@"C:\Users\TelriRex\Desktop\Cards\",i);
