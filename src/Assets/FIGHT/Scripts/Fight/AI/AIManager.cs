@@ -23,7 +23,7 @@ public class AIManager : MonoBehaviour
         {
             if (hero.RoleData.IsBeiDongSkill == 1)
             {
-                return;
+                continue;
             }
             AIHeros.Add(hero);
         }
