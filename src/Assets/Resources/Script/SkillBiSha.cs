@@ -1177,7 +1177,7 @@ public class SkillBiSha : MonoBehaviour
         for (int i = targetList.Count - 1; i >= 0; i--)
         {
             targetList[i].RoleData.Shield = roleData.SkillDataBiSha[2];
-            owner.RoleData.CreateShield(owner, 5);
+            targetList[i].RoleData.CreateShield(targetList[i], 5);
         }
 
         List<HeroManager> target = owner.RoleData.Team.CurentEnemyHeros;
@@ -1498,7 +1498,7 @@ public class SkillBiSha : MonoBehaviour
         {
             SkillTool.DamagerHpSkillValue(targetList[i], roleData.SkillDataBiSha[2], owner);
         }
-        StartCoroutine(DurBuff(Critical_Change, owner, targetList, roleData.SkillDataBiSha[1]));
+        StartCoroutine(DurBuff(Critical_Change, owner, new List<HeroManager>() { owner }, roleData.SkillDataBiSha[1]));
     }
     //黄盖
     IEnumerator SHuangGai(HeroManager owner)
@@ -1946,7 +1946,7 @@ public class SkillBiSha : MonoBehaviour
     {
         SkillTool.DamagerHpSkillValue(targetList[0], roleData.SkillDataBiSha[2], owner);
 
-        StartCoroutine(DurBuff(Critical_Change, owner, targetList, roleData.SkillDataBiSha[1]));
+        StartCoroutine(DurBuff(Critical_Change, owner, new List<HeroManager>() { owner }, roleData.SkillDataBiSha[1]));
     }
     //张郃
     void ZhangHe(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
@@ -1969,6 +1969,7 @@ public class SkillBiSha : MonoBehaviour
     {
         if (!owner.RoleData.HasJueXing)
         {
+            CriticalAdd(owner, -owner.RoleData.SkillDataBiSha[1]);
             owner.DataManager.CheckCritical -= SPangDe;
             return;
         }
@@ -2190,6 +2191,7 @@ public class SkillBiSha : MonoBehaviour
         if (!owner.RoleData.HasJueXing)
         {
             owner.DataManager.CheckAfterHitEnemy -= SZhuRongFuRen;
+            owner.DataManager.CheckDF -= SZhuRongFuRen;
             return;
         }
         var target = owner.TargetSelect.HpMaxHightOne(TargetSelect.Type.owner);
@@ -2278,6 +2280,7 @@ public class SkillBiSha : MonoBehaviour
         hero.DataManager.CheckAfterHitEnemy += SChenGong2;
         yield return new WaitForSeconds(5);
         hero.DataManager.CheckAfterHitEnemy -= SChenGong2;
+        SkillTool.XiXue(hero, -val);
     }
     void SChenGong2(HeroManager owner, DataManager data, RoleData roledata, List<HeroManager> targetList)
     {
@@ -2388,11 +2391,19 @@ public class SkillBiSha : MonoBehaviour
     {
         SkillTool.Critical_Change(owner, roleData.SkillDataBiSha[2]);
 
-        owner.DataManager.CheckCritical += (myowner, y, z, u) =>
-        {
-            myowner.RoleData.PassDamage += roleData.SkillDataBiSha[2];
-        };
+        owner.DataManager.CheckCritical += SLianNuJiBing;
 
+    }
+
+    private void SLianNuJiBing(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
+    {
+        if (!owner.RoleData.HasJueXing)
+        {
+            SkillTool.Critical_Change(owner, -owner.RoleData.SkillDataBiSha[2]);
+            owner.DataManager.CheckCritical -= SLianNuJiBing;
+            return;
+        }
+        owner.RoleData.PassDamage += owner.RoleData.SkillDataBiSha[2];
     }
 
     //天明冥神狩
@@ -2403,6 +2414,11 @@ public class SkillBiSha : MonoBehaviour
 
     void SMingDiShou(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
     {
+        if (!owner.RoleData.HasJueXing)
+        {
+            owner.DataManager.CheckAfterHitEnemy -= SMingDiShou;
+            return;
+        }
         int i = Random.Range(0, 101);
         if (i < roleData.SkillDataBiSha[2])
         {
@@ -2439,6 +2455,11 @@ public class SkillBiSha : MonoBehaviour
 
     void SFuFaShi(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
     {
+        if (!owner.RoleData.HasJueXing)
+        {
+            owner.GetComponent<DataManager>().CheckAfterHitEnemy -= SFuFaShi;
+            return;
+        }
         int i = Random.Range(0, 101);
         if (i < roleData.SkillDataBiSha[2])
         {
