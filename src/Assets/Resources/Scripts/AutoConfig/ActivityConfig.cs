@@ -58,7 +58,7 @@ public class ActivityConfig : ConfigBaseItem
             {
                 ServerTime = new DateTime(ServerTime).AddSeconds(1).Ticks; //先跳一秒再判断
             }
-            NowTime = new DateTime(ServerTime).ToLocalTime().ToString("H:mm");
+            NowTime = new DateTime(ServerTime).ToLocalTime().ToString("HH:mm");
             if (LastGainRewardTime > 0)
             {
                 LastTime = new DateTime(LastGainRewardTime).ToLocalTime();
@@ -83,7 +83,7 @@ public class ActivityConfig : ConfigBaseItem
                 }
                 else
                 {
-                    bool IsOtherDay = NowDateTime.Date < LastTime.Date;
+                    bool IsOtherDay = NowDateTime.Date > LastTime.Date;
                     if (IsOtherDay)
                     {
                         if (NowTime.CompareTo(Start.PadLeft(5, '0')) >= 0 && NowTime.CompareTo(End.PadLeft(5, '0')) <= 0)
