@@ -227,7 +227,7 @@ public class CardItem : MonoBehaviour
 
     public void CheckLianXie()
     {
-        if (!(HasLianXie))
+        if (HasLianXie)
         {
             SetLianXie(false);
         }
