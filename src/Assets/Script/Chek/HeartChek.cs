@@ -8,6 +8,7 @@ public class HeartChek
     public static readonly HeartChek Instance = new HeartChek();
     private int curTime;
     private int staticTime;
+    private int lastShopHour = -1;
 
     public void Init()
     {
@@ -29,10 +30,12 @@ public class HeartChek
 
         curTime++;
         DateTime curDateTime = new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).ToLocalTime();
+        bool hourChanged = lastShopHour != -1 && lastShopHour != curDateTime.Hour;
+        lastShopHour = curDateTime.Hour;
 
         if(curDateTime.Hour == 12 || curDateTime.Hour == 9 || curDateTime.Hour == 18 || curDateTime.Hour == 21)
         {
-            if(curDateTime.Minute == 0 && curDateTime.Second == 0)
+            if(hourChanged)
             {
                 Cmds1.UpdateShopItemListByTime((ShopItemListConfig param) =>
                     {
