@@ -310,7 +310,8 @@ public static class DataSource
             if (bSingle)
                 for (int i = 0; i < DropFightCards.Count; i++)
                 {
-                    DropFightCards[i].Singlecount = data.count;
+                    if (DropFightCards[i] == data)
+                        DropFightCards[i].Singlecount = data.count;
                 }
         }
     }
