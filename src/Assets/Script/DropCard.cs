@@ -31,7 +31,10 @@ public class DropCard : MonoBehaviour
     }
     public void Animation()
     {
-        transform.position = _target.transform.position;
+        if (_target != null)
+        {
+            transform.position = _target.transform.position;
+        }
         gameObject.SetActive(true);
 
         Smoke.SetActive(true);
