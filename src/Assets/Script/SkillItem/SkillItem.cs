@@ -134,7 +134,7 @@ public class SkillItem : MonoBehaviour
     {
         for (int i = targetList.Count - 1; i >= 0; i--)
         {
-            BuffSystem.AddBuff_Ice(roleData.Target, SkillTool.GetIceTime(owner));
+            BuffSystem.AddBuff_Ice(targetList[i], SkillTool.GetIceTime(owner));
         }
     }
 
