@@ -279,7 +279,7 @@ public class GameSetup : MonoBehaviour
         {
             foreach (var wave in DataSource.CurrentEnemyZhen.Waves)
             {
-                ResCountEnemys = ResCountEnemys + wave.Heros.Count;
+                ResCountEnemys = ResCountEnemys + wave.Heros.Count(p => p.Value != null);
             }
             if (global::GameManager.GAMEMODE == global::GameManager.GameMODE.EXPERIENCE)
             {
@@ -414,6 +414,8 @@ public class GameSetup : MonoBehaviour
         ResCountPlayers = DataSource.CurrentPlyaerTeam.Where(p => p.hero != null).ToList().Count;
         foreach (var battleConfig in DataSource.CurrentPlyaerTeam)
         {
+            if (battleConfig.hero == null)
+                continue;
             var setPlayer = new SetPlayer();
             setPlayer.CreatGo(battleConfig, this);
         }
@@ -716,6 +718,8 @@ public class GameSetup : MonoBehaviour
             var enemyHeros = checkStage.Heros;
             foreach (var hero in enemyHeros)
             {
+                if (hero.Value == null)
+                    continue;
                 if (dictionaryHeros.ContainsKey(hero.Value.EnemyToHero().CardId))
                 {
                     if (dictionaryHeros[hero.Value.EnemyToHero().CardId].HP <= 0d)
@@ -1084,7 +1088,7 @@ public class GameSetup : MonoBehaviour
     private void FiledLoadEnemyHeros()
     {
         AllEnemyHeros.Clear();
-        ResCountEnemys = DataSource.MyFieldEnemys.Count;
+        ResCountEnemys = DataSource.MyFieldEnemys.Count(p => p.Value != null);
         if (DataSource.MyFieldEnemys != null)
         {
             foreach (var hero in DataSource.MyFieldEnemys)
@@ -1562,8 +1566,11 @@ public class GameSetup : MonoBehaviour
 
         private void Finish(HeroManager hero)
         {
-            hero.GameManager = _gameSetup.GameManager;
-            _gameSetup.AllPlayerHeros.Add(hero);
+            if (hero != null)
+            {
+                hero.GameManager = _gameSetup.GameManager;
+                _gameSetup.AllPlayerHeros.Add(hero);
+            }
             switch (global::GameManager.GAMEMODE)
             {
                 case global::GameManager.GameMODE.NORMAL:
@@ -1601,6 +1608,7 @@ public class GameSetup : MonoBehaviour
             if (_battleConfig.seat == 0)
             {
                 //宠物的助手数据问题
+                Finish(null);
                 return;
             }
             GameObject go;
