@@ -69,7 +69,7 @@ public class LitmitDupChoiceItemView : BaseView
         set
         {
             vo = value;
-            LeftPoint.text = vo.Fatigue.ToString();
+            LeftPoint.text = vo != null ? vo.Fatigue.ToString() : string.Empty;
             changeState();
         }
     }

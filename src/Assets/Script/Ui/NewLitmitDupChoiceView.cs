@@ -137,6 +137,8 @@ public class NewLitmitDupChoiceView : BaseView
             }
             items[i].VO = value[i];
         }
+        for (int i = conut; i < TotalItem; i++)
+            items[i].VO = null;
         config = value[0];
 
         showChoiceDupInfo(config);
