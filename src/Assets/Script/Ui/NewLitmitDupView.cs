@@ -43,6 +43,11 @@ public class NewLitmitDupView : BaseView
     private void itemChanelClik(NewLitmitDupItemView value)
     {
         selectTap = UIDataManager.Instance.litmitDupList.IndexOf(value.VO);
+        if (value.VO.Count == 0)
+        {
+            UITool.ShowFloatMsg(Localization.Get("开放时间未到"), 2);
+            return;
+        }
         if (value.VO[0].LastNum == 0)
         {
             UITool.ShowFloatMsg(Localization.Get("挑战次数已经用完"), 2);
