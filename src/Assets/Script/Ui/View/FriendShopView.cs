@@ -174,6 +174,8 @@ public class FriendShopView:BaseView
             GoodShow(true);
         }, (string error) =>
         {
+            UITool.ShowLoading(false, true);
+            Init = false;
         });
     }
 }
