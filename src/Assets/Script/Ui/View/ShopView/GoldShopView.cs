@@ -164,6 +164,8 @@ public class GoldShopView:BaseView
             GoodShow();
         }, (string error) =>
         {
+            UITool.ShowLoading(false, true);
+            Init = false;
         });
     }
 }

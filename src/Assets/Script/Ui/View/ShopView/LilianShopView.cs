@@ -163,6 +163,8 @@ public class LilianShopView:BaseView
             GoodShow();
         }, (string error) =>
         {
+            UITool.ShowLoading(false, true);
+            Init = false;
         });
     }
 }
