@@ -511,7 +511,7 @@ public class BattleLevelView : BaseView
     private void ShowBtN(int lastChapter, int lastStage)
     {
         BtnLeft.SetActive(currChapter == 1 ? false : true);
-        BtnRight.SetActive(currChapter < lastChapter || (lastStage == sectionMax && currChapter == lastChapter) ? false : true);
+        BtnRight.SetActive(currChapter < lastChapter || (lastStage == sectionMax && currChapter == lastChapter));
     }
 
 	/// <summary>
