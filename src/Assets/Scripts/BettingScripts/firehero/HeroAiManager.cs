@@ -205,11 +205,7 @@ public class HeroAiManager : MonoBehaviour
 
             if (GameManager.GAMEMODE == GameManager.GameMODE.BOSS || GameManager.GAMEMODE == GameManager.GameMODE.SHOWGAME)
             {
-                if (DataSource.Boss == null)
-                {
-                    return;
-                }
-                if (DataSource.Boss.RoleData.HeroId == HeroManager.RoleData.HeroId)
+                if (DataSource.Boss != null && DataSource.Boss.RoleData.HeroId == HeroManager.RoleData.HeroId)
                 {
                     HeroManager.GameManager.PlotManagerBoss.StopCd();
                 }
