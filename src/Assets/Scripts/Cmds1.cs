@@ -12,6 +12,8 @@ public static class Cmds1
 {
     public static bool netError = false;
 
+    private class CmdCoroutineHost : MonoBehaviour { }
+
     private static MonoBehaviour _mono;
     public static MonoBehaviour Mono
     {
@@ -23,8 +25,8 @@ public static class Cmds1
                 GameObject go = new GameObject("CmdStaticObject");
                 // 不被Application.LoadLevel()清除
                 GameObject.DontDestroyOnLoad(go);
-                // 当前静态类中地MonoBaviour指向这个对象中的一个基类组件--MonoBavaiour
-                MonoBehaviour mono = go.AddComponent<MonoBehaviour>();
+                // 当前静态类中地MonoBaviour指向这个对象中的一个MonoBavaiour子类组件
+                MonoBehaviour mono = go.AddComponent<CmdCoroutineHost>();
                 _mono = mono;
             }
             return _mono;
