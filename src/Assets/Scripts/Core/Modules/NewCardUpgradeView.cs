@@ -129,6 +129,10 @@ public class NewCardUpgradeView : BaseView {
 
     private void autuoSelectMatria() {
 
+        if (mainVO == null) {
+            UITool.ShowFloatMsg(string.Format("请选择{0}的主卡", "强化"), 2f);
+            return;
+        }
         if (UIDataManager.Instance.role.RoleInfo.Level <= mainVO.Level) {
             UITool.ShowFloatMsg(Localization.Get("卡牌等级不能大于主角等级"), 2f);
             return;
@@ -424,11 +428,11 @@ public class NewCardUpgradeView : BaseView {
     }
 
     private void UpgradeCard() {
-        if (mainVO.Level >= mainVO.LvData.MaxLv) {
+        if (mainVO != null && mainVO.Level >= mainVO.LvData.MaxLv) {
             UITool.ShowFloatMsg("已达等级上限", 2f);
             return;
         }
-        if (UIDataManager.Instance.role.RoleInfo.Level < mainVO.Level) {
+        if (mainVO != null && UIDataManager.Instance.role.RoleInfo.Level < mainVO.Level) {
             UITool.ShowFloatMsg(Localization.Get("卡牌等级不能大于主角等级"), 2f);
             return;
         }
