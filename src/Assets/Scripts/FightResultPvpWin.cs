@@ -137,14 +137,14 @@ public class FightResultPvpWin : MonoBehaviour
             PvPRankUp.SetActive(true);
             PvPRankDown.SetActive(false);
             _nowpvprank.text = crank.ToString() + "名";
-            LTDescr ltDescr = LeanTween.value(gameObject, TweenRankUpAndDown, (float)crank, (float)trank, 0.4f).setDelay(0.4f);
+            LTDescr ltDescr = LeanTween.value(gameObject, TweenRankUpAndDown, 0f, (float)Mathf.Abs(tempstep), 0.4f).setDelay(0.4f);
         }
         if(tempstep>0)
         {
             PvPRankDown.SetActive(true);
             PvPRankUp.SetActive(false);
             _nowpvprank.text = crank.ToString() + "名";
-            LTDescr ltDescr = LeanTween.value(gameObject, TweenRankUpAndDown, (float)crank, (float)trank, 0.4f).setDelay(0.4f);
+            LTDescr ltDescr = LeanTween.value(gameObject, TweenRankUpAndDown, 0f, (float)Mathf.Abs(tempstep), 0.4f).setDelay(0.4f);
         }
         if (tempstep == 0)
         {
