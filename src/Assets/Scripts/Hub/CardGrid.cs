@@ -137,9 +137,10 @@ public class CardGrid : MonoBehaviour
         StopAllCoroutines();
         foreach (var card in CardListOb.Where(x => x != null))
         {
+            LeanTween.cancel(card);
             Breed.Instance().Get("TenCard").Unspawn(card);
-            _myCount--;
         }
+        _myCount = 0;
         CardListOb.Clear();
         Mask.alpha = 0;
     }
@@ -189,10 +190,10 @@ public class CardGrid : MonoBehaviour
 
     public void Clear()
     {
-        Reset();
-        foreach (var i in CardListOb)
+        foreach (var i in CardListOb.Where(x => x != null))
         {
             i.GetComponent<CardAnimaControl>().Clear();
         }
+        Reset();
     }
 }
