@@ -209,6 +209,10 @@ public class EquipRefineView : BasePanel
             CurSelectEquip.ResetItemVO(config);
 
             AddEffectConfig mAddEffectConfig = config.GetAddEffect();
+            for (int i = 0; i < CurProtyLabs.Count; i++)
+            {
+                CurProtyLabs[i].text = string.Empty;
+            }
             int temp = 0;
             if (mAddEffectConfig.AddAttack > 0)
             {
