@@ -222,11 +222,11 @@ public class MainUIView : BasePanel
                     NGUITools.SetActive(bigWheel, true);
                     if(NowDateTime.Year < Int32.Parse(NTime[0]))
                         return;
-                    if(Int32.Parse(Stime[1]) <= NowDateTime.Month && NowDateTime.Month <= Int32.Parse(NTime[1])){
+                    if((Int32.Parse(Stime[0]) < NowDateTime.Year || Int32.Parse(Stime[1]) <= NowDateTime.Month) && NowDateTime.Month <= Int32.Parse(NTime[1])){
                         NGUITools.SetActive(bigWheel, true);
                         if(NowDateTime.Month < Int32.Parse(NTime[1]))
                         return;
-                        if(Int32.Parse(Stime[2]) <= NowDateTime.Day && NowDateTime.Day <= Int32.Parse(NTime[2])){
+                        if((Int32.Parse(Stime[0]) < NowDateTime.Year || Int32.Parse(Stime[1]) < NowDateTime.Month || Int32.Parse(Stime[2]) <= NowDateTime.Day) && NowDateTime.Day <= Int32.Parse(NTime[2])){
                             NGUITools.SetActive(bigWheel, true);
                             upshow();
                         }else{
