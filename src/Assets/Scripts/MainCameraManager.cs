@@ -247,6 +247,6 @@ public class MainCameraManager : MonoBehaviour {
         {
             SkillCamera.orthographicSize = CameraSize;
         }
-        MiddlePos = (EndPos - FightStartPos) / 2;
+        MiddlePos = (EndPos + FightStartPos) / 2;
     }
 }
