@@ -43,7 +43,7 @@ public class ChatRenderItem : BaseView
 
     void AddFriend(GameObject parame)
     {
-        if (RoleId != UIDataManager.Instance.role._id)
+        if (!string.IsNullOrEmpty(RoleId) && RoleId != UIDataManager.Instance.role._id)
         {
             MsgBox.Instance.Show(SureHandler,string.Empty,"确定添加"+VO.Sender.Name+"为好友",Localization.Get("确定"), Localization.Get("取消"), true);
         }
@@ -72,6 +72,7 @@ public class ChatRenderItem : BaseView
         }
         else if (message.Type == TorredexMessageType.Audio)
         {
+            RoleId = null;
             ContentLab.text = message.Sender.Name+":";
             VoiceBg.transform.localPosition = new Vector3(ContentLab.transform.localPosition.x + ContentLab.width + 5, 0, 0);
             float per = (message.Media.Duration / (float)ChatServer.MaxMediaDuration);
