@@ -76,7 +76,7 @@ public class ChatRenderView : BaseView
             GameObjDic[recTab] = list;
         }
         Sort();
-        if (!srollView.isDragging&&list.Count>6)
+        if (recTab == curtab && !srollView.isDragging&&list.Count>6)
             ScrollToBottom();
     }
     //防止遮罩丢帧，做特殊处理
@@ -106,7 +106,7 @@ public class ChatRenderView : BaseView
             ID.cachedGO.SetActive(true);
             ID.NeedShowBg = bg;
             bg = !bg;
-            ID.cachedGO.transform.localPosition = new Vector3(0, 366 - id * MaxCount, 0);
+            ID.cachedGO.transform.localPosition = new Vector3(0, 366 - id * moveDis, 0);
             id++;
         }
     }
