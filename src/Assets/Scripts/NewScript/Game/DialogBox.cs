@@ -203,6 +203,12 @@ public class DialogBox : MonoBehaviour
 
     void SendMesAndShowSelect()
     {
+        CancelInvoke("SendMesAndShowSelect");
+        if (IsCommit)
+        {
+            return;
+        }
+        IsCommit = true;
         UITool.ShowLoading(true, true, string.Empty);
         Cmds1.GetFirstGetNewCardList(x =>
         {
