@@ -100,7 +100,24 @@ public class UCSDKControl : BaseSDK
 		{
 			yield return false;
 		}
-		JsonData json = JsonMapper.ToObject(getData.text);
+		JsonData json = null;
+		if(getData.error == null && !string.IsNullOrEmpty(getData.text))
+		{
+			try
+			{
+				json = JsonMapper.ToObject(getData.text);
+			}
+			catch(System.Exception)
+			{
+				json = null;
+			}
+		}
+		if(json == null)
+		{
+			UCGameSdk.login(false, string.Empty);
+			Log.Print("获取Id失败:" + getData.error);
+			yield break;
+		}
 		int code = (int)json["state"]["code"];
 		if(code == 1)
 		{
