@@ -149,7 +149,7 @@ public class DataReader
         {
             result = taskConfigDic[param._id];
         }
-        TaskTableConfig result1 = (TaskTableConfig)result.Clone();
+        TaskTableConfig result1 = result != null ? (TaskTableConfig)result.Clone() : null;
         return result;
     }
 
@@ -625,6 +625,7 @@ public class DataReader
         {
             equipConfigTypeDic = new Dictionary<EquipmentType, List<EquipmentConfig>>();
         }
+        equipConfigTypeDic.Clear();
         equipConfigQualityDic = new Dictionary<int, List<EquipmentConfig>>();
         equipPartConfigList = data.FindAll(a => a.IsFragment == IsFragment.Yes);
         if (equipPartConfigList != null)
