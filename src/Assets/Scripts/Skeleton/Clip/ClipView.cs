@@ -235,7 +235,7 @@ public class ClipView : BaseView
         else if (itemCount > voCount)
         {
             /** 計算時剔除無效格子改動的情況 */
-            if (countMax == 0)
+            if (countMax <= voCount)
             {
                 RemoveRange(voCount, offset);
             } else
