@@ -6,6 +6,8 @@ public class LTDescr
 {
     // Called once when the tween ends (not when it is cancelled).
     public Action onComplete;
+    // Names the tween for LeanTween.cancel(gameObject, id).
+    public int id;
 
     internal GameObject gameObject;
     internal float time;

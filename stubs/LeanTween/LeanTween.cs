@@ -8,6 +8,7 @@ public class LeanTween : MonoBehaviour
 {
     private static readonly List<LTDescr> s_tweens = new List<LTDescr>();
     private static GameObject s_runner;
+    private static int s_lastId;
 
     // Makes the runner object; the number of tweens is not limited.
     public static void init(int maxSimultaneousTweens)
@@ -72,6 +73,18 @@ public class LeanTween : MonoBehaviour
         foreach (LTDescr d in s_tweens.ToArray())
         {
             if (!ReferenceEquals(gameObject, null) && ReferenceEquals(d.gameObject, gameObject))
+            {
+                Drop(d);
+            }
+        }
+    }
+
+    // Stops the object's one tween with that id, without completing it.
+    public static void cancel(GameObject gameObject, int uniqueId)
+    {
+        foreach (LTDescr d in s_tweens.ToArray())
+        {
+            if (ReferenceEquals(d.gameObject, gameObject) && d.id == uniqueId)
             {
                 Drop(d);
             }
@@ -256,6 +269,7 @@ public class LeanTween : MonoBehaviour
     {
         init();
         LTDescr d = new LTDescr();
+        d.id = ++s_lastId;
         d.gameObject = gameObject;
         d.time = time;
         d.begin = begin;

@@ -159,27 +159,28 @@ public class SpecialSkill : MonoBehaviour
 	{
 		if (SpecialBg.Instance != null)
 		{
-			LeanTween.cancel(gameObject);
+			if (bgTweenId >= 0)
+				LeanTween.cancel(gameObject, bgTweenId);
 			UITexture bg2 = SpecialBg.Instance.Bg;
 
 			if (b)
 			{
 				if (bg2.alpha < 0.1f)
 				{
-					LeanTween.value(gameObject, (f) =>
+					bgTweenId = LeanTween.value(gameObject, (f) =>
 						{
 							bg2.alpha = f;
-						}, 0f, 1f, 0.4f);
+						}, 0f, 1f, 0.4f).id;
 				}
 			}
 			else
 			{
 				if (bg2.alpha > 0.9f)
 				{
-					LeanTween.value(gameObject, (f) =>
+					bgTweenId = LeanTween.value(gameObject, (f) =>
 						{
 							bg2.alpha = f;
-						}, 1f, 0f, 0.4f);
+						}, 1f, 0f, 0.4f).id;
 				}
 			}
 
@@ -319,16 +320,20 @@ public class SpecialSkill : MonoBehaviour
 	}
 
 
+	int sliderTweenId = -1;
+	int bgTweenId = -1;
+
 	public void AddValue(int val)
 	{
 		if (State == SpecailSkillState.Full || state == SpecailSkillState.Active)
 			return;
 
-		LeanTween.cancel(gameObject);
+		if (sliderTweenId >= 0)
+			LeanTween.cancel(gameObject, sliderTweenId);
 		CurrentValue += val;
 		float curValue = UiSlider.value;
 		float val1 = (float)CurrentValue / MaxValue;
-		LeanTween.value(gameObject, (f) =>
+		sliderTweenId = LeanTween.value(gameObject, (f) =>
 			{
 				UiSlider.value = f;
 			}, curValue, val1, 0.4f).setOnComplete(() =>
@@ -337,7 +342,7 @@ public class SpecialSkill : MonoBehaviour
 					{
 						State = SpecailSkillState.Idle;
 					}
-				});
+				}).id;
 	}
 
 
@@ -350,15 +355,16 @@ public class SpecialSkill : MonoBehaviour
 
 	void ClearSliderValue()
 	{
-		LeanTween.cancel(gameObject);
+		if (sliderTweenId >= 0)
+			LeanTween.cancel(gameObject, sliderTweenId);
 		CurrentValue = 0;
-		LeanTween.value(gameObject, (f) =>
+		sliderTweenId = LeanTween.value(gameObject, (f) =>
 			{
 				UiSlider.value = f;
 			}, UiSlider.value, 0f, 0.5f).setOnComplete(() =>
 				{
 					State = SpecailSkillState.UnFull;
-				});
+				}).id;
 	}
 
 	/// <summary>
