@@ -123,15 +123,15 @@ public class GameStart : MonoBehaviour
 
 	void Update()
 	{
-		try
+		for(int i = 0;i < updateList.Count;i ++)
 		{
-			for(int i = 0;i < updateList.Count;i ++)
+			try
 			{
 				DelegateUpdate temp = updateList[i];
 				temp(Time.time,Time.deltaTime);
-			}
-			curTime = Time.time;
-		}catch(Exception){}
+			}catch(Exception e){ Debug.LogException(e); }
+		}
+		curTime = Time.time;
 
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
