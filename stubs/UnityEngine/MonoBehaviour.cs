@@ -36,6 +36,11 @@ namespace UnityEngine
             Coroutines.Stop(this, c => c.m_Routine == routine);
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            Coroutines.Stop(this, c => c == routine);
+        }
+
         public void StopAllCoroutines()
         {
             Coroutines.Stop(this, c => true);

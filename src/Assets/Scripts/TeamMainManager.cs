@@ -37,6 +37,7 @@ public class TeamMainManager : MonoBehaviour
     [HideInInspector]
     public float ERow2Dis;
     public int TotalHerosDie;
+    private Coroutine checkTimeFreeRoutine;
     void Awake()
     {
         Instance = this;
@@ -217,7 +218,7 @@ public class TeamMainManager : MonoBehaviour
         TimeFree = false;
         if (GameManager.GAMEMODE != GameManager.GameMODE.SHOWGAME)
         {
-            StartCoroutine(CheckTimeFree());
+            checkTimeFreeRoutine = StartCoroutine(CheckTimeFree());
         }
 
         DataSource.AnimationTimeNor = false;
@@ -236,7 +237,11 @@ public class TeamMainManager : MonoBehaviour
         MaskScreenOff();
         if (GameManager.GAMEMODE != GameManager.GameMODE.SHOWGAME)
         {
-            StopCoroutine(CheckTimeFree());
+            if (checkTimeFreeRoutine != null)
+            {
+                StopCoroutine(checkTimeFreeRoutine);
+                checkTimeFreeRoutine = null;
+            }
         }
 
         PlayerTeamManager.TeamRecoverAnimation();
