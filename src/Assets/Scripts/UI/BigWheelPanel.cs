@@ -206,7 +206,7 @@ public class BigWheelPanel : BasePanel
             fiveLab.text = (DataReader.tTurntableBacks.Price * 5).ToString();
         }
 
-        if (DataReader.tTurntableBacks.TurntableList != null)
+        if (DataReader.tTurntableBacks != null && DataReader.tTurntableBacks.TurntableList != null)
         {
             for (int i = 0, count = DataReader.tTurntableBacks.TurntableList.Count; i < count; i++)
             {

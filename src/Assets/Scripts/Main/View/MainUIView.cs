@@ -212,7 +212,7 @@ public class MainUIView : BasePanel
             //大转盘入口显示时间
             DateTime NowDateTime =  new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).ToLocalTime();
 
-            if(DataReader.tTurntableBacks.TurntableList != null){
+            if(DataReader.tTurntableBacks != null && DataReader.tTurntableBacks.TurntableList != null){
                 TurntableConfig myList = DataReader.tTurntableBacks.TurntableList[0];
                 string StartTime = myList.OpenTime;
                 string EndTime = myList.EndTime;
