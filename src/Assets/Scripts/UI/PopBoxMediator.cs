@@ -255,6 +255,7 @@ public class PopBoxMediator : BaseMediator
     public void OpenHeroCardSort(HeroCardSort callback, HeroCardSortType type = HeroCardSortType.CollectTime)
     {
         this.sortCallback = callback;
+        this.lastCardSortType = type;
         currTab = PopBoxView.Tab.HeroSort;
         OpenView();
         string key = type.ToString();
@@ -264,6 +265,7 @@ public class PopBoxMediator : BaseMediator
     public void OpenPartCardSort(PartCardSort callback, DebrisCardSortType type = DebrisCardSortType.Count)
     {
         this.sortType = type;
+        this.lastPartCardSortType = type;
         this.partSortCallback = callback;
         currTab = PopBoxView.Tab.PartSort;
         OpenView();
@@ -274,6 +276,7 @@ public class PopBoxMediator : BaseMediator
     public void OpenPartEquipSort(PartCardSort callback, DebrisCardSortType type = DebrisCardSortType.Count)
     {
         this.partEquipSortCallback = callback;
+        this.lastPartEquipSortType = type;
         currTab = PopBoxView.Tab.PartEquipSort;
         OpenView();
         string key = type.ToString();
