@@ -137,6 +137,8 @@ public class IntrusionView : BasePanel
         else
         {
             TimerMgr.Instance.RemoveCallBack(ChangeTime, TimerMgr.RepeatType.OneSecond);
+            TimerMgr.Instance.RemoveCallBack(ChangeEnmey, TimerMgr.RepeatType.OneTenthSecond);
+            TimerMgr.Instance.RemoveCallBack(EnterEmbattle, TimerMgr.RepeatType.OneSecond);
         }
     }
 
