@@ -899,10 +899,8 @@ public class UIDataManager
     {
         levelStarCallback.Add(callback);
         GetChapterStar(chapter, delegate(List<int> list) {
-            for (int i = 0, imax = levelStarCallback.Count; i < imax; i++) {
-                levelStarCallback[i](list[Mathf.Clamp(section - 1, 0, list.Count - 1)]);
-            }
-            levelStarCallback.Clear();
+            levelStarCallback.Remove(callback);
+            callback(list[Mathf.Clamp(section - 1, 0, list.Count - 1)]);
         });
     }
 
@@ -954,7 +952,7 @@ public class UIDataManager
     /// </summary>
     /// <returns><c>true</c>, if bag overflow was ised, <c>false</c> otherwise.</returns>
     public bool IsBagOverflow() {
-        return role.RoleInfo.MaxBag >= this.Bag.Count;
+        return this.Bag.Count >= role.RoleInfo.MaxBag;
     }
 
     #region 记录要打关卡信息，无需每次都从服务器获取
@@ -1267,7 +1265,15 @@ public class UIDataManager
                         string[] cardStr = item.Split(':');
                         if (cardStr[0] == roleName)
                         {
-                            GetRewardFromString(cardStr[1]);
+                            RewardForShow t_SubReward = GetRewardFromString(cardStr[1]);
+                            foreach (var pair in t_SubReward.CardDic)
+                            {
+                                if (t_Reward.CardDic.ContainsKey(pair.Key))
+                                    t_Reward.CardDic[pair.Key] = t_Reward.CardDic[pair.Key] + pair.Value;
+                                else
+                                    t_Reward.CardDic.Add(pair.Key, pair.Value);
+                            }
+                            t_Reward.RewardType = t_SubReward.RewardType;
                         }
                     }
                     break;
