@@ -343,17 +343,17 @@ public class RelationManager : MonoBehaviour {
 	}
 	//32.张辽
 	void ZhangLiao(GameObject owner){
-		int num = SelectTool.ExistHeros (owner,"于禁","徐晃","张郃","乐进");
+		int num = SelectTool.ExistHeros (owner,"于禁","徐晃","张颌","乐进");
 		IntensifyProperty (owner,num,"攻击力",0);
 	}
 	//33.于禁
 	void YuJin(GameObject owner){
-		int num = SelectTool.ExistHeros (owner,"张辽","徐晃","张郃","乐进");
+		int num = SelectTool.ExistHeros (owner,"张辽","徐晃","张颌","乐进");
 		IntensifyProperty (owner,num,"攻击力",0);
 	}
 	//34.徐晃
 	void XuHuang(GameObject owner){
-		int num = SelectTool.ExistHeros (owner,"张辽","于禁","张郃","乐进");
+		int num = SelectTool.ExistHeros (owner,"张辽","于禁","张颌","乐进");
 		IntensifyProperty (owner,num,"攻击力",0);
 	}
 	//35.张颌
@@ -363,7 +363,7 @@ public class RelationManager : MonoBehaviour {
 	}
 	//36.乐进
 	void LeJin(GameObject owner){
-		int num = SelectTool.ExistHeros (owner,"张辽","于禁","徐晃","张郃");
+		int num = SelectTool.ExistHeros (owner,"张辽","于禁","徐晃","张颌");
 		IntensifyProperty (owner,num,"攻击力",0);
 	}
 	//37.甄姬
