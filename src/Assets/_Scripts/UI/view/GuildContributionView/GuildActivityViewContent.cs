@@ -187,9 +187,9 @@ public class GuildActivityViewContent : BaseView
                         var tArr2 = reward.FragDic.Keys.ToList()[0];
                         var num2 = reward.FragDic.Values.ToList()[0];
                         fragmentConfig = UIDataManager.Instance.GetFragmentConfigByName(tArr2);
-                        var cConfig = UIDataManager.Instance.GetHeroBaseConfigByName(fragmentConfig.CardsName);
                         if (fragmentConfig != null)
                         {
+                            var cConfig = UIDataManager.Instance.GetHeroBaseConfigByName(fragmentConfig.CardsName);
                             TipsManger.Instance.RegisterTips(tip[j],fragmentConfig,new Vector3(0,0,0), TipsManger.Layer.NORMAL);
                             var newHero = cConfig.CardsToSimple().GetHeroConfigFromSimple(true);
                             newHero.LvData = cConfig.GetLvDataByQuality(fragmentConfig.Quality);
@@ -248,6 +248,7 @@ public class GuildActivityViewContent : BaseView
                         labNum[j].text = "x" + reward.Coin;
                         break;
                     case 15: //天赋点
+                        reward = UIDataManager.Instance.GetRewardFromString(donationCfg.RewardStr);
                         biaoZhis[j].alpha =0;
                         UITool.SetItemIcon(icon, "tianfudian", spritebg[j]);
                         labNum[j].text = "x" + reward.SP;
