@@ -184,8 +184,8 @@ public class HeroConfig
         {
             Debug.LogError(Name + string.Empty + item.Quality);
         }
-        CardsAbuteValueConfig abuteValue = DataReader.CardsAbuteValueConfigDic[Level.ToString()];
-        CardsAbuteValueConfig abuteValue1 = DataReader.CardsAbuteValueConfigDic[(SkillKillLevel + 1).ToString()];
+        CardsAbuteValueConfig abuteValue = DataReader.CardsAbuteValueConfigDic[item.Level.ToString()];
+        CardsAbuteValueConfig abuteValue1 = DataReader.CardsAbuteValueConfigDic[(item.SkillKillLevel + 1).ToString()];
         this.LvData = cardsQualityData;
         this.BaseData = cardsConfig.BaseData;
         this._id = item._id;
