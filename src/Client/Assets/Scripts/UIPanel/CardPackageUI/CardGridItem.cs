@@ -596,7 +596,7 @@ zhulingBg, zhulingSprite);
                     yizhenwang.alpha = 0;
                 }
                 level.text = string.Empty;
-                if (DieLab != null)
+                if (hpSp != null)
                 {
                     hpSp.fillAmount = 1f;
                 }
