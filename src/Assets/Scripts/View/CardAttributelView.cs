@@ -166,7 +166,8 @@ public class CardAttributelView : BasePanel
 
         if (iconTexHD2.mainTexture == null || iconTexHD2.name != "IconHD_" + texRes)
         {
-            TextureManager.Instance.cardHD.SetTexture(texRes, GetHDTexture);
+            string res = texRes;
+            TextureManager.Instance.cardHD.SetTexture(texRes, t => { if (res == texRes) GetHDTexture(t); });
         }
         cardEquipemtView.model.SetActive(false);
     }
@@ -264,7 +265,8 @@ public class CardAttributelView : BasePanel
         texRes = "C" + vo.CardId + i;
         if (TextureManager.Instance.cardHD.HasTexture(texRes) && iconTexHD2.name != "IconHD_" + texRes)
         {
-            TextureManager.Instance.cardHD.SetTexture(texRes, GetHDTexture);
+            string res = texRes;
+            TextureManager.Instance.cardHD.SetTexture(texRes, t => { if (res == texRes) GetHDTexture(t); });
         }
         else if (iconTexHD2.mainTexture != null && iconTexHD2.name == "IconHD_" + texRes)
         {

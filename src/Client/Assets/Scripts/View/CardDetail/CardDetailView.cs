@@ -98,7 +98,8 @@ public class CardDetailView : BasePanel
     {
         if (iconTexHD2.mainTexture == null || iconTexHD2.name != "IconHD_" + texRes)
         {
-            TextureManager.Instance.cardHD.SetTexture(texRes, GetHDTexture);
+            string res = texRes;
+            TextureManager.Instance.cardHD.SetTexture(texRes, t => { if (res == texRes) GetHDTexture(t); });
         }
     }
 
@@ -130,7 +131,8 @@ public class CardDetailView : BasePanel
         texRes = "C" + vo.CardId + tempCardQuality.ToString();
         if (TextureManager.Instance.cardHD.HasTexture(texRes) && iconTexHD2.name != "IconHD_" + texRes)
         {
-            TextureManager.Instance.cardHD.SetTexture(texRes, GetHDTexture);
+            string res = texRes;
+            TextureManager.Instance.cardHD.SetTexture(texRes, t => { if (res == texRes) GetHDTexture(t); });
         }
         else if (iconTexHD2.mainTexture != null && iconTexHD2.name == "IconHD_" + texRes)
             NGUITools.SetActive(iconTexHD2.gameObject, true);
