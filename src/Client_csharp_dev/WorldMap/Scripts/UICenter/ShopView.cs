@@ -280,6 +280,8 @@ public class WinShopView:BaseView
             GoodShow(true);
         }, (error) =>
         {
+            UITool.ShowLoading(false);
+            Init = false;
         });
     }
 }
