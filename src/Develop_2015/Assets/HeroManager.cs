@@ -331,7 +331,7 @@ public class HeroManager : MonoBehaviour
                 MyAttackRange = DataSource.Dis_Middle;
                 var thierHero = RoleData.SeatManager.HeadSeat.MyHero;
 
-                if(thierHero.RoleData.Character == 0)
+                if(thierHero == null || thierHero.RoleData.Character == 0)
                 {
                     return;
                 }
@@ -1608,7 +1608,8 @@ public class HeroManager : MonoBehaviour
         GameObject.transform.parent.GetComponent<SeatManager>().MyHero = this;
         MySkeletonAnimation.skeleton.A = 1;
         GameObject.SetActive(true);
-        _shadow.SetActive(true);
+        if (_shadow != null)
+            _shadow.SetActive(true);
         RoleData.UiSeat.Revive();
     }
 
