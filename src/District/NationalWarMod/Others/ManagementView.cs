@@ -123,7 +123,7 @@ public class ManagementView : BaseView
 			Facade.Instance.SendNotification("UPDATE_ROLE_INFO");
 			if(roleFiefInfo.Leve==0)
 			{
-				roleFiefInfo.HarvestTime=new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks).ToLocalTime();
+				roleFiefInfo.HarvestTime=new DateTime(DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks + UIDataManager.Instance.serverTicks);
 			}
 			roleFiefInfo.Leve+=1;
 			showConfig(roleFiefInfo,ItemIndex);
