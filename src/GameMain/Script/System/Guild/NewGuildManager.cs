@@ -72,6 +72,8 @@ public class NewGuildManager : Mediator
             Object.Destroy(curGuildGameobjct);
         }
         fixids = new string[] { };
+        TimerMgr.Instance.RemoveCallBack(autoSaveToseverAndPass, TimerMgr.RepeatType.OneSecond);
+        TimerMgr.Instance.RemoveCallBack(checkPassGuildShow, TimerMgr.RepeatType.OneSecond);
         curCofig = null;
         daojiNum = 0;
         daojiPassGuildNum = 0;
@@ -371,14 +373,13 @@ public class NewGuildManager : Mediator
 
 
             case NewGuildConfig.GuideNum.EQUIMENT:
-                Facade.Instance.SendNotification("ADD_EQUIMENT_GUILD");
                 if (GuideAction == NewGuildConfig.GuideAction.EQUIMENT_STEP6)
                 {
                     MainSceneManager.Instance.addNewGuild();
                 }
                 else
                 {
-                    Facade.Instance.SendNotification("ADD_BATTILE_GUILD");
+                    Facade.Instance.SendNotification("ADD_EQUIMENT_GUILD");
                 }
                 break;
         }
@@ -475,6 +476,8 @@ public class NewGuildManager : Mediator
     public void PassGuild()
     {
         CanGuild = false;
+        TimerMgr.Instance.RemoveCallBack(autoSaveToseverAndPass, TimerMgr.RepeatType.OneSecond);
+        TimerMgr.Instance.RemoveCallBack(checkPassGuildShow, TimerMgr.RepeatType.OneSecond);
         foreach (var item in newGuildDic.Values)
         {
             Object.Destroy(item);
