@@ -210,7 +210,12 @@ public class HeroCardDetailView : BaseView
 		if(model.name != "Hero_" + vo.CardId)
 		{
 			model.SetActive( false );
-			ResManager.Instance.getHeorRes( vo.CardId, HeroResLoaded );
+			string cardId = vo.CardId;
+			ResManager.Instance.getHeorRes( cardId, delegate( ResLoader data ) {
+				if( this.vo != null && this.vo.CardId == cardId ) {
+					HeroResLoaded( data );
+				}
+			} );
 		} else {
 			model.SetActive( true );
 		}
@@ -263,7 +268,7 @@ public class HeroCardDetailView : BaseView
 		
 		//技能提升
 		skillLevelLabel.text = ( vo.SkillKillLevel + 1 ) + "/" + vo.Level;
-		skillCdlabel.text = vo.LvData.SkillKill.SkillCD.ToString() +"s";
+		skillCdlabel.text = vo.LvData.SkillKill != null ? vo.LvData.SkillKill.SkillCD.ToString() +"s" : string.Empty;
 		if(DataReader.skillLevelConfigList != null) {
 			skillCoinLabel.text = DataReader.GetSkillLevelUpCoin (vo.SkillKillLevel + 2).ToString ();
 		} else {

@@ -393,7 +393,8 @@ public class CardEquipemtView : BaseView {
 		
 		if (model.name != "Hero_" + vo.CardId) {
 			model.SetActive(false);
-			ResManager.Instance.getHeorRes(vo.CardId, HeroResLoaded);
+			string cardId = vo.CardId;
+			ResManager.Instance.getHeorRes(cardId, (ResLoader data) => { if (cardVO != null && cardVO.CardId == cardId) HeroResLoaded(data); });
 		} else {
 			model.SetActive(true);
 		}
