@@ -32,6 +32,7 @@ public class Chouka : MonoBehaviour
 	private Vector3 _btn1Pos;
 	private Vector3 _btn2Pos;
 	private float _musicVolume;
+	private bool _musicSaved;
 
 	private void OnEnable()
 	{
@@ -149,7 +150,11 @@ public class Chouka : MonoBehaviour
         {
 			CardBgEf.SetActive(false);
 		}
-		_musicVolume = AudioTool.musicVolume;
+		if (!_musicSaved)
+		{
+			_musicVolume = AudioTool.musicVolume;
+			_musicSaved = true;
+		}
 		AudioTool.musicVolume = 0;
 		AudioTool.PlaySound("Chouka2.mp3");
 		LeanTween.rotateY(CardBMaskt.gameObject, 90f, 0.6f).setOnComplete(RoteCard2);
@@ -262,7 +267,11 @@ public class Chouka : MonoBehaviour
 	public void CloseBtn()
 	{
 		this.Go_Close();
-		AudioTool.musicVolume = _musicVolume;
+		if (_musicSaved)
+		{
+			AudioTool.musicVolume = _musicVolume;
+			_musicSaved = false;
+		}
 	}
 
 	public delegate void AgainOneCard(GameObject ob);
