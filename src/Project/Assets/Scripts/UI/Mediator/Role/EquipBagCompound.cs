@@ -533,7 +533,7 @@ public class EquipView : BasePanel
       if (tipsLabel != null)
       {
         int index = configVO.Name.LastIndexOf('+');
-        tipsLabel.text = index == -1 ? string.Empty : configVO.ForeignName.Substring(index);
+        tipsLabel.text = index == -1 ? string.Empty : configVO.Name.Substring(index);
       }
     }
 
@@ -563,7 +563,7 @@ public class EquipView : BasePanel
         if (tipsLabel != null)
         {
           int index = configVO.Name.LastIndexOf('+');
-          tipsLabel.text = index == -1 ? string.Empty : configVO.ForeignName.Substring(index);
+          tipsLabel.text = index == -1 ? string.Empty : configVO.Name.Substring(index);
         }
       }
       else
