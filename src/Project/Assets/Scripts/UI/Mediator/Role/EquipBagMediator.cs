@@ -67,7 +67,7 @@ public class EquipBagMediator : BaseMediator
       {
         var w = ws[j];
         w.bagList = UIDataManager.Instance.role.AllEquipment.FindAll(a => a.Name == w.Name);
-        if (w.bagList != null && w.bagList.Count > 1)
+        if (w.bagList != null && w.bagList.Count > 0)
         {
           w.bagList.Sort(DataSort.SortEquipByUsed);
           UIDataManager.Instance.hasEquip.Add(w);
