@@ -39,6 +39,7 @@ public class MainMenuMediator : BaseMediator
         list.Add(NotifyDef.ADD_MAINREWARD_GUILD);
         list.Add(NotifyDef.ADD_EQUIMENT_GUILD);
         list.Add(NotifyDef.UPDATE_BAG);
+        list.Add(NotifyDef.UPDATE_DEBRIS_BAG);
         return list;
     }
 
