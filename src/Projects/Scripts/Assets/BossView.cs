@@ -87,7 +87,7 @@ public class BossView : BasePanel
         else
         {
             TimerMgr.Instance.RemoveCallBack(CheckBoss, TimerMgr.RepeatType.OneSecond);
-            TimerMgr.Instance.AddCallBack(BossMediator.Instance.GetLastTime, TimerMgr.RepeatType.OneSecond);
+            TimerMgr.Instance.RemoveCallBack(BossMediator.Instance.GetLastTime, TimerMgr.RepeatType.OneSecond);
         }
     }
 
