@@ -155,7 +155,7 @@ public class StatisticsManager
 		resetData();
 		long current = System.DateTime.UtcNow.Ticks;
 		TimeSpan span = new DateTime(current) - new DateTime(Instance.showLoginTime);
-		Fill_register_msg_times = span.Seconds;
+		Fill_register_msg_times = (int)span.TotalSeconds;
 		string value = "?ct=user&ac=login&server_id=" + serverId + "&user_name=" + UserName +
 			"&plat_id=" + Plat_Id + "&utma=" + utma;
 		value += "&imei=" + IMEI + "&screen=" + screen + "&os=" + OS + "&model=" + model + "&net=" + net +
