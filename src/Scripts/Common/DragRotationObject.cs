@@ -202,6 +202,7 @@ public class DragRotationObject : MonoBehaviour
                     mTouchID = UICamera.currentTouchID;
                     mPressed = true;
                     mStarted = false;
+                    mDragStarted = false;
                     CancelMovement();
                     CancelSpring();
 
@@ -379,7 +380,7 @@ public class DragRotationObject : MonoBehaviour
     {
         Vector3 angles = localEulerAngles;
         float value = angles.z;
-        value = value < 90 ? value : value + 360;
+        value = value < Mathf.Min(from, to) && value + 360 <= Mathf.Max(from, to) ? value + 360 : value;
         float minValue = Mathf.Min(from, to);
         float maxValue = Mathf.Max(from, to);
         float clampValue = Mathf.Clamp(value, minValue, maxValue);
