@@ -134,11 +134,11 @@ public class SpringRotation : MonoBehaviour
     public static Vector3 NormalizeEulerAngles(Vector3 param)
     {
         float x = param.x;
-        x = x < 90 ? x : x + 360;
+        x = x < 180 ? x : x - 360;
         float y = param.y;
-        y = y < 90 ? y : y + 360;
+        y = y < 180 ? y : y - 360;
         float z = param.z;
-        z = z < 90 ? z : z + 360;
+        z = z < 180 ? z : z - 360;
         return new Vector3(x, y, z);
     }
 }
