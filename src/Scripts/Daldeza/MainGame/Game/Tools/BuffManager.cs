@@ -186,6 +186,7 @@ public class BuffManager : MonoBehaviour
         RoleData targetData = target.GetComponent<RoleData>();
         targetData.HasDebuff = true;
         targetData.HasDebuffPoinson = true;
+        StartCoroutine(Poison(target, position, rotation, 0, roleDurationPoison));
     }
 
     IEnumerator Poison(HeroManager target, Vector3 position, Quaternion rotation, int value, float duration)
@@ -356,6 +357,11 @@ public class BuffManager : MonoBehaviour
             {
                 SkillTool.ATKS_Change(owner, _thunderValue);
             }
+            data.HasDebuff = false;
+            data.HasDebuffFire = false;
+            data.HasDebuffIce = false;
+            data.HasDebuffPoinson = false;
+            data.HasDebuffThnder = false;
         }
     }
 
