@@ -157,10 +157,17 @@ public class DataManager : MonoBehaviour
                 return;
             #endregion
 
+            var mainTarget = RoleData.Target;
+            var mainDamage = RoleData.PassDamage;
+            var mainCritical = RoleData.IsCritical;
+            var mainProfessOver = RoleData.IsProfessOver;
             for (int i = targetsHero.Count-1; i >= 0; i--)
             {
+                if (targetsHero[i] == mainTarget)
+                    continue;
+                RoleData.Target = targetsHero[i];
                 RoleData.PassDamage = CriticalCheck(targetsHero[i], HeroManager);
-                if (RoleData.PassDamage < 1)
+                if (RoleData.PassDamage > 0 && RoleData.PassDamage < 1)
                     RoleData.PassDamage = 1;
 
                 if (CheckProFessOver())
@@ -170,12 +177,14 @@ public class DataManager : MonoBehaviour
                 {
                     CheckCritical(HeroManager, this, RoleData, HeroManager.SkillTargets);
                 }
-                if (targetsHero[i] == RoleData.Target)
-                    continue;
 
                 SkillTool.DamageHp(targetsHero[i], RoleData.PassDamage, HeroManager);
                 RoleData.Targets.Add(targetsHero[i]);
             }
+            RoleData.Target = mainTarget;
+            RoleData.PassDamage = mainDamage;
+            RoleData.IsCritical = mainCritical;
+            RoleData.IsProfessOver = mainProfessOver;
         };
     }
 
@@ -299,7 +308,7 @@ public class DataManager : MonoBehaviour
     private void FighterHit()
     {
         RoleData.PassDamage = CriticalCheck(RoleData.Target, HeroManager);
-        if (RoleData.PassDamage < 1)
+        if (RoleData.PassDamage > 0 && RoleData.PassDamage < 1)
             RoleData.PassDamage = 1;
 
         if (CheckProFessOver())
@@ -678,6 +687,18 @@ public class DataManager : MonoBehaviour
         return RoleData.IsProfessOver;
     }
 
+    private bool CheckSkillProFessOver(HeroManager sourceObj)
+    {
+        var source = sourceObj.RoleData;
+        if (!RoleData.CanBeProOver)
+            return false;
+        if (source.AllProOver)
+            return true;
+        return (source.Character == 0 && RoleData.Character == 1)
+            || (source.Character == 1 && RoleData.Character == 2)
+            || (source.Character == 2 && RoleData.Character == 0);
+    }
+
     public void BeAddBuff()
     {
         if (CheckAddBuff != null)
@@ -808,20 +829,22 @@ public class DataManager : MonoBehaviour
 
         if (IsBeSkillCritical)
         {
-            double GetCritical = sourceObj.RoleData.CriticalAdd;
+            double GetCritical = sourceObj.RoleData.CriticalAdd * 0.01;
             GetCritical = Math.Max(0, GetCritical);
 
             skillDamageValue += GetCritical;
         }
 
-        if (CheckProFessOver())
+        double skillDamage = GetDamage * skillDamageValue;
+        if (CheckSkillProFessOver(sourceObj))
         {
-            GetDamage = Mathf.RoundToInt((float)ProfessionOver(GetDamage * skillDamageValue));
+            skillDamage = sourceObj.DataManager.ProfessionOver(skillDamage);
+        }
+        GetDamage = Mathf.RoundToInt((float)skillDamage);
 
-            if (GetDamage <= 0)
-            {
-                GetDamage = 1;
-            }
+        if (GetDamage <= 0)
+        {
+            GetDamage = 1;
         }
 
         RoleData.HurtSkillDamage = GetDamage;
