@@ -83,7 +83,7 @@ public class SkillLeaderData : MonoBehaviour
     {
         List<HeroManager> myHeroList = owner.RoleData.Team.MyHeros;
 
-        IEnumerable<HeroManager> column = myHeroList.Where(x => x.RoleData.Seat == (owner.RoleData.Seat + 3) || x.RoleData.Seat == owner.RoleData.Seat);
+        IEnumerable<HeroManager> column = myHeroList.Where(x => x.RoleData.Seat == (owner.RoleData.Seat + 3) || x.RoleData.Seat == (owner.RoleData.Seat - 3) || x.RoleData.Seat == owner.RoleData.Seat);
         return column;
     }
 
@@ -402,7 +402,7 @@ public class SkillLeaderData : MonoBehaviour
         {
             SkillTool.HpRecoverHpMAXPoint(ho, -value1);
             ho.RoleData.OddsThunder = ho.RoleData.OddsThunder + value2;
-            ho.DataManager.CheckAfterHitEnemy += SkillItem.AddAttackBuffIce;
+            ho.DataManager.CheckAfterHitEnemy += SkillItem.AddAttackBuffThunder;
         }
     }
 
