@@ -145,6 +145,7 @@ public class AtlasGridItem : BaseItem
 			
 			if (qinfo == null) {
 				Log.Cly(heroConfig.Name + " 的配置出错,找不到品质:" + vo.Quality, string.Empty);
+				return;
 			}
 
 			UITool.SetCardIcon (iconSprite, iconBg, heroConfig.Name,qinfo.Quality);
