@@ -198,6 +198,7 @@ public class UiSkillManager : MonoBehaviour
 		{
 			if (SpecialSkill.Instance.State == SpecailSkillState.Active)
 			{
+				QuUseSkill = false;
 				yield break;
 			}
 			yield return new WaitForSeconds(0.1f);
