@@ -26,6 +26,7 @@ public class CompoundMediator : BaseMediator
     {
         List<string> lstr = new List<string>();
         lstr.Add("OPEN_DEBRIS_BAG");
+        lstr.Add("OPEN_PartEquip_BAG");
         lstr.Add("OPEN_Compound");
         lstr.Add("CLOSE_Compound");
         lstr.Add("UPDATE_DEBRIS_BAG");
