@@ -155,6 +155,10 @@ namespace VersionControl
 			{
 				OnXmlLoaded(dirPath,www);
 			}
+			else
+			{
+				UpdateFinish(false);
+			}
 		}
 
 
@@ -244,6 +248,7 @@ namespace VersionControl
 				}
 			}
             loadObj = updateDic.ContainsKey(relativePath) ? updateDic[relativePath] : CreateFileLoader(new FileMD5(relativePath), null);
+			updateList = new Queue<FileLoader>(updateList.Where(f => f != loadObj));
 			
 			loadObj.onLoadOK += callback;
 			
