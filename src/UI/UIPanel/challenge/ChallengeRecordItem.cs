@@ -67,7 +67,7 @@ public class ChallengeRecordItem : BaseItem
                                bool state)
     {
         string winOrLose;
-        if (state && vo.FromPlayerId == UIDataManager.Instance.role._id)
+        if (state == (vo.FromPlayerId == UIDataManager.Instance.role._id))
         {
             WinIcon.spriteName = "win";
             WinIcon.height = 149;
