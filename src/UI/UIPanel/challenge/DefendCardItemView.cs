@@ -95,7 +95,7 @@ public class DefendCardItemView : BaseView
                 {
                     heroConfigs.Add(configs.CardId, configs);
                 }
-                else
+                else if (isMine)
                 {
                     role.Heros.Remove(key); 
                 }
