@@ -360,7 +360,11 @@ public class LoginMediator : BaseMediator
                 {
                     CheckRoleInfo();
                     StatisticsManager.Instance.LogActive();
-                }, null);
+                }, (error) =>
+                {
+                    UITool.ShowFloatMsg(error, 2f);
+                    isLogining = false;
+                });
                 break;
         }
     }
