@@ -107,6 +107,9 @@ public class NewSelectCharacter : MonoBehaviour {
 		if (!canMove) {
 			return;
 		}
+		if (gesture.deltaPosition.x == 0) {
+			return;
+		}
 		canMove=false;
 		
 		if (gesture.deltaPosition.x < 0) 
