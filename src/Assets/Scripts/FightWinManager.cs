@@ -97,7 +97,7 @@ public class FightWinManager : MonoBehaviour
             MsgBox.Instance.Show(
                 b =>
                 {
-                    WinNormal(storeInfo);
+                    if (!GetData) StartCoroutine(WaitForContectNormal());
                 }
                 , string.Empty,
                 Localization.Get("网络不稳定,是否重新连接"), Localization.Get("确定"));
@@ -369,7 +369,7 @@ public class FightWinManager : MonoBehaviour
         {
             MsgBox.Instance.Show(b =>
             {
-                callback();
+                if (!GetData) StartCoroutine(WaitForContect(callback));
             }, string.Empty,
              Localization.Get("网络不稳定,是否重新连接"), Localization.Get("确定"));
         }

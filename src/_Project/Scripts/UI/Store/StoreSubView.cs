@@ -227,7 +227,7 @@ public class StoreSubView : MonoBehaviour
         if (!GetData)
         {
             UITool.ShowLoading(false, true, string.Empty);
-            MsgBox.Instance.Show(delegate { OnClickShiLianChou(); }, string.Empty, Localization.Get("网络不稳定,是否重新连接"), Localization.Get("确定"));
+            MsgBox.Instance.Show(delegate { if (!GetData) { UITool.ShowLoading(true, true, string.Empty); StartCoroutine(Wait10LianChou()); } }, string.Empty, Localization.Get("网络不稳定,是否重新连接"), Localization.Get("确定"));
         }
     }
 
@@ -237,7 +237,7 @@ public class StoreSubView : MonoBehaviour
         if (!GetData)
         {
             UITool.ShowLoading(false, true, string.Empty);
-            MsgBox.Instance.Show(delegate { OnClickDanChou(); }, string.Empty, Localization.Get("网络不稳定,是否重新连接"), Localization.Get("确定"));
+            MsgBox.Instance.Show(delegate { if (!GetData) { UITool.ShowLoading(true, true, string.Empty); StartCoroutine(WaitDanChou()); } }, string.Empty, Localization.Get("网络不稳定,是否重新连接"), Localization.Get("确定"));
         }
     }
 
