@@ -203,7 +203,7 @@ public class SkillFuJiangData : MonoBehaviour
     {
         var temp = owner.RoleData.Team.MyHeros;
         var retTemp = temp
-            .Where(x => x.RoleData.Seat == owner.RoleData.Seat + 3 || x.RoleData.Seat == owner.RoleData.Seat);
+            .Where(x => x.RoleData.Seat == owner.RoleData.Seat + 3 || x.RoleData.Seat == owner.RoleData.Seat - 3 || x.RoleData.Seat == owner.RoleData.Seat);
         return retTemp;
     }
 
@@ -239,7 +239,7 @@ public class SkillFuJiangData : MonoBehaviour
     {
         var temp = owner.RoleData.Team.CurentEnemyTeam.MyHeros;
         var retTemp = temp.TakeWhile((t, index) => index <= owner.RoleData.TargetNum).
-            Where(x => x.RoleData.Seat == owner.RoleData.Target.RoleData.Seat + 3 || x.RoleData.Seat == owner.RoleData.Target.RoleData.Seat);
+            Where(x => x.RoleData.Seat == owner.RoleData.Target.RoleData.Seat + 3 || x.RoleData.Seat == owner.RoleData.Target.RoleData.Seat - 3 || x.RoleData.Seat == owner.RoleData.Target.RoleData.Seat);
         return retTemp;
     }
 
@@ -387,7 +387,7 @@ public class SkillFuJiangData : MonoBehaviour
                 me.RoleData.PassDamage = (int) tempChangedDamage;
             }
 
-            heroManager.DataManager.CheckBeforePassDamage = S;
+            heroManager.DataManager.CheckBeforePassDamage += S;
         }
     }
 
@@ -448,7 +448,17 @@ public class SkillFuJiangData : MonoBehaviour
             heroManager.RoleData.CanDie = false;
             if (!heroManager.RoleData.CanDie)
             {
-                heroManager.DataManager.CheckDF += DeadRec2;
+                void S(HeroManager hero, DataManager data, RoleData roleData, List<HeroManager> targets)
+                {
+                    if (hero.RoleData.Hp <= 10)
+                    {
+                        SkillTool.HpRecoverHpMAXPoint(hero, value1);
+                        hero.RoleData.CanDie = true;
+                        hero.DataManager.CheckDF -= S;
+                    }
+                }
+
+                heroManager.DataManager.CheckDF += S;
             }
         }
     }
@@ -486,7 +496,7 @@ public class SkillFuJiangData : MonoBehaviour
                 var temp = DataSource.RandomValue.Next(100);
                 if (temp < value1 && !_bGanNing)
                 {
-                    StartCoroutine(IsAtkThree(owner));
+                    StartCoroutine(IsAtkThree(me));
                 }
             }
 
@@ -637,10 +647,10 @@ public class SkillFuJiangData : MonoBehaviour
             void S(HeroManager myowner, DataManager y, RoleData z, List<HeroManager> u)
             {
                 var tempRandom = DataSource.RandomValue.Next(100);
-                if (tempRandom < value1 && owner.RoleData.DamageSource != null)
+                if (tempRandom < value1 && myowner.RoleData.DamageSource != null)
                 {
                     BuffSystem.AddBuff_Ice
-                    (owner.RoleData.DamageSource, DataSource.IceDuration);
+                    (myowner.RoleData.DamageSource, DataSource.IceDuration);
                 }
             }
 
@@ -656,10 +666,10 @@ public class SkillFuJiangData : MonoBehaviour
             void S(HeroManager myowner, DataManager y, RoleData z, List<HeroManager> u)
             {
                 var tempRandom = DataSource.RandomValue.Next(100);
-                if (tempRandom < value1 && owner.RoleData.DamageSource != null)
+                if (tempRandom < value1 && myowner.RoleData.DamageSource != null)
                 {
                     BuffSystem.AddBuff_Poinson
-                    (owner.RoleData.DamageSource, DataSource.PosionDuration);
+                    (myowner.RoleData.DamageSource, DataSource.PosionDuration);
                 }
             }
 
@@ -675,10 +685,10 @@ public class SkillFuJiangData : MonoBehaviour
             void S(HeroManager myowner, DataManager y, RoleData z, List<HeroManager> u)
             {
                 var tempRandom = DataSource.RandomValue.Next(100);
-                if (tempRandom < value1 && owner.RoleData.DamageSource != null)
+                if (tempRandom < value1 && myowner.RoleData.DamageSource != null)
                 {
                     BuffSystem.AddBuff_Thunder
-                    (owner.RoleData.DamageSource, DataSource.PosionDuration);
+                    (myowner.RoleData.DamageSource, DataSource.PosionDuration);
                 }
             }
 
@@ -867,6 +877,7 @@ public class SkillFuJiangData : MonoBehaviour
 
     private void GetMyFuJiangSkill(int num)
     {
+        MyFuJiangSkill = null;
         switch (num)
         {
             case 0:
