@@ -101,12 +101,12 @@ public class LoginAwardDetialView : BaseView
             StatisticsManager.Instance.LogUserGold();
             
             //执行VIP经验增长动画
-            float a = (vocilNum1 + (float)vipConfig.AddVipExp) / vipConfig2.TotalVIPExp;
+            float a = (vocilNum1 + (float)vipConfig.AddVipExp) / vocilNum2;
 
             if (roleInfo.VIP == UIDataManager.Instance.role.RoleInfo.VIP)
             {
                 float eas;
-                eas = (float)vocilNum1 / (float)vipConfig2.TotalVIPExp;
+                eas = (float)vocilNum1 / (float)vocilNum2;
                 LeanTween.value(this.cachedGO, ExpTween, eas, a, .8f);
                 UITool.ShowFloatMsg(Localization.Get("签到成功"), 2);
             }
@@ -129,8 +129,8 @@ public class LoginAwardDetialView : BaseView
                     LeanTween.value(cachedGO, (float exp) =>
                     {
                         slider.value = exp;
-                        UITool.ShowFloatMsg(Localization.Get("签到成功,恭喜你Vip升级！"), 2);
                     }, 0f, (float)next, (float)time);
+                    UITool.ShowFloatMsg(Localization.Get("签到成功,恭喜你Vip升级！"), 2);
 
                 });
 
