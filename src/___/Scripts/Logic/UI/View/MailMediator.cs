@@ -166,8 +166,11 @@ public class MailMediator : BaseMediator
                             StatisticsManager.Instance.LogUserCoin();
                             StatisticsManager.Instance.LogUserGold();
 
-                            UIDataManager.Instance.MailList.Remove(currNotice);
-                            view.clipView.ResetAllItem(UIDataManager.Instance.MailList);
+                            if (UIDataManager.Instance.MailList != null)
+                            {
+                                UIDataManager.Instance.MailList.Remove(currNotice);
+                                view.clipView.ResetAllItem(UIDataManager.Instance.MailList);
+                            }
 
                             CheckNextNotice();  
                         }, 
