@@ -27,6 +27,16 @@ public class IntrusionBattleTests
         Assert.Equal("行军令:[32CD32]150/150[-]", TestGame.WaitForLabel(Screen + "Content/Xingjunling/Value", "行军令:[32CD32]150/150[-]"));
         Assert.Equal(50, UIDataManager.Instance.role.RoleInfo.Diamond);
 
+        // A march whose screen is closed while it rolls the enemy goes no further.
+        GameHost.Wait(1f);
+        GameHost.Click(Screen + "Content/Sections/item1");
+        GameHost.Wait(1f);
+        Assert.True(GameHost.Click(Screen + "Btn_Close"));
+        GameHost.Wait(6f);
+        Assert.Null(GameHost.Find("Embattle"));
+        GameHost.Click("MainUI/Btns_Right/UIgridTwo/Intrusion");
+        Assert.NotNull(TestGame.WaitFor(Screen + "Rank/ClipView/Panel/ItemRoot/Item2"));
+
         // The march: the enemy met (the intrusion's own stage list), then the Embattle screen. A button takes one tap
         // a second.
         GameHost.Wait(1f);
