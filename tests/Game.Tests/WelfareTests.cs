@@ -89,6 +89,7 @@ public class WelfareTests
             Assert.Equal("未到领取时间", TestGame.Label("TipsMsg/Label_tips"));
             Assert.Equal("60/60", TestGame.Label("MainUI/Data/Strength/Label"));
 
+            // The lunch gift was last taken on an earlier day (the sample's LastGainRewardTime): today it is given again.
             ClaimStamina(12);
             Assert.Equal("体力领取成功", TestGame.WaitForLabel("TipsMsg/Label_tips", "体力领取成功"));
             Assert.Equal("11:00-13:00", TestGame.Label("NewActivity/tili/Sprite/Sprite/SpriteBg/Label_time"));
