@@ -60,7 +60,7 @@ public class SkillBiSha : MonoBehaviour
                 continue;
             }
 
-            int skillType = (int)temp[2];
+            int skillType = temp[2];
             Action<HeroManager,int> skill = GetSkill((BishaSkillType)skillType);
             if (skill == null)
             {

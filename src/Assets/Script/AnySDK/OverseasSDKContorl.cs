@@ -111,7 +111,7 @@ public class OverseasSDKControl : BaseSDK  {
         using (AndroidJavaClass myUnity = new AndroidJavaClass(MainActivityName))
         {
             JsonData data = new JsonData();
-            data["level"] = (int)UIDataManager.Instance.role.RoleInfo.Level;
+            data["level"] = UIDataManager.Instance.role.RoleInfo.Level;
             myUnity.CallStatic("Level_achieved",data.ToJson());
         }
     }

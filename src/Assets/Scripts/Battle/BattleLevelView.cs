@@ -247,10 +247,10 @@ public class BattleLevelView : BaseView
 		switch (UIDataManager.Instance.Battle_Type)
 		{
 			case UIDataManager.BattleType.Normal:
-                starAmount = (int)chapterList[Pass_chapter - 1].GetStarAmount(Pass_chapter);
+                starAmount = chapterList[Pass_chapter - 1].GetStarAmount(Pass_chapter);
 				break;
 			case UIDataManager.BattleType.Hard:
-                starAmount = (int)chapterList[Pass_chapter-51].GetStarAmount(Pass_chapter);
+                starAmount = chapterList[Pass_chapter-51].GetStarAmount(Pass_chapter);
 				break;
 		}
         PassReward.gameObject.SetActive(true);

@@ -37,7 +37,7 @@ public class GameStart : MonoBehaviour
 		autoUpdate = true;
 
 		Application.targetFrameRate = 60;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
         
 		container = gameObject;
 		DontDestroyOnLoad (container);

@@ -63,7 +63,7 @@ public class SkillFuJiangData : MonoBehaviour
     private void SCaoRen(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
     {
         var t = Math.Round((owner.RoleData.HurtDamage + owner.RoleData.HurtSkillDamage) / owner.RoleData.HpMax, 2);
-        _valueCaoRen += (double) t;
+        _valueCaoRen += t;
         var v = (int) ((int) owner.RoleData.Hp_Max * roleData.SkillDataSpecial[1] * 0.01f);
         var targets = owner.RoleData.Team.CurentEnemyTeam.MyHeros;
         if (_valueCaoRen >= roleData.SkillDataSpecial[0] * 0.01f)

@@ -54,7 +54,7 @@ public class LeaderPlayerItem : BaseItem
                 quality = hc.LvData.SkillCaptain.Quality;
                 value1 = hc.LvData.SkillCaptain.Value1;
                 value2 = hc.LvData.SkillCaptain.Value2;
-                showValue = (int)(value1 == 0 ? value2 : value1);
+                showValue = value1 == 0 ? value2 : value1;
                 desc = UITool.GetSkillCaptainDesc(hc.Name);
                 if (value1 != 0 && value2 != 0)
                     skillDetail.text = string.Format(desc, value1, value2);

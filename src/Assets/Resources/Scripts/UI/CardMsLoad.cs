@@ -314,7 +314,7 @@ public class CardMsLoad : MonoBehaviour
             Stars[i].SetActive(false);
         }
 
-        int Number = (int)(config.MaxQuality + 1) / 2;
+        int Number = (config.MaxQuality + 1) / 2;
 
         for (int j = 0; j < Number; j++)
         {

@@ -117,7 +117,7 @@ public class FriendShopView:BaseView
     public void UpdateData()
     {
         buyTimes = UIDataManager.Instance.role.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.FreeShopRefleshCostByPoint];
-        price = DataReader.GetShopConfig(((BuyShopItemType)BuyShopItemType.ShopRefleshCostByPoint).ToString()).currPrice;
+        price = DataReader.GetShopConfig(BuyShopItemType.ShopRefleshCostByPoint.ToString()).currPrice;
         freeTimes = buyTimes.MaxTime - buyTimes.CurrentTime;
         freeLabel.text = Localization.Get("免费刷新：  ") + freeTimes.ToString();
         moneyLabel.text = UIDataManager.Instance.role.RoleInfo.Point.ToString();

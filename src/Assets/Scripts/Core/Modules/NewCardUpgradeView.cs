@@ -460,8 +460,8 @@ public class NewCardUpgradeView : BaseView {
             PlayFx();
             UITool.ShowLoading(false, true, string.Empty);
             for (int i = 0, imax = materialVOList.Count; i < imax; i++) {
-                UIDataManager.Instance.role.BackEquipment((HeroConfig)materialVOList[i]);
-                UIDataManager.Instance.Bag.Remove((HeroConfig)materialVOList[i]);
+                UIDataManager.Instance.role.BackEquipment(materialVOList[i]);
+                UIDataManager.Instance.Bag.Remove(materialVOList[i]);
             }
             UIDataManager.Instance.AddRewardData(data,true,true);
             Reset();

@@ -198,7 +198,7 @@ public class ClipView : BaseView
         corners = mPanel.worldCorners;
         for (int i = 0; i < 4; i++)
         {
-            Vector3 v = (Vector3)corners[i];
+            Vector3 v = corners[i];
             v = mTrans.InverseTransformPoint(v);
             corners[i] = v;
         }
@@ -359,7 +359,7 @@ public class ClipView : BaseView
             focusMark.SetActive(showF);
             if (showF)
             {
-                focusMark.transform.localPosition = focusStartPos + (Vector3)GetItemPosByIndex(focusIndex);
+                focusMark.transform.localPosition = focusStartPos + GetItemPosByIndex(focusIndex);
             }
         }
     }

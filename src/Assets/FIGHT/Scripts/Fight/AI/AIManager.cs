@@ -53,7 +53,7 @@ public class AIManager : MonoBehaviour
     private IEnumerator AISkillStart(int s)
     {
         _stopSkill = false;
-        var manager = (HeroManager)AIHeros[s];
+        var manager = AIHeros[s];
         while (true)
         {
             if (manager.State == HeroManager.MyState.Die)

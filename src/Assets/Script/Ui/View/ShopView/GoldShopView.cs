@@ -113,7 +113,7 @@ public class GoldShopView:BaseView
     public void UpdateData()
     {
         buyTimes = UIDataManager.Instance.role.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.FreeShopRefleshCostByDiamond];
-        price = DataReader.GetShopConfig(((BuyShopItemType)BuyShopItemType.ShopRefleshCostByDiamond).ToString()).currPrice;
+        price = DataReader.GetShopConfig(BuyShopItemType.ShopRefleshCostByDiamond.ToString()).currPrice;
         freeTimes = buyTimes.MaxTime - buyTimes.CurrentTime;
         freeLabel.text = Localization.Get("免费刷新：  ") + freeTimes.ToString();
         moneyLabel.text = UIDataManager.Instance.role.RoleInfo.Diamond.ToString();

@@ -114,7 +114,7 @@ public class LilianShopView:BaseView
     public void UpdateData()
     {
         buyTimes = UIDataManager.Instance.role.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.FreeShopRefleshCostByLiLian];
-        price = DataReader.GetShopConfig(((BuyShopItemType)BuyShopItemType.ShopRefleshCostByLiLian).ToString()).currPrice;
+        price = DataReader.GetShopConfig(BuyShopItemType.ShopRefleshCostByLiLian.ToString()).currPrice;
         freeTimes = buyTimes.MaxTime - buyTimes.CurrentTime;
         freeLabel.text = Localization.Get("免费刷新：  ") + freeTimes.ToString();
         moneyLabel.text = UIDataManager.Instance.role.RoleInfo.Lilian.ToString();

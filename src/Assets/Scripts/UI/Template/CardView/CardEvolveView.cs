@@ -235,8 +235,8 @@ public class CardEvolveView : BaseView
                 skillList = new List<int>();
             }
 
-            leftLab1.text = "[cc00ff]" + Localization.Get("特性技") + " [-]" + string.Format(mainVO.LvData.SkillVice.Desc, skillList.Count <= 0 ? (int)0 : skillList[0],
-                skillList.Count <= 1 ? (int)0 : skillList[1], skillList.Count <= 2 ? (int)0 : skillList[2]);
+            leftLab1.text = "[cc00ff]" + Localization.Get("特性技") + " [-]" + string.Format(mainVO.LvData.SkillVice.Desc, skillList.Count <= 0 ? 0 : skillList[0],
+                skillList.Count <= 1 ? 0 : skillList[1], skillList.Count <= 2 ? 0 : skillList[2]);
 
             if (maxQuality)
             {
@@ -250,8 +250,8 @@ public class CardEvolveView : BaseView
                     skillList = new List<int>();
                 }
 
-                rightLab1.text = "[cc00ff]" + Localization.Get("特性技") + " [-]" + string.Format(nextVo.LvData.SkillVice.Desc, skillList.Count <= 0 ? (int)0 : skillList[0],
-                  skillList.Count <= 1 ? (int)0 : skillList[1], skillList.Count <= 2 ? (int)0 : skillList[2]);
+                rightLab1.text = "[cc00ff]" + Localization.Get("特性技") + " [-]" + string.Format(nextVo.LvData.SkillVice.Desc, skillList.Count <= 0 ? 0 : skillList[0],
+                  skillList.Count <= 1 ? 0 : skillList[1], skillList.Count <= 2 ? 0 : skillList[2]);
             }
         }
         else
@@ -286,8 +286,8 @@ public class CardEvolveView : BaseView
                 {
                     skillList = new List<int>();
                 }
-                rightLab2.text = "[ff0000]" + Localization.Get("统帅技") + " [-]" + string.Format(nextVo.LvData.SkillCaptain.Desc, skillList.Count <= 0 ? (int)0 : skillList[0],
-                    skillList.Count <= 1 ? (int)0 : skillList[1], skillList.Count <= 2 ? (int)0 : skillList[2]);
+                rightLab2.text = "[ff0000]" + Localization.Get("统帅技") + " [-]" + string.Format(nextVo.LvData.SkillCaptain.Desc, skillList.Count <= 0 ? 0 : skillList[0],
+                    skillList.Count <= 1 ? 0 : skillList[1], skillList.Count <= 2 ? 0 : skillList[2]);
             }
         }
         else
