@@ -31,7 +31,6 @@ public class GoodScript : MonoBehaviour
 
         string ss = "dsfsfsd|sdfsfds";
 
-        string[] ssss = ss.Split('|');
     }
 		
 

@@ -74,7 +74,6 @@ public class FightResultBossFail : MonoBehaviour
                 {
                     dropHeroConfigs[i].Country = 4;
                 }
-                string BadgeName = "countryd" + (dropHeroConfigs[i].Country - 1);
             }
         }
     }

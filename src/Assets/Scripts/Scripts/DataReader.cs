@@ -149,7 +149,6 @@ public class DataReader
         {
             result = taskConfigDic[param._id];
         }
-        TaskTableConfig result1 = result != null ? (TaskTableConfig)result.Clone() : null;
         return result;
     }
 

@@ -45,7 +45,6 @@ public class AidPlayerItem : BaseItem
             tips.text = Localization.Get("友情点") + "+" + (vo.relation != 0 ? "10" : "5");
             relation.text = vo.relation != 0 ? Localization.Get("好友") : Localization.Get("陌生");
             cardGrid.ResetItemVO(card);
-            var lv = card.LvData;
             int quality; int value1; int value2;
             int showValue;
             string desc;

@@ -45,7 +45,6 @@ public class LeaderPlayerItem : BaseItem
             tips.text = string.Empty;
             relation.text = string.Empty;
             cardGrid.ResetItemVO(hc);
-            var lv = hc.LvData;
             int quality; int value1; int value2;
             int showValue;
             string desc;

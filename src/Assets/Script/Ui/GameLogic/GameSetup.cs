@@ -1144,10 +1144,7 @@ public class GameSetup : MonoBehaviour
 
     private void SetEnemyHeroPosition()
     {
-        var temp1 = DataSource.JjcCurrentEnemyZhen;
-        var allEnemy = AllEnemyHeros;
         EnemyHerosFixSeat();
-        var temp = DataSource.JjcCurrentEnemyZhen;
         for (int i = 0;i<AllEnemyHeros.Count;i++)
         {
             #region 遍历

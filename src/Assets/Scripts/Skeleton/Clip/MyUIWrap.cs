@@ -336,7 +336,6 @@ public class MyUIWrap : MonoBehaviour
         for (int i = 0, len = itemList.Count; i < len; ++i)
         {
             BaseItem item = itemList[i];
-            Vector3 pos = Vector3.back;
             int itemVOIndex = index + i;
             UpdateItem(item, itemVOIndex);
         }
@@ -369,7 +368,6 @@ public class MyUIWrap : MonoBehaviour
             if (mHorizontal)
             {
                 float moveSize = ceilSize.x * Mathf.CeilToInt(viewLine + 2) * 0.5f;
-                float fourSize = moveSize * 2;
                 float dis = itemPos.x - center.x;
                 if (dis < -moveSize)
                 {
@@ -388,7 +386,6 @@ public class MyUIWrap : MonoBehaviour
             else
             {
                 float moveSize = ceilSize.y * Mathf.CeilToInt(viewLine + 2) * 0.5f;
-                float fourSize = moveSize * 2;
                 float dis = itemPos.y - center.y;
                 if (dis < -moveSize)
                 {

@@ -117,6 +117,5 @@ public class VipPrivilegesMallView : BaseView
             return;
         }
 		rewardView.SetVO (vo);
-		RewardForShow curRewardVO = vo;
     }
 }

@@ -905,7 +905,6 @@ public class UiEmbattle : MonoBehaviour
     private void SetAidLabel(BattleConfig info)
     {
         string aidname = info.hero.EnglishName + "的统帅计";
-        int quality = info.hero.LvData.SkillCaptain != null ? info.hero.LvData.SkillCaptain.Quality : 0;
         if (info.hero.LvData.SkillCaptain == null)
         {
             LabelAid.text = string.Empty;
