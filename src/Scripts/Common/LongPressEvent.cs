@@ -24,7 +24,7 @@ public class LongPressEvent : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-	    if (mPressed&&Time.realtimeSinceStartup-startTime>=0.5f)
+	    if (mPressed&&Time.realtimeSinceStartup-startTime>=MIN_Time)
         {
             enabled = false;
             if (onLongPress != null)

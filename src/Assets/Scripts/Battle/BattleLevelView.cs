@@ -482,7 +482,7 @@ public class BattleLevelView : BaseView
                 chapter.ShowStar((int)UIDataManager.Instance.Battle_Type != 0 ? i + 51 : i + 1);
 			}
 			chapter.Show(isUnlocked);
-            if (lastStage == 8)
+            if (lastStage == sectionMax)
             {
                 lastStage = 0;
             }

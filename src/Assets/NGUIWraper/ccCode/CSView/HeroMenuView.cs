@@ -167,7 +167,7 @@ public class HeroMenuView : BaseView {
 		long nextTicks = UIDataManager.Instance.role.RoleInfo.RecordFatigueTime;
 		
 		//当前增加体力数
-		long rebackFatigue = (nowTicks - nextTicks) / TimeSpan.FromMinutes(4).Ticks;
+		long rebackFatigue = (nowTicks - nextTicks) / TimeSpan.FromMinutes(StrengthTime.StrengthBackTime).Ticks;
 		
 		return (int)rebackFatigue;
 	}

@@ -21,7 +21,7 @@ public class FatigueTimer : MonoBehaviour {
         long tick = System.DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks;
         DateTime currTime = new DateTime(tick + UIDataManager.Instance.serverTicks);
         DateTime svrTime = new DateTime(UIDataManager.Instance.role.RoleInfo.RecordFatigueTime);
-        int fatigue = (int)(currTime - svrTime).TotalMinutes / 4;
+        int fatigue = (int)(currTime - svrTime).TotalMinutes / StrengthTime.StrengthBackTime;
 
         int ret = Mathf.Clamp(fatigue, 0, maxfatigue - srv_fatigue) + srv_fatigue;
 
