@@ -90,7 +90,7 @@ public class SkillBiSha : MonoBehaviour
             case BishaSkillType.cdJiaKuai:
                 return CdJiaSu;
             case BishaSkillType.jinghua:
-                return TelvarelHua;
+                return JingHua;
             case BishaSkillType.bing:
                 return Bing;
             case BishaSkillType.mabi:
@@ -197,7 +197,7 @@ public class SkillBiSha : MonoBehaviour
         LabelManager.SkillCd_up(skillTarget);
     }
 
-    private void TelvarelHua(HeroManager self, int value)
+    private void JingHua(HeroManager self, int value)
     {
         HeroManager skillTarget = GetSkillTarget(self);
         SkillTool.ClearBuff(skillTarget);

@@ -18,7 +18,7 @@ public class TalentSkillManager : MonoBehaviour {
     public int _fuChou;
     public int _chouShu;
     public int _liLian;
-    public int _telvarelZhan;
+    public int _jingZhan;
     public int _shenJi;
     public int _niePan;
     public int JiGaoYiChou = 0;
@@ -85,7 +85,7 @@ public class TalentSkillManager : MonoBehaviour {
                 YongWu(val);
                 break;
             case 1:
-                TelvarelZhun(val);
+                JingZhun(val);
                 break;
             case 2:
                 MengLi(val);
@@ -140,7 +140,7 @@ public class TalentSkillManager : MonoBehaviour {
                 LiLian(val);
                 break;
             case 2:
-                TelvarelZhan(val);
+                JingZhan(val);
                 break;
             case 3:
                 ShenJi(val);
@@ -154,7 +154,7 @@ public class TalentSkillManager : MonoBehaviour {
             SkillTool.HpMax_Change(item , val);
         }
     }
-    void TelvarelZhun(int val) {
+    void JingZhun(int val) {
         foreach (var item in MyTeamManager.MyHeros) {
             RoleData roleData = item.RoleData;
             if (roleData.Type != 1) continue;
@@ -287,10 +287,10 @@ public class TalentSkillManager : MonoBehaviour {
             SkillTool.CdFightUpMiao(MyTeamManager.MyHeros[i] , _liLian);
         }
     }
-    void TelvarelZhan(int val) {
-        _telvarelZhan = val;
+    void JingZhan(int val) {
+        _jingZhan = val;
         for (int i = MyTeamManager.MyHeros.Count - 1; i >= 0; i--) {
-            SkillTool.CriticalSkill_Change(MyTeamManager.MyHeros[i] , _telvarelZhan);
+            SkillTool.CriticalSkill_Change(MyTeamManager.MyHeros[i] , _jingZhan);
         }
     }
     void ShenJi(int val) {

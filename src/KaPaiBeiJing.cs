@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 卡牌背景
 /// </summary>
-public class KaPaiBeiTelvarel : MonoBehaviour {
+public class KaPaiBeiJing : MonoBehaviour {
     public int Country;
     public SkeletonAnimation SkeletonAnimation;
 
