@@ -24,8 +24,8 @@ public class HintManager : MonoBehaviour
         if (!UiEmbattle)
         {
             UiEmbattle = transform.GetComponentInParent<UiEmbattle>();
-            UiEmbattle.Heros_Close();
         }
+        UiEmbattle.Heros_Close();
         gameObject.SetActive(true);
         UILabel.text = str;
         ClosJumpType = type;

@@ -31,6 +31,14 @@ public class BattleTests
         GameHost.Click("Embattle/Trigger_Commit");
         Assert.Equal("没有能上场的武将", TestGame.Label("Embattle/HintManager/UILabel"));
         Assert.Equal("MainScene", Application.loadedLevelName);
+
+        // The bag closed with no card shows the team's cards again; a second refusal hides them behind its hint.
+        GameHost.Click("Embattle/Trigger_Row1");
+        Assert.NotNull(TestGame.WaitFor("BagSelect/Btn_Close"));
+        GameHost.Click("BagSelect/Btn_Close");
+        Assert.True(UITool.camera3D.enabled);
+        GameHost.Click("Embattle/Trigger_Commit");
+        Assert.False(UITool.camera3D.enabled);
     }
 
     // From the main UI to the Embattle screen of the first stage: the adventure building, the stage, its Enter.

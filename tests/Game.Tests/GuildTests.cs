@@ -47,7 +47,7 @@ public class GuildTests
         Assert.Equal("公会名称:蜀汉", TestGame.Label(Guild + "Myguild/MyGuild/GuildInfo/Name"));
         Assert.Equal("同心协力", TestGame.Label(Guild + "Myguild/MyGuild/GuildInfo/Detail"));
         Assert.Equal("职位:会长", TestGame.Label(Guild + "Myguild/MyGuild/MyInfo/Job"));
-        Assert.Equal("1 /20", TestGame.Label(Guild + "Myguild/MyGuild/GuildInfo/Count/Label"));
+        Assert.Equal("2 /20", TestGame.Label(Guild + "Myguild/MyGuild/GuildInfo/Count/Label"));
         Assert.Equal("4900", TestGame.Label("MainUI/Data/Coin/Label"));
     }
 
@@ -60,6 +60,20 @@ public class GuildTests
 
         Assert.Equal("没有搜索到相关公会", Tap(Guild + "GuildList/SearchGuild/Button"));
         Assert.Null(GameHost.Find(Guild + "GuildList/SearchGuild/Button"));
+    }
+
+    [Fact]
+    public void JoinOnAGuildAlreadyAppliedToCancelsTheApplication()
+    {
+        OpenGuild();
+        const string TaoYuan = Guild + "GuildList/GuildList/ClipView/Panel/ItemRoot/Item1";
+        Assert.Equal("(已申请)", TestGame.Label(TaoYuan + "/inviteLabel"));
+
+        Assert.True(GameHost.Click(TaoYuan));
+        Tap(Guild + "GuildList/GuildList/Btn_Join");
+
+        Assert.Equal("", TestGame.Label(TaoYuan + "/inviteLabel"));
+        Assert.Null(GameHost.Find("MsgBox/Content"));
     }
 
     [Fact]

@@ -72,6 +72,11 @@ public class ScreensG2Tests
         Assert.Equal("成长:主角等级达到5级", TestGame.Label(Tasks + "Item1/Label_Name"));
         Assert.Equal("1/5", TestGame.Label(Tasks + "Item1/Label_Progress"));
         Assert.True(Shown(Tasks + "Item1/Goto"));
+
+        // A tap on an unfinished task opens the screen where it is done: the store for a draw.
+        Assert.Equal("招募:抽卡1次", TestGame.Label(Tasks + "Item2/Label_Name"));
+        GameHost.Click(Tasks + "Item2");
+        Assert.NotNull(TestGame.WaitFor("Store/Btn_Close"));
     }
 
     [Fact]

@@ -1414,7 +1414,7 @@ public class SkillBiSha : MonoBehaviour
     //孙策
     void SunCe(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
     {
-        var hpcost = (int)(roleData.HpMax * -owner.RoleData.SkillDataBiSha[1] * 0.01f);
+        var hpcost = (int)(roleData.HpMax * owner.RoleData.SkillDataBiSha[1] * 0.01f);
         roleData.CanDie = false;
         SkillTool.DamagerHpSkillValue(owner,hpcost, owner);
         roleData.CanDie = true;

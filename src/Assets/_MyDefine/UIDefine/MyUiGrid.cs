@@ -371,8 +371,8 @@ public class MyUiGrid : UIWidgetContainer
                     SpringPosition spring = SpringPosition.Begin(t, position, 15f);
                     spring.onFinished += OnFinish_Pos;
                 }
-                location--;
             }
+            location--;
         }
     }
 

@@ -117,6 +117,7 @@ public class TaskMediator : BaseMediator
 	protected override void AddEvent()
 	{
 		view.onClickBtn=OnClickBtn;
+		view.SetTaskItemClickCallback(OnClickTaskItem);
 	}
 
 	void OnClickBtn(string btnName)

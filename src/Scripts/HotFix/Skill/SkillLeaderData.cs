@@ -202,8 +202,15 @@ public class SkillLeaderData : MonoBehaviour
     {
         foreach (HeroManager ho in target)
         {
-            ho.DataManager.CheckDF += SGiveBackAtk;
-            ho.DataManager.CheckSkillDF += SGiveBackAtk;
+            Action<HeroManager, DataManager, RoleData, List<HeroManager>> giveBack = (HeroManager myowner, DataManager dataManager, RoleData r, List<HeroManager> t) =>
+            {
+                if (UnityEngine.Random.Range(0, 100) < value1)
+                {
+                    SGiveBackAtk(myowner, dataManager, r, t);
+                }
+            };
+            ho.DataManager.CheckDF += giveBack;
+            ho.DataManager.CheckSkillDF += giveBack;
 
         }
     }

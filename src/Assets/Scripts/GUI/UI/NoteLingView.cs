@@ -257,15 +257,15 @@ public class NoteLingView : BasePanel
     }
     public void OnMainCardChange(HeroConfig source)
     {
-        var nextnextDetail = source.HeroToSimlep();
-        if (nextnextDetail.ZhuLingLevel != 19)
-        {
-            nextnextDetail.ZhuLingLevel += 1;
-        }
-        var nextDetail = nextnextDetail.GetHeroConfigFromSimple();
-        var currDetail = source.HeroToSimlep().GetHeroConfigFromSimple();
         if (source != null)
         {
+            var nextnextDetail = source.HeroToSimlep();
+            if (nextnextDetail.ZhuLingLevel != 19)
+            {
+                nextnextDetail.ZhuLingLevel += 1;
+            }
+            var nextDetail = nextnextDetail.GetHeroConfigFromSimple();
+            var currDetail = source.HeroToSimlep().GetHeroConfigFromSimple();
             hero = source;
             mainCard.ResetItemVO(source);
             showBtn = true;

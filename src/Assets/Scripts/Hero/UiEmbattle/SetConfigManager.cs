@@ -332,7 +332,7 @@ public class SetConfigManager : MonoBehaviour
 		Lv.text = config.hero.Level.ToString();
 		LeadValue.text = config.hero.LvData.Leadership.ToString();
 		Atk.text = (config.hero.CardsBattle.Attack + config.hero.Level * config.hero.CardsBattle.AttackTime).ToString();
-		Hp.text = (config.hero.CardsBattle.Life + config.hero.Level * config.hero.CardsBattle.Life).ToString();
+		Hp.text = (config.hero.CardsBattle.Life + config.hero.Level * config.hero.LvData.LifeInit).ToString();
 		Name.text = config.hero.EnglishName;
 		string charecter = GetCharecter(config.hero.Character);
 		Character.text = charecter;

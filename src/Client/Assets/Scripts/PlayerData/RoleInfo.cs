@@ -50,11 +50,11 @@ public class RoleInfo
     [ProtoMember(3)]
     public int Fatigue { get; set; }
 
+    [ProtoMember(4)]
     private int _MaxFatigue;
     /// <summary>
     /// 体力上限
     /// </summary>
-    [ProtoMember(4)]
     public int MaxFatigue
     {
         get
@@ -128,11 +128,11 @@ public class RoleInfo
     [ProtoMember(13)]
     public int TutorialStep { get; set; }
 
+    [ProtoMember(14)]
     private int _Leadership;
     /// <summary>
     /// 统御力
     /// </summary>
-    [ProtoMember(14)]
     public int Leadership 
     {
         get 

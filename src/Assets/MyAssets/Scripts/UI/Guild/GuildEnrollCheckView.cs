@@ -256,7 +256,7 @@ public class GuildListView : BaseView
     {
         if (UIDataManager.Instance.ApplySociatyList != null)
         {
-            curTab = UIDataManager.Instance.ApplySociatyList.Find(a => a._id == (clipView.focusVO as SociatyConfig)._id) == null ? Tab.Join : Tab.Cancel;
+            curTab = UIDataManager.Instance.ApplySociatyList.Find(a => a.ApplySociatyId == (clipView.focusVO as SociatyConfig)._id) == null ? Tab.Join : Tab.Cancel;
         }
         else
         {
@@ -641,11 +641,11 @@ public class GuildMemberView : BaseView
         {
             if (a.Contribution < b.Contribution)
             {
-                return -1;
+                return 1;
             }
             if (a.Contribution > b.Contribution)
             {
-                return 1;
+                return -1;
             }
         }
         return 0;

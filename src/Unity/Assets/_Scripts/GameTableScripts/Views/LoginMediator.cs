@@ -483,7 +483,7 @@ public class LoginMediator : BaseMediator
         if (DataSource.LoginOut) return;
         PlayerPrefs.SetString(cacheServerKey, currServer.id);
         PlayerPrefs.SetString("Account", userName);
-        PlayerPrefs.SetString("Password", passWord);
+        PlayerPrefs.DeleteKey("Password");
         UIDataManager.Instance.role = role;
         StatisticsManager.Instance.PlayerLogin();
 

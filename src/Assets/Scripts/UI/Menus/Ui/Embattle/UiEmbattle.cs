@@ -1656,12 +1656,12 @@ public class UiEmbattle : MonoBehaviour
 
     private void Mode_Pvp()
     {
+        DataSource.JjcCurrentEnemyZhen = Global.ChallengeRoleZhenConfig;
         SceneControl.Instance.heroList = GetResMs_Pvp();
         int num = UnityEngine.Random.Range(1, 16);
         if (DataSource.CurrentPlyaerTeam.Count > 0)
         {
 
-            DataSource.JjcCurrentEnemyZhen = Global.ChallengeRoleZhenConfig;
             SceneControl.Instance.LoadFightLevel(num, 1, null);
             HasCommit = false;
             gameObject.SetActive(false);
